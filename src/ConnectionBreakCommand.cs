@@ -1,0 +1,23 @@
+using PureMVC.Interfaces;
+using PureMVC.Patterns;
+using UnityEngine;
+
+public class ConnectionBreakCommand: SimpleCommand {
+		
+		private object[] obj_arr;
+		public override void Execute (INotification notification)
+		{
+				// Body is {url, OnResponse}; stored so the panel callback can pass both to the
+				// panel script.
+				obj_arr = (object[])notification.Body;
+				
+				UILayer.addPanel("prefabs/ConnectionBreakPanel",new UILayer.CallBack(callBack));
+		}
+		
+		private void callBack(GameObject go){
+				ConnectionBreakPanelScript script = go.GetComponent<ConnectionBreakPanelScript>();
+				HttpResponse.OnResponse onResponse = (HttpResponse.OnResponse)obj_arr[1];
+				script.url = obj_arr[0].ToString();
+				script.onResponse = onResponse;
+		}
+}

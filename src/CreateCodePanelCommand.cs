@@ -1,0 +1,34 @@
+using PureMVC.Interfaces;
+using PureMVC.Patterns;
+using UnityEngine;
+
+public class CreateCodePanelCommand : SimpleCommand {
+		
+		private object[] obj_arr;
+		public override void Execute (INotification notification)
+		{
+				// Body is {bool show, int level number}; index 1 is read only once the code panel
+				// has loaded.
+				obj_arr = (object[])notification.Body;
+				if((bool)obj_arr[0]) {
+					// Opening closes TujianInfo first; closing removes both panels that are opened
+					// together here.
+					UILayer.removePanel("TujianInfo");
+					UILayer.addPanel("prefabs/Pearls",new UILayer.CallBack(callBackPearls));
+					UILayer.addPanel("prefabs/CreateCodePanel",new UILayer.CallBack(callBackCreateCode));
+				}else {
+					UILayer.removePanel("Pearls");
+					UILayer.removePanel("CreateCodePanel");
+				}
+		}
+		
+		private void callBackPearls(GameObject pearls){
+			PearlsScript script = pearls.GetComponent<PearlsScript>();
+			script.reset();
+		}
+		
+		private void callBackCreateCode(GameObject createCodePanel){
+			CreateCodePanel script = createCodePanel.GetComponent<CreateCodePanel>();
+			script.chooseLevelNum = (int)obj_arr[1];
+		}
+}

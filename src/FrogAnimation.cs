@@ -1,0 +1,43 @@
+using UnityEngine;
+
+/// <summary>
+/// Replays the animation and the water-drop particles every 13.6 seconds.
+/// </summary>
+public class FrogAnimation : MonoBehaviour
+{
+    #region
+    public GameObject forgObj;
+    #endregion
+
+    #region
+
+    public GameObject dropPrefab;
+    ParticleSystem dropParticle;
+    #endregion
+
+    void Start()
+    {
+        //创建水滴动画
+        GameObject gameObject = GameObject.Instantiate(dropPrefab, transform);
+        gameObject.transform.localRotation = Quaternion.identity;
+        gameObject.transform.localPosition = new Vector3(0.19f, 0, 4f);
+        dropParticle = gameObject.transform.Find("bo").GetComponent<ParticleSystem>();
+        dropParticle.Play();
+    }
+    float timeOff;
+    // Update is called once per frame
+    void Update()
+    {
+        timeOff += Time.deltaTime;
+
+        // Resetting to 0 drops the overshoot past 13.6, so the interval drifts slightly longer.
+        if (timeOff >= 13.6)
+        {
+            forgObj.GetComponent<Animator>().Play(0);
+            timeOff = 0;
+            Debug.Log("青蛙动画");
+            dropParticle.Play();
+        }
+
+    }
+}

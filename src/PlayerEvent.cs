@@ -1,0 +1,53 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// Turns UI drag gestures into car rotation, with the direction measured from where the drag began.
+/// </summary>
+public class PlayerEvent : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IBeginDragHandler, IDragHandler, IEndDragHandler
+{
+    Vector3 startPoint;
+    public void OnPointerDown(PointerEventData eventData)
+    {
+        
+    }
+
+    public void OnPointerUp(PointerEventData eventData)
+    {
+        
+    }
+
+    public void OnBeginDrag(PointerEventData eventData)
+    {
+        startPoint = PositionWithEventData(eventData);
+    }
+
+    public void OnDrag(PointerEventData eventData)
+    {
+        Vector3 d = PositionWithEventData(eventData) - startPoint;
+        GameManager.Instance.RotatePlayerCar(d);
+    }
+
+    public void OnEndDrag(PointerEventData eventData)
+    {
+        GameManager.Instance.RotateEndPlayerCar();
+    }
+
+    public Vector3 PositionWithEventData(PointerEventData eventData)
+    {
+        RectTransform rect = null;
+        if (eventData.pointerEnter != null && eventData.pointerEnter.transform as RectTransform != null)
+        {
+            rect = eventData.pointerEnter.transform as RectTransform;
+        }
+        else
+        {
+            // Returns zero when nothing is under the pointer. OnDrag then measures against the
+            // origin, which can make the car jump.
+            return Vector3.zero;
+        }
+        Vector3 vector;
+        RectTransformUtility.ScreenPointToWorldPointInRectangle(rect, eventData.position, eventData.pressEventCamera, out vector);
+        return vector;
+    }
+}

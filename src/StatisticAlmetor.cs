@@ -1,0 +1,5 @@
+//启动
+public class StatisticAlmetor
+{
+
+}
