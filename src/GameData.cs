@@ -24,6 +24,7 @@ public class GameData
 
     public static ScoreStatis scoreStatis;
     public static bool gameModelLimit = false;
+    public static string playMode = "";
     public static int currentGameLevel = 0;
     public static float passLevelPercent = 1;//通关百分比
     public static int currentBg = -1;

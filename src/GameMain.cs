@@ -95,7 +95,7 @@ public class GameMain:MonoBehaviour {
     public void showComp() {
         // This overrides whatever language initBaseData read from PlayerPrefs.
         I18N.language = "en_US";
-        MainFacade.instance.SendNotification(GameEvent.GAME_INIT);
+        MainFacade.instance.SendNotification(NoticeType.GAME_INIT);
     }
 
     private void getLimit(JSONNode jsonData) {
@@ -105,15 +105,15 @@ public class GameMain:MonoBehaviour {
     private void overDue(JSONNode jsonData) {
         // Any expire_in below 10 counts as expired: show text 1124, hide loading and clear skey.
         if (jsonData["expire_in"].AsInt < 10) {
-            MainFacade.instance.SendNotification(GameEvent.OUT_PANEL, I18N.text(1124));
-            MainFacade.instance.SendNotification(GameEvent.LOADING_GAME, false);
+            MainFacade.instance.SendNotification(NoticeType.OUT_PANEL, I18N.text(1124));
+            MainFacade.instance.SendNotification(NoticeType.LOADING_GAME, false);
             skey = "";
         }
     }
     private void getToken(string code) {
         // An "error" code shows text 1101 and stops here.
         if (code.Equals("error")) {
-            MainFacade.instance.SendNotification(GameEvent.OUT_PANEL, I18N.text(1101));
+            MainFacade.instance.SendNotification(NoticeType.OUT_PANEL, I18N.text(1101));
             return;
         }
         string url = code.Substring(code.LastIndexOf("code"));
@@ -128,8 +128,8 @@ public class GameMain:MonoBehaviour {
     }
     private void getUser(string jsonData) {
         user = EncapsulateUser.encapsulation(JSON.Parse(jsonData));
-        MainFacade.instance.SendNotification(GameEvent.LOADING_GAME, false);
-        MainFacade.instance.SendNotification(GameEvent.OUT_PANEL, I18N.text(1102));
+        MainFacade.instance.SendNotification(NoticeType.LOADING_GAME, false);
+        MainFacade.instance.SendNotification(NoticeType.OUT_PANEL, I18N.text(1102));
     }
     private void getUser() {
     }
@@ -183,48 +183,48 @@ public class GameMain:MonoBehaviour {
     /// 注册相关命令
     /// </summary>
     private void registerCommand(){
-        MainFacade.instance.RegisterCommand(GameEvent.CHANGE_LANGUAGE, typeof(LanguagePanelCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.GAME_START, typeof(GameStartCommand));
-		MainFacade.instance.RegisterCommand(GameEvent.GAME_INIT, typeof(InitCommand));
-		MainFacade.instance.RegisterCommand(GameEvent.GAME_OVER, typeof(GameOverCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.GAME_PAUSE, typeof(GamePauseCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.GAME_REPLAY, typeof(ReplayCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.BACK_MAIN, typeof(BackMainCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.RANK_LIST, typeof(RankListCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.BUY_STRENGTH, typeof(BuyStrengthCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.CHOOSE_PAYMENT, typeof(ChoosePaymentCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.QUIT_GAME, typeof(QuitGameCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.LOADING_GAME, typeof(LoadingPanelCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.CONNECTION_BREAK, typeof(ConnectionBreakCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.CONNECTION_PANEL, typeof(ConnectionPanelCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.OUT_PANEL, typeof(OutPanelCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.RETURN_BTN, typeof(ReturnBtnCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.CHOOSE_LEVEL, typeof(ChooseLevelCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.GAME_OVER_LEVEL, typeof(GameOverByLevelCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.TUJIAN_PANEL, typeof(TujianPanelCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.TUJIAN_INFO, typeof(TuJianInfoCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.RUBBISH_INFO, typeof(RubbishInfoCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.CREATE_CODE_PANEL, typeof(CreateCodePanelCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.REVICE_PANEL, typeof(RevivePanelCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.GET_STRENGTH, typeof(GetStrengthCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.BREEDING, typeof(BreedingPanelCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.STORE_PANEL, typeof(StorePanelCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.FISHESCODES_PANEL, typeof(FishesCodePanelCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.SIGN_IN_PANEL, typeof(DailySignInPanelCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.PAYMENT_REWARD, typeof(GetPaymentRewardCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.SHOP_PANEL, typeof(ShopPanelCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.CHOOSE_TUJIAN, typeof(ChooseTujianCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.PROP_PANEL, typeof(ChoosePropCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.PROP_INFO, typeof(PropInfoCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.NOTICE_PANEL, typeof(NoticePanelCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.MAIN_MAP, typeof(MainMapCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.OPEN_REWARD_BOX, typeof(OpenRewardBoxCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.TURN_TABLE, typeof(TurnTableCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.CHANGE_LANGUAGE, typeof(LanguagePanelCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.GAME_START, typeof(GameStartCommand));
+		MainFacade.instance.RegisterCommand(NoticeType.GAME_INIT, typeof(InitCommand));
+		MainFacade.instance.RegisterCommand(NoticeType.GAME_OVER, typeof(GameOverCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.GAME_PAUSE, typeof(GamePauseCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.GAME_REPLAY, typeof(ReplayCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.BACK_MAIN, typeof(BackMainCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.RANK_LIST, typeof(RankListCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.BUY_STRENGTH, typeof(BuyStrengthCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.CHOOSE_PAYMENT, typeof(ChoosePaymentCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.QUIT_GAME, typeof(QuitGameCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.LOADING_GAME, typeof(LoadingPanelCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.CONNECTION_BREAK, typeof(ConnectionBreakCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.CONNECTION_PANEL, typeof(ConnectionPanelCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.OUT_PANEL, typeof(OutPanelCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.RETURN_BTN, typeof(ReturnBtnCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.CHOOSE_LEVEL, typeof(ChooseLevelCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.GAME_OVER_LEVEL, typeof(GameOverByLevelCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.TUJIAN_PANEL, typeof(TujianPanelCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.TUJIAN_INFO, typeof(TuJianInfoCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.RUBBISH_INFO, typeof(RubbishInfoCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.CREATE_CODE_PANEL, typeof(CreateCodePanelCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.REVIVE_PANEL, typeof(RevivePanelCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.GET_STRENGTH, typeof(GetStrengthCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.BREEDING, typeof(BreedingPanelCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.STORE_PANEL, typeof(StorePanelCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.FISHESCODES_PANEL, typeof(FishesCodePanelCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.SIGN_IN_PANEL, typeof(DailySignInPanelCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.PAYMENT_REWARD, typeof(GetPaymentRewardCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.SHOP_PANEL, typeof(ShopPanelCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.CHOOSE_TUJIAN, typeof(ChooseTujianCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.PROP_PANEL, typeof(ChoosePropCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.PROP_INFO, typeof(PropInfoCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.NOTICE_PANEL, typeof(NoticePanelCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.MAIN_MAP, typeof(MainMapCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.OPEN_REWARD_BOX, typeof(OpenRewardBoxCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.TURN_TABLE, typeof(TurnTableCommand));
         // This is registered by literal, so senders must use exactly this string.
         MainFacade.instance.RegisterCommand("input_nickname_panel", typeof(InputNicknamePanelCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.SWEEP_OVER_PANEL, typeof(SweepOverCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.GET_CODE, typeof(GetCodePanelCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.INPUT_CODE, typeof(InputCodePanelCommand));
-        MainFacade.instance.RegisterCommand(GameEvent.GET_FISH_PANEL, typeof(GetFishPanelCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.SWEEP_OVER_PANEL, typeof(SweepOverCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.GET_CODE, typeof(GetCodePanelCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.INPUT_CODE, typeof(InputCodePanelCommand));
+        MainFacade.instance.RegisterCommand(NoticeType.GET_FISH_PANEL, typeof(GetFishPanelCommand));
     } 
 }

@@ -11,13 +11,18 @@ public enum GameState
     GameStatePlaying,
     GameStateEnding,
     GameStateVictory,
-    GameStateResult
+    GameStateResult,
+    GameStateNone,
+    GameStateInvalid,
+    GameStateSelect
 }
 
 public enum GameMode
 {
     GameModeNormal,
-    GameModeSeason
+    GameModeSeason,
+    GameModeArena1,
+    GameModeInfinity
 }
 
 public class GameManager : MonoBehaviour

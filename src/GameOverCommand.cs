@@ -36,7 +36,7 @@ public class GameOverCommand: SimpleCommand {
 		private void callBackSettlement (GameObject go) {
 				settlement = go;
 				settlement.GetComponent<SettlementScript>().scoreStatis = scoreStatis;
-				UserDto user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).user;
+				User user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).user;
 				settlement.SetActive(true);
 		}
 		private void callBackRewardBox(string json){

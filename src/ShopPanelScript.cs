@@ -203,7 +203,7 @@ public class ShopPanelScript : MonoBehaviour
 				GameObject obj = NGUITools.AddChild(grid,giftBag);
 				GiftBagObj gbo = obj.GetComponent<GiftBagObj>();
 
-				int purchase = itemList[index].purchase;
+				int purchase = itemList[index].purchase ? 1 : 0;
 				int discount = itemList[index].discount;
 
 				int pay_type = itemList[index].pay_type;

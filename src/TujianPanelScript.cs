@@ -60,8 +60,8 @@ public class TujianPanelScript : MonoBehaviour, IPanel
 
     void Awake()
     {
-        list.Add(NoticeConsts.TUJIAN_SWIPE);
-        list.Add(NoticeConsts.REFRESH_TUJIAN);
+        list.Add(NoticeType.TUJIAN_SWIPE);
+        list.Add(NoticeType.REFRESH_TUJIAN);
         new MediatorCreate(this);
 
         mainData = (MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy");
@@ -110,7 +110,7 @@ public class TujianPanelScript : MonoBehaviour, IPanel
             }
         }
         setFishPage();
-        MainFacade.instance.SendNotification(NoticeConsts.TUJIAN_LOADED);
+        MainFacade.instance.SendNotification(NoticeType.TUJIAN_LOADED);
     }
 
     GameObject currentFishGrid;
@@ -293,7 +293,7 @@ public class TujianPanelScript : MonoBehaviour, IPanel
 
     private void close()
     {
-        MainFacade.instance.SendNotification(NoticeConsts.TUJIAN_PANEL, false);
+        MainFacade.instance.SendNotification(NoticeType.TUJIAN_PANEL, false);
     }
     GameObject selectItem;
 
@@ -319,7 +319,7 @@ public class TujianPanelScript : MonoBehaviour, IPanel
                 // Clears this fish's "new" mark and lowers the stored unseen count by one.
                 PlayerPrefs.SetInt("fishtujian" + itemFish.userItems.item_style, 0);
                 PlayerPrefs.SetInt("tujian", PlayerPrefs.GetInt("tujian") - 1);
-                MainFacade.instance.SendNotification(NoticeConsts.TUJIAN_CLICK);
+                MainFacade.instance.SendNotification(NoticeType.TUJIAN_CLICK);
                 itemFish.isNew.SetActive(false);
                 itemFish.fish.gameObject.SetActive(true);
             }
@@ -357,7 +357,7 @@ public class TujianPanelScript : MonoBehaviour, IPanel
         if (isOpenInfo)
         {
             int fishId = int.Parse(itemFish.NoFish.text);
-            MainFacade.instance.SendNotification(NoticeConsts.TUJIAN_INFO, new object[] { true, fishId, (dicMyFishes.ContainsKey(LevelArrayJson.allTujian[fishId].style) ? true : false), (itemFish.userItems != null ? itemFish.userItems.item_level : 0) });
+            MainFacade.instance.SendNotification(NoticeType.TUJIAN_INFO, new object[] { true, fishId, (dicMyFishes.ContainsKey(LevelArrayJson.allTujian[fishId].style) ? true : false), (itemFish.userItems != null ? itemFish.userItems.item_level : 0) });
         }
         else
         {
@@ -372,7 +372,7 @@ public class TujianPanelScript : MonoBehaviour, IPanel
         {
             swipe.enabled = false;
         }
-        MainFacade.instance.SendNotification(NoticeConsts.RUBBISH_INFO, new object[] { true, go.GetComponent<ItemRubbish>().rubbishId });
+        MainFacade.instance.SendNotification(NoticeType.RUBBISH_INFO, new object[] { true, go.GetComponent<ItemRubbish>().rubbishId });
     }
 
     void showRubbish()
@@ -408,7 +408,7 @@ public class TujianPanelScript : MonoBehaviour, IPanel
     }
     private void trade()
     {
-        MainFacade.instance.SendNotification(NoticeConsts.INPUT_CODE, true);
+        MainFacade.instance.SendNotification(NoticeType.INPUT_CODE, true);
         if (swipe != null)
             swipe.enabled = false;
     }
@@ -458,7 +458,7 @@ public class TujianPanelScript : MonoBehaviour, IPanel
 
     private void breed()
     {
-        MainFacade.instance.SendNotification(NoticeConsts.BREEDING, true);
+        MainFacade.instance.SendNotification(NoticeType.BREEDING, true);
     }
 
     public void receiveNotice(INotification notification)
@@ -466,7 +466,7 @@ public class TujianPanelScript : MonoBehaviour, IPanel
         String noticeName = notification.Name;
         switch (noticeName)
         {
-            case NoticeConsts.TUJIAN_SWIPE:
+            case NoticeType.TUJIAN_SWIPE:
                 // A false body turns swipe back on. Either value closes the open item, so
                 // selectItem must already be set.
                 if (!(bool)notification.Body)
@@ -480,7 +480,7 @@ public class TujianPanelScript : MonoBehaviour, IPanel
                 selectItem.GetComponent<TweenPosition>().PlayReverse();
                 selectItem.GetComponent<TweenScale>().PlayReverse();
                 break;
-            case NoticeConsts.REFRESH_TUJIAN:
+            case NoticeType.REFRESH_TUJIAN:
                 // The disabled mode button marks the active mode, so only that page is rebuilt.
                 if (!fishBtn.isEnabled)
                 {

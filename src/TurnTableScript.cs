@@ -187,11 +187,11 @@ public class TurnTableScript : MonoBehaviour
         {
             if (priceType == 4)
             {
-                MainFacade.instance.SendNotification(NoticeConsts.OUT_PANEL, I18N.text(1003));
+                MainFacade.instance.SendNotification(NoticeType.OUT_PANEL, I18N.text(1003));
             }
             else if (priceType == 14)
             {
-                MainFacade.instance.SendNotification(NoticeConsts.OUT_PANEL, I18N.text(1236));
+                MainFacade.instance.SendNotification(NoticeType.OUT_PANEL, I18N.text(1236));
             }
         }
         else
@@ -222,12 +222,12 @@ public class TurnTableScript : MonoBehaviour
 
             if (jsonNode["error"] != null && jsonNode["error"].Value.Equals("1001"))
             {
-                MainFacade.instance.SendNotification(NoticeConsts.OUT_PANEL, I18N.text(1003));
+                MainFacade.instance.SendNotification(NoticeType.OUT_PANEL, I18N.text(1003));
 
             }
             else if (jsonNode["error"] != null && jsonNode["error"].Value.Equals("1008"))
             {
-                MainFacade.instance.SendNotification(NoticeConsts.OUT_PANEL, I18N.text(1236));
+                MainFacade.instance.SendNotification(NoticeType.OUT_PANEL, I18N.text(1236));
 
             }
             else
@@ -275,7 +275,7 @@ public class TurnTableScript : MonoBehaviour
 
     public void close()
     {
-        MainFacade.instance.SendNotification(NoticeConsts.TURN_TABLE, false);
+        MainFacade.instance.SendNotification(NoticeType.TURN_TABLE, false);
 
     }
 }

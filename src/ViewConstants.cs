@@ -35,6 +35,8 @@ public class ViewConstants
     /// </summary>
     public readonly Vector3 COOR_ZERO = new Vector3(-0.6163177f, -1.034819f, 0.0f);
     public const int BOSS_COMING_LENGTH = 50;
+    public const float SCREEN_SIZE_200 = 200;
+    public const float SCREEN_POSITION_200 = 200;
 
     public static readonly int[] bubbleNameLabels = { 1044, 1122, 1088, 1043, 1121, 1062, 1113, 1032 };
     public static readonly int[] bubbleInfoLabels = { 1106, 1048, 1004, 1041, 1011, 1100, 1110, 1056 };

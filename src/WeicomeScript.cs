@@ -53,8 +53,8 @@ public class WeicomeScript : MonoBehaviour, IPanel
 
     void Awake()
     {
-        list.Add(NoticeConsts.REG_SUCCESS);
-        list.Add(NoticeConsts.LOGIN_SUCCESS);
+        list.Add(NoticeType.REG_SUCCESS);
+        list.Add(NoticeType.LOGIN_SUCCESS);
         new MediatorCreate(this);
         Camera.main.backgroundColor = Color.white;
         version.text = "1.6.5";
@@ -134,7 +134,7 @@ public class WeicomeScript : MonoBehaviour, IPanel
     }
     void limit()
     {
-        MainFacade.instance.SendNotification(NoticeConsts.CHOOSE_LEVEL);
+        MainFacade.instance.SendNotification(NoticeType.CHOOSE_LEVEL);
     }
 
     void stage()
@@ -144,12 +144,12 @@ public class WeicomeScript : MonoBehaviour, IPanel
 
     void setPanel()
     {
-        MainFacade.instance.SendNotification(NoticeConsts.GAME_PAUSE, true);
+        MainFacade.instance.SendNotification(NoticeType.GAME_PAUSE, true);
     }
 
     void rank()
     {
-        MainFacade.instance.SendNotification(NoticeConsts.RANK_LIST, true);
+        MainFacade.instance.SendNotification(NoticeType.RANK_LIST, true);
     }
 
     void about()
@@ -246,7 +246,7 @@ public class WeicomeScript : MonoBehaviour, IPanel
     {
         if (json.Equals("error") || json.Equals(""))
         {
-            MainFacade.instance.SendNotification(NoticeConsts.CONNECTION_BREAK);
+            MainFacade.instance.SendNotification(NoticeType.CONNECTION_BREAK);
         }
         else
         {
@@ -266,14 +266,14 @@ public class WeicomeScript : MonoBehaviour, IPanel
     {
         if (json.Equals("error"))
         {
-            MainFacade.instance.SendNotification(NoticeConsts.CONNECTION_BREAK);
+            MainFacade.instance.SendNotification(NoticeType.CONNECTION_BREAK);
         }
         else
         {
             JSONNode jsonNode = JSON.Parse(json);
             EncapsulateGameLevels.createGameLevels(jsonNode);
 
-            MainFacade.instance.SendNotification(NoticeConsts.CONNECTION_PANEL, true);
+            MainFacade.instance.SendNotification(NoticeType.CONNECTION_PANEL, true);
             initComplete();
             GameData.isLogin = true;
         }
@@ -283,7 +283,7 @@ public class WeicomeScript : MonoBehaviour, IPanel
     {
         if (json.Equals("error"))
         {
-            MainFacade.instance.SendNotification(NoticeConsts.CONNECTION_BREAK);
+            MainFacade.instance.SendNotification(NoticeType.CONNECTION_BREAK);
         }
         else
         {
@@ -311,9 +311,9 @@ public class WeicomeScript : MonoBehaviour, IPanel
         String noticeName = notification.Name;
         switch (noticeName)
         {
-            case NoticeConsts.REG_SUCCESS:
+            case NoticeType.REG_SUCCESS:
                 break;
-            case NoticeConsts.LOGIN_SUCCESS:
+            case NoticeType.LOGIN_SUCCESS:
                 toLoginbtn.SetActive(false);
                 tryPlay();
                 break;

@@ -1,0 +1,7 @@
+namespace com.almetor.core
+{
+    /// <summary>
+    /// A call that DelayInvoke makes later.
+    /// </summary>
+    public delegate void Invokee();
+}
