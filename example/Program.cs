@@ -9,9 +9,11 @@ public static class Program
     {
         string game = args.Length > 0 ? args[0] : "";
         string prefs = "prefs.json";
+        string server = null;
         for (int i = 1; i + 1 < args.Length; i += 2)
         {
             if (args[i] == "--prefs") prefs = args[i + 1];
+            if (args[i] == "--server") server = args[i + 1].TrimEnd('/') + "/";
         }
         if (game != "bubble" && game != "car")
         {
@@ -19,6 +21,8 @@ public static class Program
             return 2;
         }
         PlayerPrefs.FilePath = prefs;
+        if (game == "bubble") BubbleScene.Build(server);
+        else CarScene.Build(server);
         Player.Run(Console.In, Console.Out);
         return 0;
     }

@@ -1,5 +1,5 @@
 // Stand-in: namespaces that the scripts import but use nothing from (Lua bindings, a model pack,
-// two utility and JSON libraries, a pet package, a Windows Phone social helper). Empty, so each
+// two utility and JSON libraries, a pet package). Empty, so each
 // `using` resolves; compiled together with src (an empty namespace only counts inside its own
 // compilation).
 namespace LuaInterface { }
@@ -7,4 +7,3 @@ namespace Polyworld { }
 namespace Org.Weldenia.Util { }
 namespace Boomlagoon.JSON { }
 namespace pet { }
-namespace Alexis.WindowsPhone.Social.Helper { }

@@ -1,0 +1,34 @@
+using PureMVC.Interfaces;
+using PureMVC.Patterns;
+using UnityEngine;
+
+public class TuJianInfoCommand : SimpleCommand {
+		object[] obj_arr;
+		public override void Execute (INotification notification)
+		{
+				// Body is {bool show, int fish id, bool owned[, int item_level]}; closing sends
+				// {false, ...}. Kept in a field so the load callback can still read it.
+				obj_arr = (object[])notification.Body;
+				if((bool)obj_arr[0]) {
+						UILayer.addPanel("prefabs/TujianInfo",new UILayer.CallBack(callBack));
+				}else {
+						UILayer.removePanel("TujianInfo");
+						// The fish book waits for this to put the opened fish back and swipe again.
+						// A detail opened from the inventory (as TujianInfo tells it) is not the
+						// book's.
+						if(UILayer.dicPanels.ContainsKey("TujianPanel") && !UILayer.dicPanels.ContainsKey("ChooseProp")) {
+								MainFacade.instance.SendNotification("tujian_swipe",false);
+						}
+				}
+		}
+		private void callBack(GameObject tujianInfo){
+				TujianInfo script = tujianInfo.GetComponent<TujianInfo>();
+				script.chooseLevelNum = (int)obj_arr[1];
+				script.hasFish = (bool)obj_arr[2];
+				// Only the fish book sends the level; the other callers leave it at 0.
+				if(obj_arr.Length > 3) {
+						script.item_level = (int)obj_arr[3];
+				}
+				script.setFishInfo();
+		}
+}
