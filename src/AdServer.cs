@@ -33,7 +33,6 @@ public class AdServer : MonoBehaviour
 	private void Start()
 	{
 		Version = Application.version;
-		adUrl = "https://service.example/minigame/beetleB";
 		JsonData jsonData = new JsonData();
 		jsonData["version"] = Version;
 		string json = jsonData.ToJson();

@@ -35,6 +35,7 @@ public class ConnectionBreakPanelScript : MonoBehaviour
 	public void retry()
 	{
 		UILayer.removePanel("ConnectionBreakPanel");
-		HttpResponse.retry(onResponse, url);
+		// A break sent without a request only closes the panel.
+		if (onResponse != null) HttpResponse.retry(onResponse, url);
 	}
 }

@@ -45,10 +45,10 @@ public class CountDown : MonoBehaviour
 			this.second = timeSpan.Days * 24 * 3600 + timeSpan.Hours * 60 * 60 + timeSpan.Minutes * 60 + timeSpan.Seconds;
 			if (this.second / 180 > 0)
 			{
-				// One point per full 180 s, capped at the ceiling: 400 s gives +2 points with 40 s
-				// left over.
+				// One point per full 180 s, capped at the ceiling: 400 s gives +2 points and the
+				// next one in 140 s.
 				this.num += this.second / 180;
-				this.second %= 180;
+				this.second = 180 - this.second % 180;
 				if (this.num > this.strengthCeiling)
 				{
 					this.num = this.strengthCeiling;

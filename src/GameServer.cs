@@ -34,7 +34,6 @@ public class GameServer : MonoBehaviour
 
 	private void Start()
 	{
-		gameUrl = "https://service.example/beetleD/android/game";
 		// With no saved uid, register (act 1). Otherwise log in (act 2) with the saved uid.
 		if (string.IsNullOrEmpty(SaveManager.Instance.uid))
 		{

@@ -54,6 +54,7 @@ public class MainMapScript : MonoBehaviour, IPanel
         playerStage = ((MainData)(MainFacade.instance.RetrieveProxy("gamedata_proxy"))).PlayerStage;
         // The camera shake turns dragging off and on through dragCtrl.
         cshake.eventShake = new System.Action<bool>(dragCtrl);
+        shipState();
 
         StartCoroutine("loadingEnd");
     }

@@ -29,7 +29,6 @@ public class StatServer : MonoBehaviour {
 	}
 
 	void Start(){ 
-		url = "https://stats.example/beetleD/android/log";
 		NativeBridge.GetIDFA();
 		GameStart ();
 	}

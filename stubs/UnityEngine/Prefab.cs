@@ -10,12 +10,14 @@ using System.Text.Json;
 namespace UnityEngine
 {
     /// <summary>A bound event target: a method on a component, called with the clicked GameObject when
-    /// it takes one. Instantiate remaps its fields to the copy like any component reference.</summary>
+    /// it takes one, or with the arguments the spec names (NGUI's event parameters). Instantiate remaps
+    /// its fields to the copy like any component reference.</summary>
     public sealed class PrefabCall
     {
         public Component target;
         public GameObject holder;
         public MethodInfo method;
+        public object[] args;
 
         public void Invoke(GameObject arg) => CallWith(arg);
 
@@ -23,8 +25,8 @@ namespace UnityEngine
         {
             if (!Object.Alive(target)) return;
             var ps = method.GetParameters();
-            object[] args = null;
-            if (ps.Length == 1)
+            object[] args = this.args;
+            if (args == null && ps.Length == 1)
             {
                 Type pt = ps[0].ParameterType;
                 if (arg != null && pt.IsInstanceOfType(arg)) args = new[] { arg };
@@ -160,9 +162,15 @@ namespace UnityEngine
             (v.ValueKind == JsonValueKind.String && IsEventString(v.GetString())) ||
             (v.ValueKind == JsonValueKind.Array && v.GetArrayLength() > 0 && v.EnumerateArray().All(x => x.ValueKind == JsonValueKind.String && IsEventString(x.GetString())));
 
-        /// <summary>"path:Component.method" (path relative to the holder) as a call.</summary>
+        /// <summary>"path:Component.method" (path relative to the holder) as a call. A method that takes
+        /// more, or other, than the clicked object names its arguments: "path:Component.method(a,b)",
+        /// each a path relative to the holder, passed as that object or its component of the
+        /// parameter's type.</summary>
         static PrefabCall ResolveCall(string spec, GameObject holder)
         {
+            string[] argPaths = null;
+            int open = spec.IndexOf('(');
+            if (open > 0 && spec.EndsWith(")")) { argPaths = spec.Substring(open + 1, spec.Length - open - 2).Split(','); spec = spec.Substring(0, open); }
             int colon = spec.LastIndexOf(':');
             string path = spec.Substring(0, colon), rest = spec.Substring(colon + 1);
             int dot = rest.LastIndexOf('.');
@@ -174,10 +182,11 @@ namespace UnityEngine
             MethodInfo m = null;
             for (Type t = comp.GetType(); t != null && m == null; t = t.BaseType)
                 foreach (var mi in t.GetMethods(All))
-                    if (mi.Name == methodName && mi.GetParameters().Length <= 1 && !mi.IsGenericMethodDefinition)
+                    if (mi.Name == methodName && (argPaths == null ? mi.GetParameters().Length <= 1 : mi.GetParameters().Length == argPaths.Length) && !mi.IsGenericMethodDefinition)
                         if (m == null || mi.GetParameters().Length == 0 || mi.GetParameters()[0].ParameterType == typeof(GameObject)) m = mi;
             if (m == null) { Debug.LogWarning("Prefab event " + spec + ": no method " + methodName); return null; }
-            return new PrefabCall { target = comp, holder = holder, method = m };
+            object[] args = argPaths?.Select((a, i) => { GameObject g = Resolve(a.Trim(), holder); Type pt = m.GetParameters()[i].ParameterType; return pt == typeof(GameObject) ? g : (object)g?.GetComponent(pt); }).ToArray();
+            return new PrefabCall { target = comp, holder = holder, method = m, args = args };
         }
 
         static bool TryBindEvent(Type ft, Func<object> get, Action<object> set, JsonElement v, GameObject holder)

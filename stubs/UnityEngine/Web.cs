@@ -134,7 +134,23 @@ namespace UnityEngine
 
     public static class JsonUtility
     {
-        static readonly JsonSerializerOptions opts = new JsonSerializerOptions { IncludeFields = true };
+        static readonly JsonSerializerOptions plain = new JsonSerializerOptions { IncludeFields = true };
+        static readonly JsonSerializerOptions opts = new JsonSerializerOptions { IncludeFields = true, Converters = { new NullAsDefault() } };
+
+        /// <summary>A JSON null read into a number, bool or enum field leaves its default, as Unity does.</summary>
+        sealed class NullAsDefault : System.Text.Json.Serialization.JsonConverterFactory
+        {
+            public override bool CanConvert(Type t) => t.IsPrimitive || t.IsEnum;
+            public override System.Text.Json.Serialization.JsonConverter CreateConverter(Type t, JsonSerializerOptions o) =>
+                (System.Text.Json.Serialization.JsonConverter)Activator.CreateInstance(typeof(Converter<>).MakeGenericType(t));
+            sealed class Converter<T> : System.Text.Json.Serialization.JsonConverter<T>
+            {
+                public override bool HandleNull => true;
+                public override T Read(ref Utf8JsonReader r, Type t, JsonSerializerOptions o) =>
+                    r.TokenType == JsonTokenType.Null ? default : JsonSerializer.Deserialize<T>(ref r, plain);
+                public override void Write(Utf8JsonWriter w, T v, JsonSerializerOptions o) => JsonSerializer.Serialize(w, v, plain);
+            }
+        }
         static readonly JsonSerializerOptions pretty = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
         public static string ToJson(object obj) => ToJson(obj, false);
         public static string ToJson(object obj, bool prettyPrint) => obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? pretty : opts);

@@ -53,6 +53,9 @@ namespace U3D.Threading.Tasks
 
         private void Update()
         {
+            // The frame loop waits for the work, as the engine does for a WWW, so answers arrive at
+            // the same frame however fast the simulated clock runs.
+            Task.WaitPending(10000);
             List<Pending> ready = new List<Pending>();
             lock (gate)
             {
