@@ -38,6 +38,8 @@ public static class CarScene
         ui.scorePrefab = Resources.Load<GameObject>("Prefab/UI/Score");
         ui.resultPrefab = Resources.Load<GameObject>("Prefab/UI/Result");
         ui.settingPrefab = Resources.Load<GameObject>("Prefab/UI/Setting");
+        ui.seasonScorePrefab = Resources.Load<GameObject>("Prefab/UI/SeasonScore");
+        ui.seasonResultPrefab = Resources.Load<GameObject>("Prefab/UI/SeasonResult");
         ui.pickCarObj = canvas.transform.Find("PickCar").gameObject;
         ui.playerEventObj = canvas.transform.Find("PlayerEvent").gameObject;
         ui.hud = hud;

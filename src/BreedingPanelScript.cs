@@ -200,13 +200,13 @@ public class BreedingPanelScript : MonoBehaviour, IPanel
 			PlayerPrefs.SetInt("fishtujian"+fishManage.style,1);
 		}
 		newUserItems = getUserItems;
-		// The whole collection is saved as JSON after every breed.
-		PlayerPrefs.SetString("userItems",JsonMapper.ToJson(mainData.userItemsDic));
 
 		//道具可以使用，那么设置回所有道具
 		if(chooseBreed.prop.gameObject.activeSelf){
 			reduceItems(chooseBreed.prop.spriteName);
 		}
+		// The whole collection is saved as JSON after every breed, the spent prop included.
+		PlayerPrefs.SetString("userItems",JsonMapper.ToJson(mainData.userItemsDic));
 
 		breeding.breedCompShow();
 		propColState();

@@ -561,6 +561,7 @@ public class Car : MonoBehaviour
                 int targetKillNumber = scoreNumber + 1;
                 targetCar.scoreNumber += targetKillNumber;
                 targetCar.carInfoItem.killed += 1;
+                targetCar.carInfoItem.lastUpdateKillTime = System.DateTime.Now;
                 targetCar.AddScore(targetKillNumber, this);
             }
         }

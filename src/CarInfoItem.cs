@@ -39,36 +39,18 @@ public class CarInfoItem
     [NonSerialized]
     public bool isPlayer;
 
-    [NonSerialized]
-    private int killedCount;
-
     /// <summary>
-    /// When killed last rose, so that of two drivers with the same kills the one who got there
-    /// first ranks higher. DateTime.MinValue while killed is 0.
+    /// When killed last rose (Car writes it with killed), so that of two drivers with the same kills
+    /// the one who got there first ranks higher. DateTime.MinValue until the first kill.
     /// </summary>
     [NonSerialized]
     public DateTime lastUpdateKillTime = DateTime.MinValue;
 
     /// <summary>
-    /// Cars knocked out this round. Raising it stamps lastUpdateKillTime with the current time;
-    /// setting it back to 0 clears the stamp.
+    /// Cars knocked out this round.
     /// </summary>
-    public int killed
-    {
-        get { return killedCount; }
-        set
-        {
-            if (value > killedCount)
-            {
-                lastUpdateKillTime = DateTime.Now;
-            }
-            else if (value == 0)
-            {
-                lastUpdateKillTime = DateTime.MinValue;
-            }
-            killedCount = value;
-        }
-    }
+    [NonSerialized]
+    public int killed;
 
     public static void LoadJson()
     {

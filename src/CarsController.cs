@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Tracks every car still in the round, shrinks the infinity-mode map while more than one car
+/// Tracks every car still in the round, shrinks the normal-mode map while more than one car
 /// remains, and counts the round clock down in arena and season modes.
 /// </summary>
 public class CarsController : MonoBehaviour
@@ -48,12 +48,12 @@ public class CarsController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // The map shrink and the clock stop once time is up or the game is readying or invalid.
-        if (GameManager.Instance.gameState != GameState.GameStateReadying && GameManager.Instance.gameState != GameState.GameStateInvalid && !GameManager.Instance.timeUp)
+        // The map shrink and the clock stop once time is up or the game is readying or waiting.
+        if (GameManager.Instance.gameState != GameState.GameStateReadying && GameManager.Instance.gameState != GameState.GameStateWaiting && !GameManager.Instance.timeUp)
         {
             //缩小沙盘
             Vector3 mapScale = mapBox.transform.localScale;
-            if (GameManager.Instance.gameMode == GameMode.GameModeInfinity)
+            if (GameManager.Instance.gameMode == GameMode.GameModeNormal)
             {
                 // Keeps shrinking while either horizontal axis is still above its minimum, so one
                 // axis can go on shrinking after the other reaches its floor.
@@ -294,9 +294,9 @@ public class CarsController : MonoBehaviour
     /// </summary>
     public bool GameOver()
     {
-        if (GameManager.Instance.gameMode == GameMode.GameModeInfinity)
+        if (GameManager.Instance.gameMode == GameMode.GameModeNormal)
         {
-            // Infinity mode has no clock, so only the player being gone or a single car left ends
+            // Normal mode has no clock, so only the player being gone or a single car left ends
             // it.
             return playerCar == null || cars.Count == 1;
         }

@@ -353,7 +353,7 @@ public class ChoosePropScript : MonoBehaviour, IPanel
 		{
 			false
 		};
-		MainFacade.instance.SendNotification("choose_prop", chooseItem);
+		MainFacade.instance.SendNotification("choose_prop", selectPropCol.userItem);
 		MainFacade.instance.SendNotification("prop_panel", body);
 	}
 
@@ -434,8 +434,8 @@ public class ChoosePropScript : MonoBehaviour, IPanel
 			return;
 		}
 		}
-		// Writes the whole item dictionary as JSON under "gamedata_proxy".
-		PlayerPrefs.SetString("gamedata_proxy", JsonMapper.ToJson(mainData.userItemsDic));
+		// Writes the whole item dictionary as JSON under "userItems", where the start reads it back.
+		PlayerPrefs.SetString("userItems", JsonMapper.ToJson(mainData.userItemsDic));
 	}
 
 	public IList<string> noticeList()

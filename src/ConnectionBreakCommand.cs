@@ -8,14 +8,13 @@ public class ConnectionBreakCommand: SimpleCommand {
 		public override void Execute (INotification notification)
 		{
 				// Body is {url, OnResponse}; stored so the panel callback can pass both to the
-				// panel script. The senders in src pass no body: then there is nothing to resend.
-				obj_arr = (object[])notification.Body;
+				// panel script. Without a body it is the last request HttpResponse sent.
+				obj_arr = (object[])notification.Body ?? new object[] { HttpResponse.LAST_REQUEST, HttpResponse.LAST_CALLBACK };
 				
 				UILayer.addPanel("prefabs/ConnectionBreakPanel",new UILayer.CallBack(callBack));
 		}
 		
 		private void callBack(GameObject go){
-				if (obj_arr == null) return;
 				ConnectionBreakPanelScript script = go.GetComponent<ConnectionBreakPanelScript>();
 				HttpResponse.OnResponse onResponse = (HttpResponse.OnResponse)obj_arr[1];
 				script.url = obj_arr[0].ToString();

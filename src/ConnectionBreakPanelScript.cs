@@ -35,7 +35,6 @@ public class ConnectionBreakPanelScript : MonoBehaviour
 	public void retry()
 	{
 		UILayer.removePanel("ConnectionBreakPanel");
-		// A break sent without a request only closes the panel.
-		if (onResponse != null) HttpResponse.retry(onResponse, url);
+		HttpResponse.retry(onResponse, url);
 	}
 }

@@ -14,7 +14,7 @@ public class HttpResponse : MonoBehaviour {
 
 	#region PUBLIC VARIABLES
 	public const string timeURL = "http://www.beijing-time.org/time.asp"; 		/// 时间
-	public const string JAVA_URL = "http://203.0.113.10/DayDayUpManage/"; 		/// java后台
+	public static string JAVA_URL = "http://203.0.113.10/DayDayUpManage/"; 		/// java后台
 	public const string APP_KEY = "YOUR_APP_KEY";//正式的 -- 内服
 
 	public const string FLEAS_MARKET = "http://tieba.baidu.com/f?kw=%C5%DD%C5%DD%B7%C9&fr=index"; //外服贴吧
@@ -39,6 +39,7 @@ public class HttpResponse : MonoBehaviour {
 
 
 	public static string LAST_REQUEST = "";
+	public static OnResponse LAST_CALLBACK;
 	public int count;
 
 	private OnResponse _callback;
@@ -119,6 +120,8 @@ public class HttpResponse : MonoBehaviour {
 
 	private IEnumerator createRequest(OnResponse callBack){
 		_callback = callBack;
+		// Kept so that a connection break sent without a body can resend this request.
+		LAST_REQUEST = sb.ToString (); LAST_CALLBACK = callBack;
 		Debug.Log ("http request: "+sb.ToString ());
 		// With no form the request is a GET.
 		WWW www = new WWW(sb.ToString());

@@ -39,8 +39,9 @@ public class PassLevelStatistic : MonoBehaviour {
 			NGUITools.PlaySound (gameover, GameMain.soundVol);
 			homeBtn.SetActive (true);
 			fail.SetActive (true);
-			// On failure callBackLevels is not called. gameLevels then holds only what an earlier
-			// call left, so nextLevelState relies on that.
+			// On failure callBackLevels is not called: a fresh record of state 0 lets nextLevelState
+			// open nothing.
+			gameLevels = new GameLevels ();
 			nextLevelState ();
 		} else {
 			if (GameData.isSuccessLevel == 1) {

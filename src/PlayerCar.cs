@@ -102,8 +102,8 @@ public class PlayerCar : Car
     // Update is called once per frame
     protected override void Update()
     {
-        // In the invalid state the car is pinned to its spawn point every frame.
-        if (GameManager.Instance.gameState == GameState.GameStateInvalid)
+        // In the lobby (waiting) the car is pinned to its spawn point every frame.
+        if (GameManager.Instance.gameState == GameState.GameStateWaiting)
         {
             transform.position = StartPosition;
         }
@@ -119,7 +119,7 @@ public class PlayerCar : Car
         {
             fs_PlayerLock = false;
         }
-        else if (GameManager.Instance.gameState == GameState.GameStateInvalid)
+        else if (GameManager.Instance.gameState == GameState.GameStateWaiting)
         {
             if (!dragRotate)
             {
@@ -264,7 +264,7 @@ public class PlayerCar : Car
         // stopped and an earlier one can hide a newer tip early.
         StopCoroutine(DelayHiddenTip());
         string killString = "";
-        if (GameManager.Instance.gameMode == GameMode.GameModeArena1 || GameManager.Instance.gameMode == GameMode.GameModeInfinity)
+        if (GameManager.Instance.gameMode == GameMode.GameModeArena1 || GameManager.Instance.gameMode == GameMode.GameModeNormal)
         {
             killString = "+1";
             Debug.Log("出现");

@@ -42,7 +42,7 @@ public class PropInfoScript : MonoBehaviour, IPanel
 
     private void delayChooseProp()
     {
-        MainFacade.instance.SendNotification("choose_prop", this.style);
+        MainFacade.instance.SendNotification("choose_prop", EncapsulateUserItems.userItemsDic[this.style]);
         UILayer.removePanel("ChooseProp");
         UILayer.removePanel("PropInfo");
     }

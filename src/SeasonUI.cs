@@ -181,7 +181,7 @@ public class SeasonUI : MonoBehaviour
                 }
             }
         }
-        if (GameManager.Instance.gameState == GameState.GameStateSelect)
+        if (GameManager.Instance.gameState == GameState.GameStateWaiting)
         {
             int team = GameManager.Instance.GetSeasonTeam();
             playerTeam = team;
@@ -357,7 +357,7 @@ public class SeasonUI : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (GameManager.Instance.gameState == GameState.GameStateSelect)
+        if (GameManager.Instance.gameState == GameState.GameStateWaiting)
         {
             checkTime += Time.deltaTime;
             // Time is summed over frames and the counter is decremented only once a full second

@@ -135,6 +135,8 @@ public class ShopPanelScript : MonoBehaviour
 		{
 			btn.isEnabled = true;
 		}
+		// Each tab opens at its first page.
+		pageCtrlScript.currentPage = 0;
 
 		if (tagType == 0)
 		{

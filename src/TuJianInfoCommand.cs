@@ -13,11 +13,13 @@ public class TuJianInfoCommand : SimpleCommand {
 						UILayer.addPanel("prefabs/TujianInfo",new UILayer.CallBack(callBack));
 				}else {
 						UILayer.removePanel("TujianInfo");
-						// The fish book waits for this to put the opened fish back and swipe again.
-						// A detail opened from the inventory (as TujianInfo tells it) is not the
-						// book's.
+						// The fish book waits for this to put the opened fish back and swipe again,
+						// and redraws its page, as counts may have changed behind the detail
+						// (breeding, codes). A detail opened from the inventory (as TujianInfo
+						// tells it) is not the book's.
 						if(UILayer.dicPanels.ContainsKey("TujianPanel") && !UILayer.dicPanels.ContainsKey("ChooseProp")) {
 								MainFacade.instance.SendNotification("tujian_swipe",false);
+								MainFacade.instance.SendNotification("refresh_tujian");
 						}
 				}
 		}

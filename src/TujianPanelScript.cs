@@ -109,6 +109,12 @@ public class TujianPanelScript : MonoBehaviour, IPanel
                 fishPages.Add(s, oneFishPageCount);
             }
         }
+        // Trash pages likewise, 20 to a page over every trash label (44 give 20, 20, 4).
+        rubbishPageCount = (ViewConstants.rubbishLabels.Length + oneRubbishPageCount - 1) / oneRubbishPageCount;
+        for (int s = 1; s <= rubbishPageCount; s++)
+        {
+            rubbishPages.Add(s, Math.Min(oneRubbishPageCount, ViewConstants.rubbishLabels.Length - (s - 1) * oneRubbishPageCount));
+        }
         setFishPage();
         MainFacade.instance.SendNotification(NoticeType.TUJIAN_LOADED);
     }
@@ -242,8 +248,7 @@ public class TujianPanelScript : MonoBehaviour, IPanel
     GameObject currentRubbishGrid;
 
     /// <summary>
-    /// Builds the current trash page. Items are named laji_N, and rubbishPages is read here but
-    /// never filled in this class, so the current page key has to exist before this runs.
+    /// Builds the current trash page. Items are named laji_N; getUserItems sizes rubbishPages.
     /// </summary>
     void setRubbishPage()
     {
@@ -430,15 +435,15 @@ public class TujianPanelScript : MonoBehaviour, IPanel
     }
 
     /// <summary>
-    /// Both paging methods always rebuild the fish page, even in trash mode, and pageCount bounds
-    /// the range.
+    /// Both paging methods rebuild the page of the active mode (its button is the disabled one), and
+    /// pageCount bounds the range.
     /// </summary>
     public void upTujian()
     {
         if (currentPage - 1 > 0)
         {
             currentPage--;
-            setFishPage();
+            if (fishBtn.isEnabled) setRubbishPage(); else setFishPage();
             AudioSource audio = NGUITools.PlaySound(Resources.Load("sounds/book", typeof(AudioClip)) as AudioClip);
             audio.volume = GameMain.soundVol;
         }
@@ -449,7 +454,7 @@ public class TujianPanelScript : MonoBehaviour, IPanel
         if (currentPage + 1 <= pageCount)
         {
             currentPage++;
-            setFishPage();
+            if (fishBtn.isEnabled) setRubbishPage(); else setFishPage();
             AudioSource audio = NGUITools.PlaySound(Resources.Load("sounds/book", typeof(AudioClip)) as AudioClip);
             audio.volume = GameMain.soundVol;
         }

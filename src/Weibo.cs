@@ -54,7 +54,7 @@ public class Weibo : MonoBehaviour
 
     public const string WRITE_WEIBO = "https://api.weibo.com/2/statuses/update.json";
 
-    public const string WRITE_WEIBO_IMG = "https://upload.api.weibo.com/2/statuses/upload.json";
+    public static string WRITE_WEIBO_IMG = "https://upload.api.weibo.com/2/statuses/upload.json";
 
 
     /**

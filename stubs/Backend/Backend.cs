@@ -1,5 +1,5 @@
 // Stand-in for the games' servers (not those servers): an HttpListener on 127.0.0.1 with a small
-// route table. Each game's paths live in their own file (CarRoutes.cs) and keep their state in
+// route table. Each game's paths live in their own file (CarRoutes.cs, BubbleRoutes.cs) and keep their state in
 // memory; answers are computed from the request. Run: dotnet run --project stubs/Backend -- 5000
 using System;
 using System.Collections.Generic;
@@ -31,6 +31,8 @@ namespace GameBackend
         public string Url { get; private set; }
         /// <summary>The car game's state (users, stats lines).</summary>
         public CarRoutes Car { get; private set; }
+        /// <summary>The bubble game's state (users, codes, shares).</summary>
+        public BubbleRoutes Bubble { get; private set; }
 
         /// <summary>Adds a path (relative to Url, no leading "/") and its handler.</summary>
         public void Route(string path, Func<Request, string> handler) => routes[path] = handler;
@@ -50,6 +52,7 @@ namespace GameBackend
             }
             var b = new Backend { Url = "http://127.0.0.1:" + port + "/" };
             b.Car = new CarRoutes(b);
+            b.Bubble = new BubbleRoutes(b);
             b.listener.Prefixes.Add(b.Url);
             b.listener.Start();
             new Thread(b.Serve) { IsBackground = true }.Start();

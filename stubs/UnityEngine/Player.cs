@@ -260,7 +260,9 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>SendMessage("OnPlayerDrag", delta), the uGUI begin/drag/end handlers, then Dragged.</summary>
+        /// <summary>SendMessage("OnPlayerDrag", delta), the uGUI begin/drag/end handlers, then Dragged;
+        /// then one finger (Input touches) is down at the start for a frame, moved by delta for a
+        /// frame, and lifted.</summary>
         public static bool Drag(string path, Vector2 delta)
         {
             var go = GameObject.Find(path);
@@ -277,6 +279,11 @@ namespace UnityEngine
             ev.dragging = false;
             Each<IPointerUpHandler>(go, h => h.OnPointerUp(ev));
             try { Dragged?.Invoke(go, delta); } catch (Exception e) { Engine.LogException(e); }
+            Input.SetTouches(new Touch { position = begin.position, phase = TouchPhase.Began });
+            Frame();
+            Input.SetTouches(new Touch { position = ev.position, deltaPosition = delta, phase = TouchPhase.Moved });
+            Frame();
+            Input.SetTouches();
             return true;
         }
 

@@ -165,7 +165,8 @@ namespace UnityEngine
         /// <summary>"path:Component.method" (path relative to the holder) as a call. A method that takes
         /// more, or other, than the clicked object names its arguments: "path:Component.method(a,b)",
         /// each a path relative to the holder, passed as that object or its component of the
-        /// parameter's type.</summary>
+        /// parameter's type, or for a number parameter the number itself (the inspector's static
+        /// argument).</summary>
         static PrefabCall ResolveCall(string spec, GameObject holder)
         {
             string[] argPaths = null;
@@ -185,7 +186,8 @@ namespace UnityEngine
                     if (mi.Name == methodName && (argPaths == null ? mi.GetParameters().Length <= 1 : mi.GetParameters().Length == argPaths.Length) && !mi.IsGenericMethodDefinition)
                         if (m == null || mi.GetParameters().Length == 0 || mi.GetParameters()[0].ParameterType == typeof(GameObject)) m = mi;
             if (m == null) { Debug.LogWarning("Prefab event " + spec + ": no method " + methodName); return null; }
-            object[] args = argPaths?.Select((a, i) => { GameObject g = Resolve(a.Trim(), holder); Type pt = m.GetParameters()[i].ParameterType; return pt == typeof(GameObject) ? g : (object)g?.GetComponent(pt); }).ToArray();
+            object[] args = argPaths?.Select((a, i) => { Type pt = m.GetParameters()[i].ParameterType; if (pt.IsPrimitive) return System.Convert.ChangeType(a.Trim(), pt, System.Globalization.CultureInfo.InvariantCulture);
+                GameObject g = Resolve(a.Trim(), holder); return pt == typeof(GameObject) ? g : (object)g?.GetComponent(pt); }).ToArray();
             return new PrefabCall { target = comp, holder = holder, method = m, args = args };
         }
 

@@ -6,7 +6,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
 
-/// <summary>A clickable object: runs onClick on the OnClick message while enabled.</summary>
+/// <summary>A clickable object: runs onClick on the OnClick message while enabled (a collider on it, as
+/// NGUI's raycast needs, must be enabled too).</summary>
 public class UIButton : MonoBehaviour, IShown
 {
     public static UIButton current;
@@ -17,7 +18,7 @@ public class UIButton : MonoBehaviour, IShown
 
     public bool isEnabled
     {
-        get { return enabled && mIsEnabled; }
+        get { Collider col = GetComponent<Collider>(); return enabled && mIsEnabled && (col == null || col.enabled); }
         set { mIsEnabled = value; }
     }
 

@@ -180,33 +180,16 @@ namespace PureMVC.Patterns
     }
 
     /// <summary>A command: a new one is created for each notification it is registered for.</summary>
-    public class SimpleCommand : ICommand, INotifier
+    public class SimpleCommand : ICommand
     {
-        private static IFacade TheFacade { get { return PureMVC.Patterns.Facade.Instance; } }
-
         public virtual void Execute(INotification notification) { }
-
-        public void SendNotification(string notificationName)
-        {
-            TheFacade.SendNotification(notificationName);
-        }
-
-        public void SendNotification(string notificationName, object body)
-        {
-            TheFacade.SendNotification(notificationName, body);
-        }
-
-        public void SendNotification(string notificationName, object body, string type)
-        {
-            TheFacade.SendNotification(notificationName, body, type);
-        }
     }
 
     /// <summary>
     /// Base of a view mediator. A subclass sets <c>m_mediatorName</c> and <c>m_viewComponent</c>;
     /// by default it lists no interests and ignores notifications.
     /// </summary>
-    public class Mediator : IMediator, INotifier
+    public class Mediator : IMediator
     {
         private const string NAME = "Mediator";
 
@@ -220,8 +203,6 @@ namespace PureMVC.Patterns
             m_mediatorName = mediatorName ?? NAME;
             m_viewComponent = viewComponent;
         }
-
-        private static IFacade TheFacade { get { return PureMVC.Patterns.Facade.Instance; } }
 
         public string MediatorName { get { return m_mediatorName; } }
 
@@ -241,25 +222,10 @@ namespace PureMVC.Patterns
         public virtual void OnRegister() { }
 
         public virtual void OnRemove() { }
-
-        public void SendNotification(string notificationName)
-        {
-            TheFacade.SendNotification(notificationName);
-        }
-
-        public void SendNotification(string notificationName, object body)
-        {
-            TheFacade.SendNotification(notificationName, body);
-        }
-
-        public void SendNotification(string notificationName, object body, string type)
-        {
-            TheFacade.SendNotification(notificationName, body, type);
-        }
     }
 
     /// <summary>Base of a named data holder kept by the model.</summary>
-    public class Proxy : IProxy, INotifier
+    public class Proxy : IProxy
     {
         private const string NAME = "Proxy";
 
@@ -274,8 +240,6 @@ namespace PureMVC.Patterns
             m_data = data;
         }
 
-        private static IFacade TheFacade { get { return PureMVC.Patterns.Facade.Instance; } }
-
         public string ProxyName { get { return m_proxyName; } }
 
         public object Data
@@ -287,20 +251,5 @@ namespace PureMVC.Patterns
         public virtual void OnRegister() { }
 
         public virtual void OnRemove() { }
-
-        public void SendNotification(string notificationName)
-        {
-            TheFacade.SendNotification(notificationName);
-        }
-
-        public void SendNotification(string notificationName, object body)
-        {
-            TheFacade.SendNotification(notificationName, body);
-        }
-
-        public void SendNotification(string notificationName, object body, string type)
-        {
-            TheFacade.SendNotification(notificationName, body, type);
-        }
     }
 }
