@@ -212,11 +212,12 @@ public class DailySignInPanelScript : MonoBehaviour
 	{
 		MainFacade.instance.SendNotification("connection_panel", false);
 		JSONNode jSONNode = JSON.Parse(json);
-		user = EncapsulateUser.encapsulation(jSONNode);
+		user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).user = EncapsulateUser.encapsulation(jSONNode);
 		hailuoNum.text = user.tickets.ToString();
 		MainFacade.instance.SendNotification("consume");
 		SignItem signItem = dicSignItems[currentDailyReward.reward_date];
 		effectSignItem = signItem;
+		_dailyReward = currentDailyReward;
 		AllSignRecord record = EncapsulateDailyReward.retrieveAllSignRecord(jSONNode["allSignRecord"]);
 		allSignStateChange(record);
 		DailySignRecord record2 = EncapsulateDailyReward.retrieveDailySignRecord(jSONNode["dailySignRecord"]);
@@ -273,11 +274,12 @@ public class DailySignInPanelScript : MonoBehaviour
 	{
 		MainFacade.instance.SendNotification("connection_panel", false);
 		JSONNode jSONNode = JSON.Parse(json);
-		user = EncapsulateUser.encapsulation(jSONNode);
+		user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).user = EncapsulateUser.encapsulation(jSONNode);
 		MainFacade.instance.SendNotification("consume");
 		hailuoNum.text = user.tickets.ToString();
 		SignItem signItem = dicSignItems[chooseFillreward.reward_date];
 		effectSignItem = signItem;
+		_dailyReward = chooseFillreward;
 		AllSignRecord record = EncapsulateDailyReward.retrieveAllSignRecord(jSONNode["allSignRecord"]);
 		allSignStateChange(record);
 		DailySignRecord record2 = EncapsulateDailyReward.retrieveDailySignRecord(jSONNode["dailySignRecord"]);
@@ -329,7 +331,7 @@ public class DailySignInPanelScript : MonoBehaviour
 		MainFacade.instance.SendNotification("connection_panel", false);
 		JSONNode jSONNode = JSON.Parse(json);
 		AllSignRecord record = EncapsulateDailyReward.retrieveAllSignRecord(jSONNode["allSignRecord"]);
-		user = EncapsulateUser.encapsulation(jSONNode);
+		user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).user = EncapsulateUser.encapsulation(jSONNode);
 		MainFacade.instance.SendNotification("consume");
 		hailuoNum.text = user.tickets.ToString();
 		EncapsulateUserItems.init(jSONNode);

@@ -52,7 +52,7 @@ public class InputCodePanelScript : MonoBehaviour
         // User items and the user are rebuilt from the reply before "consume" is sent, so
         // listeners read the new values.
         EncapsulateUserItems.init(resultNode);
-        user = EncapsulateUser.encapsulation(resultNode);
+        user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).user = EncapsulateUser.encapsulation(resultNode);
         MainFacade.instance.SendNotification("consume");
         // The four fields are parallel comma lists; entry i of each belongs to the same item, so
         // each list must have at least as many entries as item_type or indexing throws.

@@ -76,6 +76,21 @@ public class RankListScript : MonoBehaviour
 	{
 		user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).user;	
 		mineList();
+		delayScoresList();
+	}
+
+	/// <summary>
+	/// Asks the server for currentPage of the list; rankInfo fills it. The distance tab asks for the
+	/// same list, as the game keeps no distance.
+	/// </summary>
+	private void delayScoresList()
+	{
+		HttpResponse.sendByJava(RemoteType.GET_RANK, rankInfo, "userId=" + user.user_id, "page=" + currentPage);
+	}
+
+	private void delayDistanceList()
+	{
+		delayScoresList();
 	}
 
 	/// <summary>

@@ -29,6 +29,7 @@ namespace UnityEngine
         {
             try
             {
+                Engine.FlushDestroyQueue();  // what a command destroyed goes before this frame, as after Unity's input frame
                 Time.Advance();
                 Input.NextFrame();
                 var behaviours = Engine.ActiveBehaviours();
