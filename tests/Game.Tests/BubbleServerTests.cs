@@ -1,0 +1,109 @@
+using GameBackend;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Bubble game jobs that talk to the server (B6 login reward, B18 codes, B19 sign-in, B22 quick
+/// game, connection break) in the player against the backend stand-in.</summary>
+public class BubbleServerTests
+{
+    const string Map = "wait 5; tap Weicome/main/buttons/play; wait 3; ";
+
+    static string Prefs(string userId, int stage, string items = "{}", string levels = "{}", int diamonds = 0)
+    {
+        string prefs = PlayerRun.NewPrefs();
+        File.WriteAllText(prefs, "{\"isNewPlayer\": 1, \"strength\": 100, \"playerStage\": \"{\\\"stage\\\":" + stage + "}\", \"user\": \"{\\\"user_id\\\":\\\"" + userId
+            + "\\\",\\\"diamonds\\\":" + diamonds + "}\", \"userItems\": " + System.Text.Json.JsonSerializer.Serialize(items) + ", \"gameLevels\": " + System.Text.Json.JsonSerializer.Serialize(levels) + "}");
+        return prefs;
+    }
+
+    static string Day(int back) => DateTime.Today.AddDays(-back).ToString("dd");
+
+    [Fact]
+    public void B19_SignTodayMakeUpTwoDaysAndClaimTheThreeDayReward()
+    {
+        using var b = Backend.Start();
+        b.Bubble.User("s1").Diamonds = 100;
+        string run = PlayerRun.Run("bubble", Map + "tap MainButtons/signIn; wait 2; tap DailySignInPanel/board0/sign; wait 3; "
+            + "tap Main Camera/OutPanel/confirm; tap DailySignInPanel/days/grid/" + Day(1) + "; wait 1; tap DailySignInPanel/board1/fill; wait 3; "
+            + "tap Main Camera/OutPanel/confirm; tap DailySignInPanel/days/grid/" + Day(2) + "; wait 1; tap DailySignInPanel/board1/fill; wait 3; "
+            + "tap DailySignInPanel/allSign/0; wait 1; tap DailySignInPanel/board2/get; wait 2; show DailySignInPanel", Prefs("s1", 1), b.Url);
+        var p = b.Bubble.Users["s1"];
+        Assert.Equal(3, p.Signed.Count);
+        Assert.Contains(0, p.AllSignTaken);
+        Assert.Contains("0 sprite:u_btnMain_disabled [button disabled]\n      info \"Claimed\"", run.Replace("\r", ""));
+        Assert.Contains(Day(1) + " [button disabled]\n        state sprite:u_btnGreen_default", run.Replace("\r", ""));
+        Assert.Contains("num \"" + p.Tickets + "\"", run);
+        Assert.True(p.Tickets >= 50);
+    }
+
+    [Fact]
+    public void B6_LoginRewardCreditsFiftyDiamondsOnceADay()
+    {
+        using var b = Backend.Start();
+        string run = PlayerRun.Run("bubble", Map + "tap MainMap/ship/loginReward; wait 2; show Main Camera/OutPanel; show Pearls", Prefs("l1", 1), b.Url);
+        Assert.Contains("info \"You got 50 diamonds\"", run);
+        Assert.Contains("num \"50\"", run);
+        Assert.Equal(50, b.Bubble.Users["l1"].Diamonds);
+    }
+
+    [Fact]
+    public void B18_BuyACodeSeeItInMyCodesRedeemIt_AWrongCodeIsRefused()
+    {
+        using var b = Backend.Start();
+        b.Bubble.User("c1").Diamonds = 10;
+        string items = "{\"f1\":{\"item_style\":\"f1\",\"item_type\":1,\"num\":2,\"item_level\":1}}";
+        string run = PlayerRun.Run("bubble", Map + "tap MainButtons/tujian; wait 2; tap TujianPanel/fish/grid(Clone)/row(Clone)1/0001; wait 1; "
+            + "tap TujianInfo/bookBtns/code; wait 1; tap CreateCodePanel/info/buy; wait 2; tap Main Camera/OutPanel/confirm; tap CreateCodePanel/close; "
+            + "tap TujianPanel/close; wait 1; tap MainButtons/fishCode; wait 2; show FishCodePanel", Prefs("c1", 3, items, "{}", 10), b.Url);
+        string code = Assert.Single(b.Bubble.Codes.Keys);
+        Assert.Contains("code \"" + code + "\"", run);
+        Assert.Equal(0, b.Bubble.Users["c1"].Diamonds);
+
+        run = PlayerRun.Run("bubble", Map + "tap MainButtons/package; wait 1; tap ChooseProp/code; wait 1; type InputCodePanel/info/input WRONG; "
+            + "tap InputCodePanel/info/get; wait 2; show Main Camera/OutPanel; tap Main Camera/OutPanel/confirm; type InputCodePanel/info/input " + code
+            + "; tap InputCodePanel/info/get; wait 2; tap InputCodePanel/bottlePanel/bottle; wait 1; show GetFishPanel", Prefs("r1", 3), b.Url);
+        Assert.Contains("info \"This code is wrong or already used.\"", run);
+        Assert.Contains("fish sprite:f1", run);
+        Assert.True(b.Bubble.Codes[code].used);
+        Assert.Equal(1, b.Bubble.Users["r1"].Items["f1"].num);
+    }
+
+    [Fact]
+    public void B22_QuickGameSpendsStrengthAndOpensTheTreasureBox()
+    {
+        using var b = Backend.Start();
+        string levels = "{\"1\":{\"level_no\":1,\"level_state\":2,\"level_evaluation\":3}}";
+        string run = PlayerRun.Run("bubble", Map + "tap MainMap/levels/view/scroll/level1/btn; wait 2; tap LevelGamePanel/panel/start/btns/quick; wait 2; "
+            + "tap SweepOver/bottle1; wait 4; show GetFishPanel; prefs", Prefs("q1", 1, "{}", levels), b.Url);
+        Assert.Contains("fish sprite:f1", run);
+        Assert.Contains("fishs1=1", run);
+        Assert.Equal(90, b.Bubble.Users["q1"].Strength);
+        Assert.Contains(b.Log, l => l.StartsWith("GET gameLevels/comitLevels.html"));
+    }
+
+    [Fact]
+    public void ConnectionBreakRetryResendsTheFailedRequest()
+    {
+        using var b = Backend.Start();
+        b.Bubble.FailNext = 1;
+        string run = PlayerRun.Run("bubble", Map + "tap MainButtons/signIn; wait 2; show ConnectionBreakPanel; "
+            + "tap ConnectionBreakPanel/retry; wait 2; show DailySignInPanel/board0", Prefs("e1", 1), b.Url);
+        Assert.Contains("retry [button]", run);
+        Assert.Equal(2, b.Log.Count(l => l.StartsWith("GET userDatas/setDailyReward.html")));
+        Assert.Contains("sign [button]", run);
+    }
+
+    [Fact]
+    public void CodePagesHoldThreeRowsEachAndClampAtTheEnds()
+    {
+        var pages = new GameObject("pages").AddComponent<PageCtrlScript>();
+        pages.onePageCount = 3;
+        pages.getPageCount(7);
+        pages.currentPage = 2;
+        Assert.Equal(1, pages.getLength(7));
+        Assert.Equal(7, pages.getIndex(1));
+        pages.currentPage = 3;
+        Assert.False(pages.checkCurrentPage());
+        Assert.Equal(2, pages.currentPage);
+    }
+}
