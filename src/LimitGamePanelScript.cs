@@ -17,6 +17,7 @@ public class LimitGamePanelScript : MonoBehaviour
 
     void startGame()
     {
+        GameData.gameModelLimit = true;
         MainFacade.instance.SendNotification("use_strength", 20);
     }
 

@@ -67,7 +67,7 @@ public class PassLevelStatistic : MonoBehaviour {
 
 	void rewardStrength(int oneTimes){
 		if (oneTimes == 1) {
-			PlayerPrefs.SetInt ("strength", PlayerPrefs.GetInt ("strength") + 10);
+			user.strength += 10;
 			GameMain.countDownCtrl.GetComponent<CountDown>().startTime (null);
 		}		
 	}

@@ -5,8 +5,11 @@ public class RankListCommand : SimpleCommand {
 		public override void Execute (INotification notification)
 		{
 				// Body is a bool: true opens the rank list, false closes it. RankListScript asks for its own data.
+				// Its start (and the nickname panel's) spends strength through use_strength, which only
+				// the Strength panel hears, so that panel opens with it (the map's level view has it open).
 				if((bool)notification.Body) {
 						UILayer.addPanel("prefabs/RankList");
+						UILayer.addPanel("prefabs/Strength");
 				}else {
 						UILayer.removePanel("RankList");
 				}

@@ -132,7 +132,7 @@ public class SettlementScript : MonoBehaviour,IPanel
 		// image is loaded after a fixed 2-second wait.
 		UILayer.addPanel("prefabs/NoClick");
 		path = Application.dataPath + "/Resources/shareImg.png";
-		ShareInfo.img_path = GlobalConstant.PRO_PATH + path;
+		ShareInfo.img_path = path;
 		ScreenCapture.CaptureScreenshot(path);
 		Invoke("getImg", 2);
 	}

@@ -135,7 +135,9 @@ namespace UnityEngine
                     return true;
                 case "type":
                 {
+                    // The path is the first prefix that names an object (names may hold spaces).
                     int sp = rest.IndexOf(' ');
+                    while (sp >= 0 && GameObject.Find(rest.Substring(0, sp)) is null) sp = rest.IndexOf(' ', sp + 1);
                     string path = sp < 0 ? rest : rest.Substring(0, sp), text = sp < 0 ? "" : rest.Substring(sp + 1);
                     if (Type(path, text)) Frames(FramesPerCommand); else output.WriteLine("no object: " + path);
                     return true;
