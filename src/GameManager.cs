@@ -12,9 +12,7 @@ public enum GameState
     GameStateEnding,
     GameStateVictory,
     GameStateResult,
-    GameStateNone,
-    GameStateInvalid,
-    GameStateSelect
+    GameStateNone
 }
 
 public enum GameMode

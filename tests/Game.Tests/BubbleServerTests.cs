@@ -2,8 +2,8 @@ using GameBackend;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Bubble game jobs that talk to the server (B6 login reward, B18 codes, B19 sign-in, B22 quick
-/// game, connection break) in the player against the backend stand-in.</summary>
+/// <summary>Bubble game jobs that talk to the server (B6 login reward, B10 submit and share, B13 rank list,
+/// B18 codes, B19 sign-in, B22 quick game, connection break) in the player against the backend stand-in.</summary>
 public class BubbleServerTests
 {
     const string Map = "wait 5; tap Weicome/main/buttons/play; wait 3; ";
@@ -91,6 +91,38 @@ public class BubbleServerTests
         Assert.Contains("retry [button]", run);
         Assert.Equal(2, b.Log.Count(l => l.StartsWith("GET userDatas/setDailyReward.html")));
         Assert.Contains("sign [button]", run);
+    }
+
+    [Fact]
+    public void B10_SettlementSubmitsTheScoreAndSharesTheResult()
+    {
+        using var b = Backend.Start();
+        string run = PlayerRun.Run("bubble", Map + "tap MainMap/top; wait 1; tap MainMap/ship/endless; wait 3; tap RankList/start; wait 8; tap GamePlay/player/ring/go; "
+            + "wait 8; tap Revice/choose/close; wait 3; tap Settlement/info/submit/ok; wait 1; tap Settlement/info/share; wait 4; show Main Camera/OutPanel", Prefs("t1", 1), b.Url);
+        int score = b.Bubble.Users["t1"].Scores;
+        Assert.True(score > 0);
+        var share = Assert.Single(b.Bubble.Shares);
+        Assert.Contains(score.ToString(), Uri.UnescapeDataString(share.status));
+        Assert.True(share.picBytes > 0);
+        Assert.Contains("info \"分享成功！\"", run);
+    }
+
+    [Fact]
+    public void B13_RankListShowsSubmittedScores_OwnRow_PagesAndTabs()
+    {
+        using var b = Backend.Start();
+        using var http = new HttpClient();
+        for (int i = 1; i <= 12; i++)
+            http.GetStringAsync(b.Url + "userDatas/comitScores.html?userId=p" + i + "&scores=" + 100 * i).Wait();
+        b.Bubble.User("p12").Nickname = "Ann";
+        string run = PlayerRun.Run("bubble", "wait 5; tap Weicome/main/buttons/rank; wait 2; show RankList; tap RankList/pages/right; wait 2; "
+            + "show RankList/list; tap RankList/tabs/distance; wait 2; show RankList/tabs", Prefs("p3", 1), b.Url).Replace("\r", "");
+        Assert.Contains("000000\n        score \"1200\"\n        name \"Ann\"\n        crown sprite:u_crown_gold", run);
+        Assert.Contains("rank \"4\"\n        score \"900\"", run);
+        Assert.Contains("mine\n    rank \"0\"\n    name\n    once", run);
+        Assert.Contains("000001\n      score \"100\"", run);
+        Assert.Contains("tabs\n  score [button]\n  distance [button disabled]", run);
+        Assert.Equal(3, b.Log.Count(l => l.StartsWith("GET userDatas/getRank.html")));
     }
 
     [Fact]
