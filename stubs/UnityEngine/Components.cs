@@ -10,8 +10,6 @@ namespace UnityEngine
     /// <summary>A component with visible state: the text it adds to its object's line in "show".</summary>
     public interface IShown { string Shown(); }
 
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-
     public class Camera : Behaviour
     {
         static readonly List<Camera> enabledCameras = new List<Camera>();
@@ -19,17 +17,10 @@ namespace UnityEngine
         public float orthographicSize { get; set; } = 1f;
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
         public Color backgroundColor { get; set; } = Color.black;
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Depth;
-        public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
         public float aspect => (float)pixelWidth / pixelHeight;
         public int pixelWidth => Screen.width;
         public int pixelHeight => Screen.height;
-        public Rect pixelRect => new Rect(0, 0, pixelWidth, pixelHeight);
-        public RenderTexture targetTexture { get; set; }
 
         /// <summary>The enabled camera on an active object tagged MainCamera.</summary>
         public static Camera main
@@ -41,8 +32,6 @@ namespace UnityEngine
             }
         }
         public static Camera current => main;
-        public static Camera[] allCameras => enabledCameras.FindAll(c => Alive(c) && c.isActiveAndEnabled).ToArray();
-        public static int allCamerasCount => allCameras.Length;
 
         void OnEnable() { if (!enabledCameras.Contains(this)) enabledCameras.Add(this); }
         void OnDisable() => enabledCameras.Remove(this);
@@ -80,7 +69,6 @@ namespace UnityEngine
             return new Ray(transform.position, far - transform.position);
         }
         public Ray ViewportPointToRay(Vector3 vp) => ScreenPointToRay(ViewportToScreenPoint(vp));
-        public void Render() { }
     }
 
     public struct Ray
@@ -89,19 +77,11 @@ namespace UnityEngine
         Vector3 dir;
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; dir = direction.normalized; }
         public Vector3 direction { get => dir; set => dir = value.normalized; }
-        public Vector3 GetPoint(float distance) => origin + dir * distance;
     }
 
     public class RenderTexture : Texture
     {
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
         public static RenderTexture active { get; set; }
-    }
-
-    public class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
     }
 
     public class AudioSource : Behaviour
@@ -110,12 +90,8 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public float time { get; set; }
-        public float spatialBlend { get; set; }
-        public int priority { get; set; } = 128;
-        public bool ignoreListenerPause { get; set; }
         /// <summary>Playing until stopped (a looping clip) or until the clip's length has passed.</summary>
         public bool isPlaying => playing && (loop || Time.time < playEnd);
         bool playing;
@@ -129,13 +105,7 @@ namespace UnityEngine
         public void Play() { playing = true; lastPlayed = clip; playEnd = Time.time + (clip?.length ?? 0f); }
         public void Play(ulong delay) => Play();
         public void PlayDelayed(float delay) { playing = true; lastPlayed = clip; playEnd = Time.time + delay + (clip?.length ?? 0f); }
-        public void PlayOneShot(AudioClip c) { lastPlayed = c; }
-        public void PlayOneShot(AudioClip c, float volumeScale) { lastPlayed = c; }
         public void Stop() => playing = false;
-        public void Pause() => playing = false;
-        public void UnPause() => playing = true;
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
     }
 
     public struct AnimatorStateInfo
@@ -155,8 +125,6 @@ namespace UnityEngine
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         internal List<(string method, float at)> events = new List<(string, float)>();
         public float speed { get; set; } = 1f;
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public bool applyRootMotion { get; set; }
         public string currentState { get; private set; } = "";
         int stateHash;
         float stateStart;
@@ -184,20 +152,9 @@ namespace UnityEngine
         public void Play(string stateName, int layer, float normalizedTime) { currentState = stateName; stateHash = StringToHash(stateName); stateStart = Time.time; }
         public void Play(int stateNameHash) => Play(stateNameHash, -1, 0f);
         public void Play(int stateNameHash, int layer, float normalizedTime = 0f) { stateHash = stateNameHash; stateStart = Time.time; }
-        public void CrossFade(string stateName, float transitionDuration) => Play(stateName);
-        public void SetTrigger(string name) => parameters[name] = true;
-        public void ResetTrigger(string name) => parameters.Remove(name);
-        public void SetBool(string name, bool value) => parameters[name] = value;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
-        public void SetInteger(string name, int value) => parameters[name] = value;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
-        public void SetFloat(string name, float value) => parameters[name] = value;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { hash = stateHash, time = Time.time - stateStart };
         public static int StringToHash(string name) { unchecked { int h = 23; foreach (char c in name ?? "") h = h * 31 + c; return h; } }
     }
-
-    public class RuntimeAnimatorController : Object { }
 
     public class ParticleSystem : Component
     {
@@ -215,9 +172,6 @@ namespace UnityEngine
         {
             internal ParticleSystem ps;
             public float duration { get => ps.duration; set => ps.duration = value; }
-            public bool loop { get => ps.loop; set => ps.loop = value; }
-            public float startLifetimeMultiplier { get => ps.startLifetime; set => ps.startLifetime = value; }
-            public float simulationSpeed { get => ps.simulationSpeed; set => ps.simulationSpeed = value; }
         }
 
         public float startLifetime { get; set; } = 5f;
@@ -235,18 +189,11 @@ namespace UnityEngine
 
         void Awake() { if (playOnAwake) Play(); }
         public bool isPlaying => playing && (loop || Time.time - started < duration);
-        public bool isStopped => !isPlaying;
-        public bool isPaused => false;
         public bool IsAlive() => isPlaying || particleCount > 0;
-        public bool IsAlive(bool withChildren) => IsAlive();
         public int particleCount { get { Age(); return live.Count; } }
         public void Play() { playing = true; started = Time.time; }
         public void Play(bool withChildren) => Play();
         public void Stop() { playing = false; }
-        public void Stop(bool withChildren) => Stop();
-        public void Pause() { playing = false; }
-        public void Clear() => live.Clear();
-        public void Simulate(float t) { }
         public void Emit(int count)
         {
             Age();
@@ -265,7 +212,6 @@ namespace UnityEngine
             live = new List<Particle>();
             for (int i = 0; i < size && i < particles.Length; i++) live.Add(particles[i]);
         }
-        public void SetParticles(Particle[] particles) => SetParticles(particles, particles.Length);
         float aged;
         /// <summary>Ages the live particles up to now (moves them by their velocity).</summary>
         void Age()
@@ -282,45 +228,22 @@ namespace UnityEngine
     {
         bool on = true;
         public bool enabled { get => on; set => on = value; }
-        public bool isVisible => on && !(go is null) && go.activeInHierarchy;
-        public Material material { get => mat ?? (mat = new Material((Shader)null) { name = name }); set => mat = value; }
-        public Material sharedMaterial { get => material; set => mat = value; }
-        public Material[] materials { get => new[] { material }; set => mat = value != null && value.Length > 0 ? value[0] : null; }
-        public Material[] sharedMaterials { get => materials; set => materials = value; }
-        public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public int sortingLayerID { get; set; }
-        public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
-        Material mat;
     }
-    public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { }
-    public class LineRenderer : Renderer { }
-    public class TrailRenderer : Renderer { public float time { get; set; } = 5f; public void Clear() { } }
-    public class ParticleSystemRenderer : Renderer { }
 
     public class SpriteRenderer : Renderer, IShown
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
         public string Shown() => sprite == null ? null : "sprite:" + sprite.name;
     }
 
-    public class MeshFilter : Component { }
-
     public enum TextAnchor { UpperLeft = 0, UpperCenter = 1, UpperRight = 2, MiddleLeft = 3, MiddleCenter = 4, MiddleRight = 5, LowerLeft = 6, LowerCenter = 7, LowerRight = 8 }
-    public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
 
     /// <summary>3D text: shows its text.</summary>
     public class TextMesh : Component, IShown
     {
         public string text { get; set; } = "";
         public Color color { get; set; } = Color.white;
-        public int fontSize { get; set; }
-        public float characterSize { get; set; } = 1f;
-        public FontStyle fontStyle { get; set; }
         public TextAnchor anchor { get; set; }
         public Font font { get; set; }
         public string Shown() => string.IsNullOrEmpty(text) ? null : "\"" + text + "\"";
@@ -331,7 +254,5 @@ namespace UnityEngine
     {
         public LightType type { get; set; } = LightType.Point;
         public Color color { get; set; } = Color.white;
-        public float intensity { get; set; } = 1f;
-        public float range { get; set; } = 10f;
     }
 }

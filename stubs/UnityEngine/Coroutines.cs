@@ -14,12 +14,6 @@ namespace UnityEngine
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float until;
-        public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting => Time.realtimeSinceStartup < until;
-    }
     /// <summary>Real-world work (an HTTP request): a coroutine yielding it resumes at the next frame,
     /// the frame loop blocking until Block() returns, so runs do not depend on network timing.</summary>
     public interface IBlockingYield { bool isDone { get; } void Block(); }
@@ -33,18 +27,6 @@ namespace UnityEngine
         public object Current => null;
         public bool MoveNext() => keepWaiting;
         public virtual void Reset() { }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => !predicate();
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
     }
 
     /// <summary>A running coroutine. Yielding it from another coroutine waits until it ends.</summary>
@@ -181,8 +163,6 @@ namespace UnityEngine
         }
         internal static void CancelInvokes(MonoBehaviour owner, string name) =>
             invokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && (name == null || i.name == name));
-        internal static bool IsInvoking(MonoBehaviour owner, string name) =>
-            invokes.Exists(i => ReferenceEquals(i.owner, owner) && (name == null || i.name == name));
 
         /// <summary>Calls the invokes that are due; a repeating one catches up (several calls in a frame
         /// when its rate is shorter than the frame step).</summary>
@@ -222,7 +202,5 @@ namespace UnityEngine
                 try { t.act(); } catch (Exception ex) { Engine.LogException(ex); }
             }
         }
-
-        internal static void Reset() { running.Clear(); invokes.Clear(); timers.Clear(); }
     }
 }

@@ -36,7 +36,6 @@ namespace UnityEngine
         public int layer { get; set; }
         public string tag { get => tagName; set => tagName = value ?? "Untagged"; }
         public bool CompareTag(string t) => tagName == t;
-        public bool isStatic { get; set; }
 
         public bool activeSelf => activeFlag;
         public bool activeInHierarchy
@@ -79,10 +78,7 @@ namespace UnityEngine
         public T GetComponent<T>() { foreach (var c in components) if (c is T t && !c.destroyed) return t; return default(T); }
         public Component GetComponent(Type type) { foreach (var c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c; return null; }
         public Component GetComponent(string type) { foreach (var c in components) if (c.GetType().Name == type && !c.destroyed) return c; return null; }
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>() { var l = new List<T>(); foreach (var c in components) if (c is T t && !c.destroyed) l.Add(t); return l.ToArray(); }
-        public Component[] GetComponents(Type type) { var l = new List<Component>(); foreach (var c in components) if (type.IsInstanceOfType(c) && !c.destroyed) l.Add(c); return l.ToArray(); }
-        public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
 
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive)
@@ -90,42 +86,11 @@ namespace UnityEngine
             foreach (var go in Subtree(includeInactive)) { var c = go.GetComponent<T>(); if (c != null) return c; }
             return default(T);
         }
-        public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
-        public Component GetComponentInChildren(Type type, bool includeInactive)
-        {
-            foreach (var go in Subtree(includeInactive)) { var c = go.GetComponent(type); if (!(c is null)) return c; }
-            return null;
-        }
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             var l = new List<T>();
             foreach (var go in Subtree(includeInactive)) l.AddRange(go.GetComponents<T>());
-            return l.ToArray();
-        }
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { result.Clear(); result.AddRange(GetComponentsInChildren<T>(includeInactive)); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            var l = new List<Component>();
-            foreach (var go in Subtree(includeInactive)) l.AddRange(go.GetComponents(type));
-            return l.ToArray();
-        }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = tf; !(t is null); t = t.parentTf)
-                if (t.go.activeInHierarchy || t.go == this) { var c = t.go.GetComponent<T>(); if (c != null) return c; }
-            return default(T);
-        }
-        public Component GetComponentInParent(Type type)
-        {
-            for (Transform t = tf; !(t is null); t = t.parentTf) { var c = t.go.GetComponent(type); if (!(c is null)) return c; }
-            return null;
-        }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var l = new List<T>();
-            for (Transform t = tf; !(t is null); t = t.parentTf)
-                if (includeInactive || t.go.activeInHierarchy) l.AddRange(t.go.GetComponents<T>());
             return l.ToArray();
         }
 
@@ -151,17 +116,6 @@ namespace UnityEngine
             if (!any && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-        public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string methodName, object parameter) => BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            foreach (var go in Subtree(false)) go.SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-        }
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            for (Transform t = tf; !(t is null); t = t.parentTf) t.go.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-        }
 
         // ---- finding in the scene ----
         /// <summary>An active object by name, or by a "a/b" path (a leading "/" anchors it at a root).</summary>
@@ -184,20 +138,6 @@ namespace UnityEngine
                 t = t.parentTf;
             }
             return !anchored || t is null;
-        }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (var root in Engine.roots.ToArray())
-                foreach (var go in root.Subtree(false)) if (go.tagName == tag) return go;
-            return null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var l = new List<GameObject>();
-            foreach (var root in Engine.roots.ToArray())
-                foreach (var go in root.Subtree(false)) if (go.tagName == tag) l.Add(go);
-            return l.ToArray();
         }
     }
 }

@@ -160,13 +160,8 @@ namespace UnityEngine.AI
         public float speed { get => speedValue; set => speedValue = value; }
         public float angularSpeed { get => angularSpeedValue; set => angularSpeedValue = value; }
         public float acceleration { get => accelerationValue; set => accelerationValue = value; }
-        public float stoppingDistance { get => stopping; set => stopping = value; }
-        public bool updateRotation { get => updateRot; set => updateRot = value; }
-        public bool isStopped { get => stopped; set => stopped = value; }
         public Vector3 velocity { get => vel; set => vel = value; }
         public Vector3 destination { get => pathSet ? dest : transform.position; set => SetDestination(value); }
-        public bool hasPath => pathSet;
-        public bool pathPending => false;
         public bool isOnNavMesh => isActiveAndEnabled && NavMesh.OnMap(transform.position);
         /// <summary>The X/Z distance left to the end of the path; 0 without a path.</summary>
         public float remainingDistance
@@ -192,14 +187,6 @@ namespace UnityEngine.AI
         }
 
         public void ResetPath() { pathSet = false; currentSpeed = 0; vel = Vector3.zero; }
-
-        /// <summary>Puts the agent there at once, dropping its path.</summary>
-        public bool Warp(Vector3 newPosition)
-        {
-            transform.position = newPosition;
-            ResetPath();
-            return NavMesh.OnMap(newPosition);
-        }
 
         void OnDisable() { ResetPath(); }
 

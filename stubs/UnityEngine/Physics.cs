@@ -75,10 +75,6 @@ namespace UnityEngine
                 default: vel += force / massValue * dt; break;
             }
         }
-
-        /// <summary>Moves the body's object there at once.</summary>
-        public void MovePosition(Vector3 p) { transform.position = p; }
-        public void MoveRotation(Quaternion r) { transform.rotation = r; }
     }
 
     public class Collider : Component
@@ -105,18 +101,6 @@ namespace UnityEngine
                 }
                 return null;
             }
-        }
-        /// <summary>The world axis-aligned box around the shape.</summary>
-        public Bounds bounds { get { var s = Shape(); return new Bounds((s.min + s.max) * 0.5f, s.max - s.min); } }
-
-        /// <summary>The nearest point of the shape to p (p itself when inside).</summary>
-        public Vector3 ClosestPoint(Vector3 p)
-        {
-            var s = Shape();
-            if (s.box) return Geo.Clamp(p, s.min, s.max);
-            Vector3 q = Geo.ClosestOnSegment(s.a, s.b, p);
-            Vector3 d = p - q;
-            return d.magnitude <= s.r ? p : q + d.normalized * s.r;
         }
 
         internal virtual Shape Shape() { var p = transform.position; return Geo.Sphere(p, 0f); }
@@ -201,8 +185,6 @@ namespace UnityEngine
         public GameObject gameObject => !(rigidbody is null) ? rigidbody.gameObject : collider?.gameObject;
         public Transform transform => gameObject?.transform;
         public ContactPoint[] contacts { get; internal set; } = new ContactPoint[0];
-        public int contactCount => contacts.Length;
-        public ContactPoint GetContact(int index) => contacts[index];
         /// <summary>The other body's velocity minus this one's.</summary>
         public Vector3 relativeVelocity { get; internal set; }
     }
@@ -223,8 +205,6 @@ namespace UnityEngine
             long key = PhysicsWorld.Key(collider1, collider2);
             if (ignore) PhysicsWorld.ignored.Add(key); else PhysicsWorld.ignored.Remove(key);
         }
-        public static bool GetIgnoreCollision(Collider collider1, Collider collider2) =>
-            !(collider1 is null) && !(collider2 is null) && PhysicsWorld.ignored.Contains(PhysicsWorld.Key(collider1, collider2));
     }
 
     // ---- shapes and geometry ----

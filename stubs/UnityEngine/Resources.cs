@@ -11,10 +11,7 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; } = true;
         public float progress => isDone ? 1f : 0f;
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
 #pragma warning disable CS0067
-        public event Action<AsyncOperation> completed;
 #pragma warning restore CS0067
     }
 
@@ -47,43 +44,25 @@ namespace UnityEngine
     {
         public int width { get; set; } = 4;
         public int height { get; set; } = 4;
-        public FilterMode filterMode { get; set; }
-        public TextureWrapMode wrapMode { get; set; }
     }
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
-    public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 
     public class Texture2D : Texture
     {
         public Texture2D() { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
-        public void SetPixel(int x, int y, Color c) { }
-        public Color GetPixel(int x, int y) => Color.clear;
-        public void Apply() { }
         public bool LoadImage(byte[] data) => data != null && data.Length > 0;
-        public void ReadPixels(Rect source, int destX, int destY) { }
         /// <summary>A blank (transparent) PNG of this size.</summary>
         public byte[] EncodeToPNG() => Png.Blank(Math.Max(1, width), Math.Max(1, height));
-        public byte[] EncodeToJPG() => EncodeToPNG();
     }
 
     public class Sprite : Object
     {
         public Texture2D texture { get; set; } = new Texture2D();
-        public Rect rect { get; set; } = new Rect(0, 0, 4, 4);
-        public Vector2 pivot { get; set; }
-        public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width, rect.height, 0));
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture?.name };
     }
 
     public class AudioClip : Object
     {
         public float length { get; set; } = 1f;
-        public int samples => 44100;
-        public int channels => 2;
-        public int frequency => 44100;
     }
 
     public class Shader : Object
@@ -94,28 +73,14 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly HashSet<string> keywords = new HashSet<string>();
-        readonly Dictionary<string, object> props = new Dictionary<string, object>();
         public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; }
         public Shader shader { get; set; }
         public Color color { get; set; } = Color.white;
-        public Texture mainTexture { get; set; }
-        public int renderQueue { get; set; }
         public void EnableKeyword(string keyword) => keywords.Add(keyword);
-        public void DisableKeyword(string keyword) => keywords.Remove(keyword);
-        public bool IsKeywordEnabled(string keyword) => keywords.Contains(keyword);
-        public void SetFloat(string name, float value) => props[name] = value;
-        public float GetFloat(string name) => props.TryGetValue(name, out var v) && v is float f ? f : 0f;
-        public void SetColor(string name, Color value) => props[name] = value;
-        public Color GetColor(string name) => props.TryGetValue(name, out var v) && v is Color c ? c : Color.white;
-        public void SetTexture(string name, Texture value) => props[name] = value;
-        public Texture GetTexture(string name) => props.TryGetValue(name, out var v) ? v as Texture : null;
-        public bool HasProperty(string name) => true;
     }
 
     public class Font : Object
     {
-        public Material material { get; set; }
     }
 
     public static class Resources
@@ -150,7 +115,6 @@ namespace UnityEngine
         public static ResourceRequest LoadAsync<T>(string path) where T : Object => LoadAsync(path, typeof(T));
         public static ResourceRequest LoadAsync(string path, Type type) => new ResourceRequest { loaded = Load(path, type), isDone = true };
 
-        public static T[] LoadAll<T>(string path) where T : Object => new T[0];
         public static void UnloadAsset(Object assetToUnload) { }
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
 

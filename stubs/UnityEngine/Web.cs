@@ -15,13 +15,9 @@ namespace UnityEngine
     {
         readonly List<(string name, byte[] data, string fileName, string mime)> fields = new List<(string, byte[], string, string)>();
         public void AddField(string fieldName, string value) => fields.Add((fieldName, Encoding.UTF8.GetBytes(value ?? ""), null, null));
-        public void AddField(string fieldName, string value, Encoding e) => fields.Add((fieldName, e.GetBytes(value ?? ""), null, null));
-        public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
         public void AddBinaryData(string fieldName, byte[] contents) => AddBinaryData(fieldName, contents, "file.dat", "application/octet-stream");
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName) => AddBinaryData(fieldName, contents, fileName, "application/octet-stream");
         public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType) => fields.Add((fieldName, contents ?? new byte[0], fileName ?? "file.dat", mimeType ?? "application/octet-stream"));
         bool Multipart => fields.Exists(f => f.fileName != null);
-        public Dictionary<string, string> headers => new Dictionary<string, string> { { "Content-Type", Multipart ? "multipart/form-data" : "application/x-www-form-urlencoded" } };
 
         /// <summary>The urlencoded body (as Unity sends a form without files).</summary>
         public byte[] data
@@ -73,8 +69,6 @@ namespace UnityEngine
 
         public WWW(string url) : this(url, (HttpContent)null, null) { }
         public WWW(string url, WWWForm form) : this(url, form.ToContent(), null) { }
-        public WWW(string url, byte[] postData) : this(url, new ByteArrayContent(postData ?? new byte[0]), null) { }
-        public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url, new ByteArrayContent(postData ?? new byte[0]), headers) { }
 
         WWW(string url, HttpContent content, Dictionary<string, string> headers)
         {
@@ -103,7 +97,6 @@ namespace UnityEngine
 
         public bool isDone => task.IsCompleted;
         public float progress => isDone ? 1f : 0f;
-        public float uploadProgress => isDone ? 1f : 0f;
         /// <summary>Blocks until the answer is in (the frame loop does so for a yielded WWW).</summary>
         void Wait() { try { task.Wait(); } catch { } }
         void IBlockingYield.Block() => Wait();
@@ -118,18 +111,10 @@ namespace UnityEngine
                 return Encoding.UTF8.GetString(b, skip, b.Length - skip);
             }
         }
-        public int bytesDownloaded => bytes.Length;
-        public Dictionary<string, string> responseHeaders { get { Wait(); return respHeaders; } }
         public Texture2D texture { get { var t = new Texture2D(4, 4); t.LoadImage(bytes); return t; } }
-        public Texture2D textureNonReadable => texture;
-        public AudioClip GetAudioClip() => new AudioClip { name = url };
-        public void LoadImageIntoTexture(Texture2D tex) { }
         public void Dispose() { }
 
         public static string EscapeURL(string s) => s == null ? null : Uri.EscapeDataString(s).Replace("%20", "+");
-        public static string EscapeURL(string s, Encoding e) => EscapeURL(s);
-        public static string UnEscapeURL(string s) => s == null ? null : Uri.UnescapeDataString(s.Replace("+", " "));
-        public static string UnEscapeURL(string s, Encoding e) => UnEscapeURL(s);
     }
 
     public static class JsonUtility
@@ -151,21 +136,8 @@ namespace UnityEngine
                 public override void Write(Utf8JsonWriter w, T v, JsonSerializerOptions o) => JsonSerializer.Serialize(w, v, plain);
             }
         }
-        static readonly JsonSerializerOptions pretty = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
-        public static string ToJson(object obj) => ToJson(obj, false);
-        public static string ToJson(object obj, bool prettyPrint) => obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? pretty : opts);
         public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
         public static object FromJson(string json, Type type) => string.IsNullOrEmpty(json) ? null : JsonSerializer.Deserialize(json, type, opts);
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            var src = FromJson(json, objectToOverwrite.GetType());
-            using var doc = JsonDocument.Parse(json);
-            foreach (var p in doc.RootElement.EnumerateObject())
-            {
-                var f = objectToOverwrite.GetType().GetField(p.Name);
-                if (f != null) f.SetValue(objectToOverwrite, f.GetValue(src));
-            }
-        }
     }
 
     public static class ScreenCapture
@@ -188,29 +160,14 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        internal string sceneName;
-        public string name => sceneName ?? SceneManager.activeSceneName;
-        public int buildIndex => 0;
-        public bool isLoaded => true;
-        public bool IsValid() => true;
-        public GameObject[] GetRootGameObjects() => Engine.roots.ToArray();
-    }
-
     public enum LoadSceneMode { Single = 0, Additive = 1 }
 
     /// <summary>One scene, built by the example; LoadScene only logs (and counts) the request.</summary>
     public static class SceneManager
     {
-        public static string activeSceneName = "Main";
-        public static int sceneCount => 1;
         public static int loadRequests { get; private set; }
-        public static Scene GetActiveScene() => new Scene { sceneName = activeSceneName };
         public static void LoadScene(string sceneName) { loadRequests++; Debug.Log("SceneManager.LoadScene " + sceneName); }
         public static void LoadScene(int sceneBuildIndex) { loadRequests++; Debug.Log("SceneManager.LoadScene " + sceneBuildIndex); }
         public static void LoadScene(string sceneName, LoadSceneMode mode) => LoadScene(sceneName);
-        public static AsyncOperation LoadSceneAsync(string sceneName) { LoadScene(sceneName); return new AsyncOperation(); }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { LoadScene(sceneBuildIndex); return new AsyncOperation(); }
     }
 }

@@ -53,10 +53,7 @@ public class UIEventListener : MonoBehaviour, IShown
     public delegate void BoolDelegate(GameObject go, bool state);
     public delegate void VectorDelegate(GameObject go, Vector2 delta);
 
-    public object parameter;
-
     public VoidDelegate onClick;
-    public VoidDelegate onDoubleClick;
     public BoolDelegate onPress;
     public VectorDelegate onDrag;
 
@@ -78,12 +75,6 @@ public class UIEventListener : MonoBehaviour, IShown
     {
         if (Blocked()) return;
         if (onClick != null) onClick(gameObject);
-    }
-
-    public void OnDoubleClick()
-    {
-        if (Blocked()) return;
-        if (onDoubleClick != null) onDoubleClick(gameObject);
     }
 
     public void OnPress(bool isPressed)

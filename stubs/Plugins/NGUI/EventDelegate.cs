@@ -21,7 +21,6 @@ public class EventDelegate
 
         public Parameter() { }
         public Parameter(object value) { mValue = value; }
-        public Parameter(UnityEngine.Object obj, string field) { this.obj = obj; this.field = field; }
 
         public object value
         {
@@ -57,7 +56,6 @@ public class EventDelegate
     public EventDelegate() { }
     public EventDelegate(Callback call) { mCallback = call; }
     public EventDelegate(Action<GameObject> action) { mAction = action; }
-    public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
 
     public MonoBehaviour target
     {
@@ -78,15 +76,6 @@ public class EventDelegate
         {
             Resolve();
             return mParameters ?? (mParameters = new Parameter[0]);
-        }
-    }
-
-    public bool isValid
-    {
-        get
-        {
-            if (mAction != null || mCallback != null) return true;
-            return mTarget != null && !string.IsNullOrEmpty(mMethodName);
         }
     }
 
@@ -152,8 +141,6 @@ public class EventDelegate
         return true;
     }
 
-    public bool Execute() { return Execute((GameObject)null); }
-
     public override bool Equals(object obj)
     {
         if (ReferenceEquals(this, obj)) return true;
@@ -178,8 +165,6 @@ public class EventDelegate
 
     // ---- list helpers ----
 
-    public static void Execute(List<EventDelegate> list) { Execute(list, (GameObject)null); }
-
     /// <summary>Runs every entry of the list; one-shot entries are removed after running.</summary>
     public static void Execute(List<EventDelegate> list, GameObject source)
     {
@@ -191,29 +176,6 @@ public class EventDelegate
             del.Execute(source);
             if (del.oneShot) list.Remove(del);
         }
-    }
-
-    public static bool IsValid(List<EventDelegate> list)
-    {
-        if (list == null) return false;
-        foreach (EventDelegate d in list) if (d != null && d.isValid) return true;
-        return false;
-    }
-
-    public static EventDelegate Set(List<EventDelegate> list, Callback callback)
-    {
-        if (list == null) return null;
-        list.Clear();
-        var d = new EventDelegate(callback);
-        list.Add(d);
-        return d;
-    }
-
-    public static void Set(List<EventDelegate> list, EventDelegate del)
-    {
-        if (list == null) return;
-        list.Clear();
-        list.Add(del);
     }
 
     public static EventDelegate Add(List<EventDelegate> list, Callback callback) { return Add(list, callback, false); }
@@ -235,21 +197,5 @@ public class EventDelegate
         foreach (EventDelegate d in list) if (d != null && d.Equals(ev)) return;
         ev.oneShot = oneShot;
         list.Add(ev);
-    }
-
-    public static bool Remove(List<EventDelegate> list, Callback callback)
-    {
-        if (list == null) return false;
-        for (int i = 0; i < list.Count; i++)
-            if (list[i] != null && list[i].Equals(callback)) { list.RemoveAt(i); return true; }
-        return false;
-    }
-
-    public static bool Remove(List<EventDelegate> list, EventDelegate ev)
-    {
-        if (list == null) return false;
-        for (int i = 0; i < list.Count; i++)
-            if (list[i] != null && list[i].Equals(ev)) { list.RemoveAt(i); return true; }
-        return false;
     }
 }

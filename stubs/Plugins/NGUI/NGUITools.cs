@@ -24,35 +24,9 @@ public static class NGUITools
         return go;
     }
 
-    /// <summary>A new empty child of parent.</summary>
-    public static GameObject AddChild(GameObject parent)
-    {
-        var go = new GameObject("GameObject");
-        if (parent != null)
-        {
-            Transform t = go.transform;
-            t.parent = parent.transform;
-            t.localPosition = Vector3.zero;
-            t.localRotation = Quaternion.identity;
-            t.localScale = Vector3.one;
-            go.layer = parent.layer;
-        }
-        return go;
-    }
-
     public static bool GetActive(GameObject go)
     {
         return go != null && go.activeInHierarchy;
-    }
-
-    public static bool GetActive(Behaviour b)
-    {
-        return b != null && b.enabled && b.gameObject.activeInHierarchy;
-    }
-
-    public static void SetActive(GameObject go, bool state)
-    {
-        if (go != null) go.SetActive(state);
     }
 
     /// <summary>Plays a clip on the shared UI sound source (on the main camera when there is one).</summary>
@@ -110,12 +84,6 @@ public static class NGUIMath
     public static float SpringLerp(float from, float to, float strength, float deltaTime)
     {
         return from + (to - from) * SpringFactor(strength, deltaTime);
-    }
-
-    public static Vector2 SpringLerp(Vector2 from, Vector2 to, float strength, float deltaTime)
-    {
-        float f = SpringFactor(strength, deltaTime);
-        return new Vector2(from.x + (to.x - from.x) * f, from.y + (to.y - from.y) * f);
     }
 
     public static Vector3 SpringLerp(Vector3 from, Vector3 to, float strength, float deltaTime)

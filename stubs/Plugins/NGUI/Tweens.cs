@@ -22,7 +22,6 @@ public abstract class UITweener : MonoBehaviour
     public float delay;
     public float duration = 1f;
     public bool ignoreTimeScale = true;
-    public int tweenGroup;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
     [NonSerialized] bool mStarted;
@@ -56,9 +55,6 @@ public abstract class UITweener : MonoBehaviour
     {
         get { Own(); return mDirection * (duration > 0f ? 1f / duration : 1000f); }
     }
-
-    /// <summary>+1 forward, -1 reverse.</summary>
-    public int direction { get { Own(); return mDirection < 0f ? -1 : 1; } }
 
     protected virtual void Start()
     {
@@ -157,7 +153,6 @@ public abstract class UITweener : MonoBehaviour
     protected abstract void OnUpdate(float factor, bool isFinished);
 
     public void Play() { Play(true); }
-    public void PlayForward() { Play(true); }
     public void PlayReverse() { Play(false); }
 
     /// <summary>Plays towards the end (forward) or the start; a finished tween stays at its end.</summary>
@@ -165,14 +160,6 @@ public abstract class UITweener : MonoBehaviour
     {
         Own();
         mDirection = forward ? 1f : -1f;
-        enabled = true;
-    }
-
-    public void Toggle()
-    {
-        Own();
-        if (mFactor > 0f) mDirection = -mDirection;
-        else mDirection = 1f;
         enabled = true;
     }
 
@@ -185,11 +172,8 @@ public abstract class UITweener : MonoBehaviour
         Sample(mFactor, false);
     }
 
-    public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
-    public void SetOnFinished(EventDelegate del) { EventDelegate.Set(onFinished, del); }
     public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
     public void AddOnFinished(EventDelegate del) { EventDelegate.Add(onFinished, del); }
-    public void RemoveOnFinished(EventDelegate del) { EventDelegate.Remove(onFinished, del); }
 
     /// <summary>Gets or adds a tween of type T on go and starts it from 0 over duration (Once).</summary>
     public static T Begin<T>(GameObject go, float duration) where T : UITweener
@@ -263,15 +247,6 @@ public class TweenScale : UITweener
     {
         value = from * (1f - factor) + to * factor;
     }
-
-    public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
-    {
-        TweenScale comp = Begin<TweenScale>(go, duration);
-        comp.from = comp.value;
-        comp.to = scale;
-        comp.FinishIfInstant();
-        return comp;
-    }
 }
 
 /// <summary>Fades the alpha of the widget or panel on the same object.</summary>
@@ -324,7 +299,6 @@ public class SpringPosition : MonoBehaviour
     public Vector3 target = Vector3.zero;
     public float strength = 10f;
     public bool worldSpace;
-    public bool ignoreTimeScale;
     public OnFinished onFinished;
 
     Vector3 Position
@@ -397,9 +371,6 @@ public class UISpriteAnimation : MonoBehaviour
         mActive = true;
     }
 
-    public bool isPlaying { get { Own(); return mActive; } }
-    public int frameIndex { get { Own(); return mIndex; } }
-
     UISprite Sprite { get { return GetComponent<UISprite>(); } }
 
     protected virtual void Start()
@@ -445,9 +416,6 @@ public class UISpriteAnimation : MonoBehaviour
         UISprite s = Sprite;
         if (s != null && mNames != null && mIndex < mNames.Count) s.spriteName = mNames[mIndex];
     }
-
-    public void Play() { Own(); mActive = true; }
-    public void Pause() { Own(); mActive = false; }
 
     public void ResetToBeginning()
     {

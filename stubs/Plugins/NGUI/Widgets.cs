@@ -56,7 +56,6 @@ public class UIWidget : UIRect
 public class UILabel : UIWidget, IShown
 {
     [SerializeField] string mText = "";
-    public int fontSize = 16;
     public UIFont bitmapFont;
 
     public string text
@@ -76,7 +75,6 @@ public class UISprite : UIWidget, IShown
 {
     public UIAtlas atlas;
     public string spriteName = "";
-    public float fillAmount = 1f;
 
     /// <summary>The sprite resolves in its atlas. A blank atlas (no sprite list) takes any name.</summary>
     public bool isValid
@@ -130,13 +128,7 @@ public class UIPanel : UIRect
 /// <summary>Keeps an object at a side of a container; layout is not computed here.</summary>
 public class UIAnchor : MonoBehaviour
 {
-    public enum Side { BottomLeft, Left, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
-
     public GameObject container;
-    public Side side = Side.Center;
-    public bool runOnlyOnce = true;
-    public Vector2 relativeOffset;
-    public Vector2 pixelOffset;
 }
 
 /// <summary>One named sprite of an atlas.</summary>
@@ -144,8 +136,6 @@ public class UIAnchor : MonoBehaviour
 public class UISpriteData
 {
     public string name = "";
-    public int width;
-    public int height;
 }
 
 /// <summary>An atlas holder on an art prefab. The art is not shipped, so it is usually blank.</summary>

@@ -133,12 +133,6 @@ namespace PureMVC.Core
             }
         }
 
-        public bool HasListeners(string notificationName)
-        {
-            if (notificationName == null) return false;
-            lock (m_sync) return m_listeners.ContainsKey(notificationName);
-        }
-
         /// <summary>
         /// Calls every listener of the notification's name. The list is copied first, so a listener
         /// may register or remove mediators; one removed during this dispatch is not called any more,

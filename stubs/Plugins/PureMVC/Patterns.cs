@@ -12,7 +12,6 @@ namespace PureMVC.Patterns
     {
         private readonly string m_name;
 
-        public Notification(string name) : this(name, null, null) { }
         public Notification(string name, object body) : this(name, body, null) { }
         public Notification(string name, object body, string type)
         {
@@ -197,7 +196,6 @@ namespace PureMVC.Patterns
         protected object m_viewComponent;
 
         public Mediator() : this(NAME, null) { }
-        public Mediator(string mediatorName) : this(mediatorName, null) { }
         public Mediator(string mediatorName, object viewComponent)
         {
             m_mediatorName = mediatorName ?? NAME;
@@ -232,7 +230,6 @@ namespace PureMVC.Patterns
         protected string m_proxyName;
         protected object m_data;
 
-        public Proxy() : this(NAME, null) { }
         public Proxy(string proxyName) : this(proxyName, null) { }
         public Proxy(string proxyName, object data)
         {

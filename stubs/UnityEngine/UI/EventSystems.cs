@@ -4,11 +4,9 @@
 
 namespace UnityEngine.EventSystems
 {
-    /// <summary>Base of the event data; an event may be marked used.</summary>
+    /// <summary>Base of the event data.</summary>
     public class BaseEventData
     {
-        public bool used { get; private set; }
-        public void Use() { used = true; }
     }
 
     /// <summary>One pointer event: where the pointer is, how far it moved, where it went down,
@@ -32,7 +30,6 @@ namespace UnityEngine.EventSystems
         /// <summary>Camera of the canvas that was pressed; null for a screen-space overlay.</summary>
         public Camera pressEventCamera { get; set; }
         public InputButton button { get; set; } = InputButton.Left;
-        public int clickCount { get; set; } = 1;
         public bool dragging { get; set; }
     }
 

@@ -8,28 +8,20 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
-    /// <summary>Shared listener list: listeners run in the order they were added; one added or
-    /// removed while the event runs takes effect from the next call.</summary>
+    /// <summary>Shared listener list: listeners run in the order they were added; one added
+    /// while the event runs takes effect from the next call.</summary>
     public abstract class UnityEventBase
     {
         readonly List<System.Delegate> listeners = new List<System.Delegate>();
 
         protected void Add(System.Delegate call) { if (call != null) listeners.Add(call); }
-        protected void Remove(System.Delegate call)
-        {
-            int i = listeners.IndexOf(call);
-            if (i >= 0) listeners.RemoveAt(i);
-        }
         protected System.Delegate[] Snapshot() { return listeners.ToArray(); }
-
-        public void RemoveAllListeners() { listeners.Clear(); }
     }
 
     /// <summary>An event without argument.</summary>
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { Add(call); }
-        public void RemoveListener(UnityAction call) { Remove(call); }
 
         public void Invoke()
         {
@@ -42,7 +34,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { Remove(call); }
 
         public void Invoke(T0 arg0)
         {

@@ -3,11 +3,10 @@
 
 namespace UnityEngine.UI
 {
-    /// <summary>Base of the drawn UI elements: a tint and whether it catches pointer raycasts.</summary>
+    /// <summary>Base of the drawn UI elements: a tint.</summary>
     public abstract class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
     }
 
     /// <summary>A UI label.</summary>
