@@ -601,93 +601,30 @@ namespace SimpleJSON
             }
         }
 
-        /// <summary>Reading AsArray of a missing key gives an empty array that is stored once something is added to it.</summary>
+        /// <summary>Reading AsArray of a missing key gives an empty array.</summary>
         public override JSONArray AsArray
         {
             get
             {
                 if (m_target is object) return m_target.AsArray;
-                return new PendingArray(this);
+                return new JSONArray();
             }
         }
 
-        /// <summary>Reading AsObject of a missing key gives an empty object that is stored once a key is set in it.</summary>
+        /// <summary>Reading AsObject of a missing key gives an empty object.</summary>
         public override JSONClass AsObject
         {
             get
             {
                 if (m_target is object) return m_target.AsObject;
-                return new PendingClass(this);
+                return new JSONClass();
             }
-        }
-
-        internal void Adopt(JSONNode node)
-        {
-            if (m_target is null) Create(node);
         }
 
         internal override void WriteTo(StringBuilder sb)
         {
             if (m_target is object) m_target.WriteTo(sb);
             else sb.Append("null");
-        }
-
-        /// <summary>An empty array standing for a missing key; its first item stores it.</summary>
-        private sealed class PendingArray : JSONArray
-        {
-            private JSONLazyCreator m_owner;
-            public PendingArray(JSONLazyCreator owner) { m_owner = owner; }
-
-            private void Attach()
-            {
-                if (m_owner is null) return;
-                JSONLazyCreator o = m_owner;
-                m_owner = null;
-                o.Adopt(this);
-            }
-
-            public override void Add(string key, JSONNode item) { Attach(); base.Add(key, item); }
-
-            public override JSONNode this[int index]
-            {
-                get { return base[index]; }
-                set { Attach(); base[index] = value; }
-            }
-
-            public override JSONNode this[string key]
-            {
-                get { return base[key]; }
-                set { Attach(); base[key] = value; }
-            }
-        }
-
-        /// <summary>An empty object standing for a missing key; its first key stores it.</summary>
-        private sealed class PendingClass : JSONClass
-        {
-            private JSONLazyCreator m_owner;
-            public PendingClass(JSONLazyCreator owner) { m_owner = owner; }
-
-            private void Attach()
-            {
-                if (m_owner is null) return;
-                JSONLazyCreator o = m_owner;
-                m_owner = null;
-                o.Adopt(this);
-            }
-
-            public override void Add(string key, JSONNode item) { Attach(); base.Add(key, item); }
-
-            public override JSONNode this[int index]
-            {
-                get { return base[index]; }
-                set { Attach(); base[index] = value; }
-            }
-
-            public override JSONNode this[string key]
-            {
-                get { return base[key]; }
-                set { Attach(); base[key] = value; }
-            }
         }
     }
 
