@@ -192,7 +192,7 @@ public class ChooseBubble : MonoBehaviour {
         }
         else
         {
-            this.user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).user = EncapsulateUser.encapsulation(json);
+            this.user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).takeBalances(EncapsulateUser.encapsulation(json));
             // The unlock is stored per bubble index as "1".
             PlayerPrefs.SetString("isLockBubble" + currentBubble, 1 + "");
             goButton.isEnabled = true;

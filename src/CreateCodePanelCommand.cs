@@ -11,9 +11,9 @@ public class CreateCodePanelCommand : SimpleCommand {
 				// has loaded.
 				obj_arr = (object[])notification.Body;
 				if((bool)obj_arr[0]) {
-					// Opening closes TujianInfo first; closing removes both panels that are opened
-					// together here.
-					UILayer.removePanel("TujianInfo");
+					// Opening closes TujianInfo first, as the book's own close does, so the book
+					// swipes again; closing removes both panels that are opened together here.
+					MainFacade.instance.SendNotification("tujian_info", new object[] { false });
 					UILayer.addPanel("prefabs/Pearls",new UILayer.CallBack(callBackPearls));
 					UILayer.addPanel("prefabs/CreateCodePanel",new UILayer.CallBack(callBackCreateCode));
 				}else {

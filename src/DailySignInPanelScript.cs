@@ -212,7 +212,7 @@ public class DailySignInPanelScript : MonoBehaviour
 	{
 		MainFacade.instance.SendNotification("connection_panel", false);
 		JSONNode jSONNode = JSON.Parse(json);
-		user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).user = EncapsulateUser.encapsulation(jSONNode);
+		user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).takeBalances(EncapsulateUser.encapsulation(jSONNode));
 		hailuoNum.text = user.tickets.ToString();
 		MainFacade.instance.SendNotification("consume");
 		SignItem signItem = dicSignItems[currentDailyReward.reward_date];
@@ -274,7 +274,7 @@ public class DailySignInPanelScript : MonoBehaviour
 	{
 		MainFacade.instance.SendNotification("connection_panel", false);
 		JSONNode jSONNode = JSON.Parse(json);
-		user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).user = EncapsulateUser.encapsulation(jSONNode);
+		user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).takeBalances(EncapsulateUser.encapsulation(jSONNode));
 		MainFacade.instance.SendNotification("consume");
 		hailuoNum.text = user.tickets.ToString();
 		SignItem signItem = dicSignItems[chooseFillreward.reward_date];
@@ -331,7 +331,7 @@ public class DailySignInPanelScript : MonoBehaviour
 		MainFacade.instance.SendNotification("connection_panel", false);
 		JSONNode jSONNode = JSON.Parse(json);
 		AllSignRecord record = EncapsulateDailyReward.retrieveAllSignRecord(jSONNode["allSignRecord"]);
-		user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).user = EncapsulateUser.encapsulation(jSONNode);
+		user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).takeBalances(EncapsulateUser.encapsulation(jSONNode));
 		MainFacade.instance.SendNotification("consume");
 		hailuoNum.text = user.tickets.ToString();
 		EncapsulateUserItems.init(jSONNode);

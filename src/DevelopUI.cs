@@ -133,6 +133,7 @@ public class DevelopUI : MonoBehaviour
             StartCoroutine(ModerateMoney(SaveManager.Instance.moneyCount, HaveGoldCoin, moneyText));
 
             CurrentArmorLevel += 1;
+            SaveManager.Instance.SaveMoneyCount(HaveGoldCoin);
             Debug.Log("<color=blue> 当前的轮胎等级为" + CurrentArmorLevel + "</color>");
             SaveManager.Instance.SaveDevArmorLevel(CurrentArmorLevel);
             armorLevelText.text = CurrentArmorLevel.ToString();

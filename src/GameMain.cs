@@ -64,6 +64,15 @@ public class GameMain:MonoBehaviour {
     }
 
     /// <summary>
+    /// 返回键
+    /// </summary>
+    void Update() {
+        if (Input.GetKeyDown(KeyCode.Escape)) {
+            MainFacade.instance.SendNotification(NoticeType.RETURN_BTN);
+        }
+    }
+
+    /// <summary>
     /// 预加载一些常用prefab
     /// </summary>
     void preLoad() {

@@ -50,9 +50,10 @@ public class InputCodePanelScript : MonoBehaviour
 
         Debug.Log("fishCode.json - > " + json);
         // User items and the user are rebuilt from the reply before "consume" is sent, so
-        // listeners read the new values.
+        // listeners read the new values. The one user takes no balance from it: GetFishPanelScript
+        // credits a code's diamonds and tickets.
         EncapsulateUserItems.init(resultNode);
-        user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).user = EncapsulateUser.encapsulation(resultNode);
+        user = EncapsulateUser.encapsulation(resultNode);
         MainFacade.instance.SendNotification("consume");
         // The four fields are parallel comma lists; entry i of each belongs to the same item, so
         // each list must have at least as many entries as item_type or indexing throws.
@@ -81,10 +82,23 @@ public class InputCodePanelScript : MonoBehaviour
             }
             userItems.num = int.Parse(num_arr[i]);
             userItems.item_type = type;
+            // Fish and rubbish are stored: an owned style gains the count, a new one gets an entry.
+            if (type == 1 || type == 2)
+            {
+                if (EncapsulateUserItems.userItemsDic.ContainsKey(userItems.item_style))
+                {
+                    EncapsulateUserItems.userItemsDic[userItems.item_style].num += userItems.num;
+                }
+                else
+                {
+                    EncapsulateUserItems.userItemsDic.Add(userItems.item_style, new UserItems { user_id = user.user_id, item_style = userItems.item_style, item_type = type, num = userItems.num, item_level = userItems.item_level });
+                }
+            }
             // userItemList is never cleared, so a second successful code in the same panel adds to
             // the earlier items.
             userItemList.Add(userItems);
         }
+        PlayerPrefs.SetString("userItems", JsonMapper.ToJson(EncapsulateUserItems.userItemsDic));
         info.SetActive(false);
         bottlePanel.SetActive(true);
     }

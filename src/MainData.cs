@@ -42,6 +42,18 @@ public class MainData : Proxy
     }
 
     /// <summary>
+    /// Takes a server reply's user into the one user that the panels hold: only the balances the
+    /// server keeps, diamonds and tickets, are copied, and the user is saved. Answers the one user.
+    /// </summary>
+    public User takeBalances(User reply)
+    {
+        user.diamonds = reply.diamonds;
+        user.tickets = reply.tickets;
+        PlayerPrefs.SetString("user", JsonMapper.ToJson(user));
+        return user;
+    }
+
+    /// <summary>
     /// Saves everything with LitJson under the PlayerPrefs keys that WeicomeScript.userTryPlay reads
     /// back with JsonMapper.ToObject: "user", "userItems", "gameLevels" and "playerStage".
     /// </summary>

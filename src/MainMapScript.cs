@@ -105,7 +105,7 @@ public class MainMapScript : MonoBehaviour, IPanel
             GameObject gift = loginReward[loginRewardIndex].transform.GetChild(0).gameObject;
             int oldValue = user.diamonds;
             SimpleJSON.JSONNode resultNode = SimpleJSON.JSON.Parse(json);
-            user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).user = EncapsulateUser.encapsulation(resultNode);
+            user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).takeBalances(EncapsulateUser.encapsulation(resultNode));
             // The reward is the diamond difference: for example 120 before and 170 after gives 50.
             _getDiamonds = user.diamonds - oldValue;
             diamondsComplete();

@@ -12,6 +12,10 @@ public class RankListCommand : SimpleCommand {
 						UILayer.addPanel("prefabs/Strength");
 				}else {
 						UILayer.removePanel("RankList");
+						// Opened from the welcome screen, its Strength panel goes with it; the map keeps its own.
+						if(!UILayer.dicPanels.ContainsKey("MainMap")) {
+								UILayer.removePanel("Strength");
+						}
 				}
 		}
 }

@@ -158,25 +158,26 @@ public class RankListScript : MonoBehaviour
 			
 			var temp = obj.GetComponent<PlayerInfo>();
 
-			// The label is filled for every row, but the top three rows hide it and show a crown
-			// instead.
-			temp.rank.GetComponent<UILabel>().text = (i+1)+"";
+			// The label is filled for every row, but the top three ranks hide it and show a crown
+			// instead. Rows are numbered across pages.
+			int rank = (currentPage - 1) * onePageCount + i + 1;
+			temp.rank.GetComponent<UILabel>().text = rank+"";
 
-			switch (i)
+			switch (rank)
 			{
-			case 0:
+			case 1:
 				temp.crown.spriteName = "u_crown_gold";
 				temp.crown.MakePixelPerfect();
 				temp.crown.gameObject.SetActive(true);
 				temp.rank.SetActive(false);
 				break;
-			case 1:
+			case 2:
 				temp.crown.spriteName = "u_crown_silver";
 				temp.crown.MakePixelPerfect();
 				temp.crown.gameObject.SetActive(true);
 				temp.rank.SetActive(false);
 				break;
-			case 2:
+			case 3:
 				temp.crown.spriteName = "u_crown_copper";
 				temp.crown.MakePixelPerfect();
 				temp.crown.gameObject.SetActive(true);
@@ -191,7 +192,7 @@ public class RankListScript : MonoBehaviour
 				temp.playerName.text = I18N.text(1258);
 			}else if (list[i].user_id.Equals(user.user_id))
 			{
-				iScore = i+1;
+				iScore = rank;
 				temp.playerName.text = user.nickname;
 			}else
 			{

@@ -123,6 +123,11 @@ public class StrengthScript : MonoBehaviour, IPanel
     /// </summary>
     private void callBackStrength()
     {
+        // Spent from full, regeneration counts from now, not from when the strength was last full.
+        if (user.strength >= user.strength_ceiling)
+        {
+            user.strength_time = System.DateTime.Now.ToString();
+        }
         user.strength -= point;
         GameMain.countDownCtrl.GetComponent<CountDown>().startTime(null);
         GameMain.isUseReturnBtn = false;

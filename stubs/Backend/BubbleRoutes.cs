@@ -43,6 +43,9 @@ namespace GameBackend
         /// <summary>Fish style by level (the game's fishes.json "appear", for the quick-game box) and by id (codes).</summary>
         readonly Dictionary<int, string> levelFish = new Dictionary<int, string>(), fishStyle = new Dictionary<int, string>();
         int nextCode = 1000, nextShare = 1;
+        /// <summary>The operator's gift codes (giftcodes.json beside this file): code → items; who took which.</summary>
+        readonly Dictionary<string, JsonArray> gifts = new Dictionary<string, JsonArray>();
+        readonly HashSet<(string user, string code)> giftsTaken = new HashSet<(string, string)>();
 
         public BubbleRoutes(Backend b)
         {
@@ -53,6 +56,9 @@ namespace GameBackend
                     if (f["appear"].GetValue<int>() != 0) levelFish.TryAdd(f["appear"].GetValue<int>(), f["style"].GetValue<string>());
                     fishStyle.TryAdd(f["id"].GetValue<int>(), f["style"].GetValue<string>());
                 }
+            string giftFile = Path.Combine(AppContext.BaseDirectory, "giftcodes.json");
+            if (File.Exists(giftFile))
+                foreach (var g in JsonNode.Parse(File.ReadAllText(giftFile)).AsObject()) gifts[g.Key] = g.Value.AsArray();
             Route(b, "userDatas/updateDiamonds.html", UpdateDiamonds);
             Route(b, "userDatas/setDailyReward.html", r => DailyInfo(User(r)).ToJsonString());
             Route(b, "userDatas/getDailyReward.html", r => Sign(User(r), Today, 0));
@@ -278,20 +284,31 @@ namespace GameBackend
                 .Select(c => (JsonNode)new JsonObject { ["style"] = c.Value.fishNo, ["fish_code"] = c.Key }).ToArray()).ToJsonString();
         }
 
-        /// <summary>Redeems a code: its fish (item type 1, level 1) is the redeemer's; an unknown or used
-        /// code answers codeError.</summary>
+        /// <summary>Redeems a code: a player's code gives its fish (item type 1, level 1) once; a gift code
+        /// (giftcodes.json) its items once per player. Items and balances are the redeemer's; the reply
+        /// lists the items in fishCode's parallel lists. An unknown or used code answers codeError.</summary>
         string Redeem(Request r)
         {
             Player p = User(r);
             string code = r.Query["code"] ?? "";
-            if (!Codes.TryGetValue(code, out var c) || c.used) return new JsonObject { ["codeError"] = true }.ToJsonString();
-            Codes[code] = (c.maker, c.fishNo, true);
-            Credit(p, 1, fishStyle.GetValueOrDefault(c.fishNo, "f" + c.fishNo), 1);
-            return new JsonObject
+            JsonArray items;
+            if (Codes.TryGetValue(code, out var c) && !c.used)
             {
-                ["codeError"] = false, ["user"] = UserJson(p),
-                ["fishCode"] = new JsonObject { ["item_type"] = "1", ["num"] = "1", ["style"] = c.fishNo.ToString(), ["item_level"] = "1" },
-            }.ToJsonString();
+                Codes[code] = (c.maker, c.fishNo, true);
+                items = new JsonArray(new JsonObject { ["item_type"] = 1, ["num"] = 1, ["style"] = c.fishNo, ["item_level"] = 1 });
+            }
+            else if (!gifts.TryGetValue(code, out items) || !giftsTaken.Add((p.Id, code)))
+                return new JsonObject { ["codeError"] = true }.ToJsonString();
+            foreach (JsonNode i in items)
+            {
+                int type = i["item_type"].GetValue<int>();
+                string style = i["style"].ToString();
+                Credit(p, type, type == 1 ? fishStyle.GetValueOrDefault(int.Parse(style), "f" + style) : "laji_" + style, i["num"].GetValue<int>());
+            }
+            var fishCode = new JsonObject();
+            foreach (string key in new[] { "item_type", "num", "style", "item_level" })
+                fishCode[key] = string.Join(",", items.Select(i => i[key].ToString()));
+            return new JsonObject { ["codeError"] = false, ["user"] = UserJson(p), ["fishCode"] = fishCode }.ToJsonString();
         }
 
         /// <summary>The picture upload: multipart form with "status" and "pic"; answers the post's id and text.</summary>

@@ -8,11 +8,15 @@ public class BubbleServerTests
 {
     const string Map = "wait 5; tap Weicome/main/buttons/play; wait 3; ";
 
-    static string Prefs(string userId, int stage, string items = "{}", string levels = "{}", int diamonds = 0)
+    /// <summary>A returning player; <paramref name="user"/> adds user fields (",\"strength\":100").</summary>
+    static string Prefs(string userId, int stage, string items = "{}", string levels = "{}", int diamonds = 0, string user = "")
     {
         string prefs = PlayerRun.NewPrefs();
-        File.WriteAllText(prefs, "{\"isNewPlayer\": 1, \"strength\": 100, \"playerStage\": \"{\\\"stage\\\":" + stage + "}\", \"user\": \"{\\\"user_id\\\":\\\"" + userId
-            + "\\\",\\\"diamonds\\\":" + diamonds + "}\", \"userItems\": " + System.Text.Json.JsonSerializer.Serialize(items) + ", \"gameLevels\": " + System.Text.Json.JsonSerializer.Serialize(levels) + "}");
+        File.WriteAllText(prefs, System.Text.Json.JsonSerializer.Serialize(new Dictionary<string, object>
+        {
+            ["isNewPlayer"] = 1, ["strength"] = 100, ["playerStage"] = "{\"stage\":" + stage + "}",
+            ["user"] = "{\"user_id\":\"" + userId + "\",\"diamonds\":" + diamonds + user + "}", ["userItems"] = items, ["gameLevels"] = levels,
+        }));
         return prefs;
     }
 
@@ -23,10 +27,11 @@ public class BubbleServerTests
     {
         using var b = Backend.Start();
         b.Bubble.User("s1").Diamonds = 100;
+        string prefs = Prefs("s1", 1);
         string run = PlayerRun.Run("bubble", Map + "tap MainButtons/signIn; wait 2; tap DailySignInPanel/board0/sign; wait 3; "
             + "tap Main Camera/OutPanel/confirm; tap DailySignInPanel/days/grid/" + Day(1) + "; wait 1; tap DailySignInPanel/board1/fill; wait 3; "
             + "tap Main Camera/OutPanel/confirm; tap DailySignInPanel/days/grid/" + Day(2) + "; wait 1; tap DailySignInPanel/board1/fill; wait 3; "
-            + "tap DailySignInPanel/allSign/0; wait 1; tap DailySignInPanel/board2/get; wait 2; show DailySignInPanel", Prefs("s1", 1), b.Url);
+            + "tap DailySignInPanel/allSign/0; wait 1; tap DailySignInPanel/board2/get; wait 2; show DailySignInPanel", prefs, b.Url);
         var p = b.Bubble.Users["s1"];
         Assert.Equal(3, p.Signed.Count);
         Assert.Contains(0, p.AllSignTaken);
@@ -34,16 +39,27 @@ public class BubbleServerTests
         Assert.Contains(Day(1) + " [button disabled]\n        state sprite:u_btnGreen_default", run.Replace("\r", ""));
         Assert.Contains("num \"" + p.Tickets + "\"", run);
         Assert.True(p.Tickets >= 50);
+
+        run = PlayerRun.Run("bubble", Map + "show Main Camera/Pearls/num; tap MainButtons/signIn; wait 2; show DailySignInPanel/tickets", prefs, b.Url);
+        Assert.Contains("num \"" + p.Diamonds + "\"", run);
+        Assert.Contains("num \"" + p.Tickets + "\"", run);
     }
 
     [Fact]
-    public void B6_LoginRewardCreditsFiftyDiamondsOnceADay()
+    public void B6_LoginRewardCreditsFiftyDiamondsAndKeepsTheLevelsAndTheStrengthSpentAfter()
     {
         using var b = Backend.Start();
-        string run = PlayerRun.Run("bubble", Map + "tap MainMap/ship/loginReward; wait 2; show Main Camera/OutPanel; show Pearls", Prefs("l1", 1), b.Url);
+        string prefs = Prefs("l1", 1, user: ",\"strength\":100,\"strength_ceiling\":100,\"strength_time\":\"1/1/2026 10:00:00\",\"current_level\":6");
+        string run = PlayerRun.Run("bubble", Map + "tap MainMap/ship/loginReward; wait 2; show Main Camera/OutPanel; tap Main Camera/OutPanel/confirm; tap Main Camera/MainMap/top; "
+            + "wait 2; tap Main Camera/MainMap/levels/view/scroll/level1/btn; wait 2; tap Main Camera/LevelGamePanel/panel/start/btns/start; wait 2; prefs", prefs, b.Url);
         Assert.Contains("info \"You got 50 diamonds\"", run);
-        Assert.Contains("num \"50\"", run);
+        Assert.Contains("\"strength\":90,", run);
+        Assert.Contains("\"diamonds\":50,\"current_level\":6,", run);
         Assert.Equal(50, b.Bubble.Users["l1"].Diamonds);
+
+        run = PlayerRun.Run("bubble", Map + "show Main Camera/Pearls/num; tap Main Camera/MainMap/top; wait 2; show Main Camera/Strength/point", prefs, b.Url);
+        Assert.Contains("num \"50\"", run);
+        Assert.Contains("point \"90\"", run);
     }
 
     [Fact]
@@ -54,18 +70,38 @@ public class BubbleServerTests
         string items = "{\"f1\":{\"item_style\":\"f1\",\"item_type\":1,\"num\":2,\"item_level\":1}}";
         string run = PlayerRun.Run("bubble", Map + "tap MainButtons/tujian; wait 2; tap TujianPanel/fish/grid(Clone)/row(Clone)1/0001; wait 1; "
             + "tap TujianInfo/bookBtns/code; wait 1; tap CreateCodePanel/info/buy; wait 2; tap Main Camera/OutPanel/confirm; tap CreateCodePanel/close; "
-            + "tap TujianPanel/close; wait 1; tap MainButtons/fishCode; wait 2; show FishCodePanel", Prefs("c1", 3, items, "{}", 10), b.Url);
+            + "tap TujianPanel/fish/grid(Clone)/row(Clone)1/0001; wait 1; show TujianInfo/bookBtns; tap TujianInfo/close; wait 1; tap TujianPanel/close; wait 1; tap MainButtons/fishCode; wait 2; show FishCodePanel", Prefs("c1", 3, items, "{}", 10), b.Url);
         string code = Assert.Single(b.Bubble.Codes.Keys);
         Assert.Contains("code \"" + code + "\"", run);
+        Assert.Contains("bookBtns\n  code [button]", run.Replace("\r", ""));
         Assert.Equal(0, b.Bubble.Users["c1"].Diamonds);
 
         run = PlayerRun.Run("bubble", Map + "tap MainButtons/package; wait 1; tap ChooseProp/code; wait 1; type InputCodePanel/info/input WRONG; "
             + "tap InputCodePanel/info/get; wait 2; show Main Camera/OutPanel; tap Main Camera/OutPanel/confirm; type InputCodePanel/info/input " + code
-            + "; tap InputCodePanel/info/get; wait 2; tap InputCodePanel/bottlePanel/bottle; wait 1; show GetFishPanel", Prefs("r1", 3), b.Url);
+            + "; tap InputCodePanel/info/get; wait 2; tap InputCodePanel/bottlePanel/bottle; wait 1; show GetFishPanel; show Main Camera/Pearls/num; prefs", Prefs("r1", 3, diamonds: 25), b.Url);
         Assert.Contains("info \"This code is wrong or already used.\"", run);
         Assert.Contains("fish sprite:f1", run);
+        Assert.Contains("num \"25\"", run);
+        Assert.Contains("userItems={\"f1\":{\"id\":0,\"user_id\":\"r1\",\"item_style\":\"f1\",\"item_type\":1,\"num\":1,", run);
         Assert.True(b.Bubble.Codes[code].used);
         Assert.Equal(1, b.Bubble.Users["r1"].Items["f1"].num);
+    }
+
+    [Fact]
+    public void B16_AGiftCodeGivesEachItemInTurnOncePerPlayer()
+    {
+        using var b = Backend.Start();
+        string redeem = "tap MainButtons/package; wait 1; tap ChooseProp/code; wait 1; type InputCodePanel/info/input WELCOME; tap InputCodePanel/info/get; wait 2; ";
+        string run = PlayerRun.Run("bubble", Map + redeem + "tap InputCodePanel/bottlePanel/bottle; wait 1; "
+            + string.Concat(Enumerable.Repeat("show GetFishPanel; tap GetFishPanel/close; wait 1; ", 4)) + "tap InputCodePanel/close; wait 1; " + redeem + "show Main Camera/OutPanel; prefs", Prefs("g1", 3, diamonds: 5), b.Url);
+        string shown = string.Join(" ", System.Text.RegularExpressions.Regex.Matches(run, @"\n  (\w+) sprite:(\w+)").Select(m => m.Groups[2].Value));
+        Assert.Equal("diamonds tickets u_tujian_book_photo f4 laji_3", shown);
+        Assert.Contains("info \"This code is wrong or already used.\"", run);
+        Assert.Contains("\"diamonds\":105,", run);
+        Assert.Contains("\"tickets\":50}", run);
+        Assert.Contains("\"laji_3\":{\"id\":0,\"user_id\":\"g1\",\"item_style\":\"laji_3\",\"item_type\":2,\"num\":2,", run);
+        Assert.Equal((100, 50), (b.Bubble.Users["g1"].Diamonds, b.Bubble.Users["g1"].Tickets));
+        Assert.Equal(2, b.Bubble.Users["g1"].Items["laji_3"].num);
     }
 
     [Fact]
@@ -112,15 +148,18 @@ public class BubbleServerTests
     {
         using var b = Backend.Start();
         using var http = new HttpClient();
-        for (int i = 1; i <= 12; i++)
+        for (int i = 1; i <= 13; i++)
             http.GetStringAsync(b.Url + "userDatas/comitScores.html?userId=p" + i + "&scores=" + 100 * i).Wait();
-        b.Bubble.User("p12").Nickname = "Ann";
+        b.Bubble.User("p13").Nickname = "Ann";
         string run = PlayerRun.Run("bubble", "wait 5; tap Weicome/main/buttons/rank; wait 2; show RankList; tap RankList/pages/right; wait 2; "
-            + "show RankList/list; tap RankList/tabs/distance; wait 2; show RankList/tabs", Prefs("p3", 1), b.Url).Replace("\r", "");
-        Assert.Contains("000000\n        score \"1200\"\n        name \"Ann\"\n        crown sprite:u_crown_gold", run);
-        Assert.Contains("rank \"4\"\n        score \"900\"", run);
+            + "show RankList/list; tap RankList/tabs/distance; wait 2; show RankList/tabs; tap RankList/close; wait 1; show Main Camera/Strength", Prefs("p3", 1), b.Url).Replace("\r", "");
+        Assert.Contains("000000\n        score \"1300\"\n        name \"Ann\"\n        crown sprite:u_crown_gold", run);
+        Assert.Contains("rank \"4\"\n        score \"1000\"", run);
         Assert.Contains("mine\n    rank \"0\"\n    name\n    once", run);
-        Assert.Contains("000001\n      score \"100\"", run);
+        Assert.Contains("000000\n      rank \"11\"\n      score \"300\"", run);
+        Assert.Contains("000002\n      rank \"13\"\n      score \"100\"", run);
+        Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(run, "crown sprite").Count);
+        Assert.Contains("no object: Main Camera/Strength", run);
         Assert.Contains("tabs\n  score [button]\n  distance [button disabled]", run);
         Assert.Equal(3, b.Log.Count(l => l.StartsWith("GET userDatas/getRank.html")));
     }

@@ -47,6 +47,25 @@ public class BubbleStartTests
         Assert.Contains("info \"Loading...\"", output);
     }
 
+    [Fact]
+    public void B4_BackKeyOpensTheQuitPanelOnTheMapButNotInARound()
+    {
+        string prefs = PlayerRun.NewPrefs();
+        File.WriteAllText(prefs, "{\"isNewPlayer\": 1, \"user\": \"{\\\"strength\\\":100}\"}");
+        string map = "wait 5; tap Main Camera/Weicome/main/buttons/play; wait 4; ";
+        string output = PlayerRun.Run("bubble", map + "key Escape; wait 1; show Main Camera/QuitPanel/btns; tap Main Camera/QuitPanel/btns/cancel; "
+            + "show Main Camera/QuitPanel; key Escape; wait 1; tap Main Camera/QuitPanel/btns/confirm; show Main Camera/MainMap/top", prefs);
+        Assert.Contains("confirm [button]", output);
+        Assert.Contains("no object: Main Camera/QuitPanel", output);
+        Assert.Contains("Application.Quit", output);
+        Assert.DoesNotContain("> show Main Camera/MainMap/top", output);
+
+        output = PlayerRun.Run("bubble", map + "tap Main Camera/MainMap/levels/view/scroll/level1/btn; wait 2; tap Main Camera/LevelGamePanel/panel/start/btns/start; "
+            + "wait 6; tap Main Camera/GamePlay/player/ring/go; wait 2; key Escape; wait 1; show Main Camera/QuitPanel; show Main Camera/InGameUI/pause", prefs);
+        Assert.Contains("no object: Main Camera/QuitPanel", output);
+        Assert.Contains("pause [button]", output);
+    }
+
     // No panel of these jobs sends out_panel, so the message runs in this process.
     [Fact]
     public void OutPanelConfirmActsOnItsText()

@@ -50,14 +50,15 @@ public class CarStartTests
     {
         using var b = Backend.Start();
         string prefs = PlayerRun.NewPrefs();
-        File.WriteAllText(prefs, "{\"moneyCount\": 250}");
-        string run = PlayerRun.Run("car", "wait 1; tap Waiting/Develop/Engine; tap Waiting/Develop/Engine; tap Waiting/Develop/Armor; wait 1; show Waiting/Develop/Engine; prefs", prefs, b.Url);
-        Assert.Contains("LevelUpEngine money short", run);
+        File.WriteAllText(prefs, "{\"moneyCount\": 300}");
+        string run = PlayerRun.Run("car", "wait 1; tap Waiting/Develop/Armor; tap Waiting/Develop/Engine; tap Waiting/Develop/Tire; tap Waiting/Develop/Armor; wait 1; show Waiting/Develop/Engine; prefs", prefs, b.Url);
+        Assert.Contains("LevelUpArmor money short", run);
         Assert.Contains("Level \"2\"", run);
         Assert.Contains("Cost \"200\"", run);
-        Assert.Contains("moneyCount=50", run);
+        Assert.Contains("moneyCount=0", run);
         Assert.Contains("devEngineLevel=2", run);
         Assert.Contains("devArmorLevel=2", run);
+        Assert.Contains("devTireLevel=2", run);
         Assert.Contains(b.Car.Stats, l => l.StartsWith("GoldCost,") && l.EndsWith(",3,100,,,,,,,"));
     }
 }
