@@ -15,7 +15,6 @@ public class StatServer : MonoBehaviour {
 	
 	public static StatServer Instance { get; private set; }
 
-	private HttpWebRequest request;
 	private HttpWebResponse response;
 	private Stream dataStream;
 
@@ -301,13 +300,14 @@ public class StatServer : MonoBehaviour {
 			{
 				Task.Run(() => 
 				{
+					HttpWebRequest request = null;
 					try 
 					{
 						// This callback is process-wide. It applies to every HttpWebRequest, not
 						// just this post.
 						ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(TrustCertificate);
-						// request, response and dataStream are instance fields shared by every
-						// post in flight.
+						// request is this post's own; response and dataStream are instance
+						// fields shared by every post in flight.
 						request = HttpWebRequest.Create(url) as HttpWebRequest;
 						request.Method = "POST";
 						// The timeout is in milliseconds, so this is 5 seconds.
