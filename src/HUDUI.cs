@@ -43,8 +43,8 @@ public class HUDUI : MonoBehaviour
 
     private void OnEnable()
     {
-        // Uses the category from the previous show because ToggleVisible activates the object
-        // before storing nothing new here; alerts keep input so the OK button works.
+        // ToggleVisible stores the category before it activates the object; alerts keep input so
+        // the OK button works.
         if (hUDCategory != HUDCategory.HUDCategoryAlert)
         {
             eventsystem.SetActive(false);
@@ -92,6 +92,8 @@ public class HUDUI : MonoBehaviour
             else if (hUDCategory == HUDCategory.HUDCategoryAlert)
             {
                 alertContentObj.GetComponent<Text>().text = content;
+                // Shown over an overlay that is already up, OnEnable does not run again.
+                eventsystem.SetActive(true);
                 alertObj.SetActive(true);
                 BoomObj(alertObj);
             }

@@ -15,7 +15,6 @@ public class StatServer : MonoBehaviour {
 	
 	public static StatServer Instance { get; private set; }
 
-	private HttpWebResponse response;
 	private Stream dataStream;
 
 	private float heartBeatStartTime = 2;
@@ -306,8 +305,8 @@ public class StatServer : MonoBehaviour {
 						// This callback is process-wide. It applies to every HttpWebRequest, not
 						// just this post.
 						ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(TrustCertificate);
-						// request is this post's own; response and dataStream are instance
-						// fields shared by every post in flight.
+						// request and response are this post's own; dataStream is an instance
+						// field shared by every post in flight.
 						request = HttpWebRequest.Create(url) as HttpWebRequest;
 						request.Method = "POST";
 						// The timeout is in milliseconds, so this is 5 seconds.
@@ -328,8 +327,9 @@ public class StatServer : MonoBehaviour {
 							writer.Write(bytes,0,bytes.Length);
 						}
 
-						response = request.GetResponse() as HttpWebResponse;
-						dataStream = response.GetResponseStream();
+						using (HttpWebResponse response = request.GetResponse() as HttpWebResponse) {
+							dataStream = response.GetResponseStream();
+						}
 						
 					}
 					catch (WebException ex)

@@ -8,8 +8,8 @@ public class TestShader : MonoBehaviour {
 		string[] keywordName = { "_MetallicGlossMap", "_BumpMap", "_ParallaxMap", "_OcclusionMap", "_DetailMask", "_DetailAlbedoMap", "_DetailNormalMap" };
 		string[] keywordValName = { "_METALLICGLOSSMAP", "_NORMALMAP", "_PARALLAXMAP", "", "_DETAIL_MULX2", "_DETAIL_MULX2", "_DETAIL_MULX2" };
 
-		Material mat = this.transform.GetComponent<Material> ();
-		mat.EnableKeyword (keywordName [3]);
+		Material mat = this.transform.GetComponent<Renderer> ().material;
+		mat.EnableKeyword (keywordValName [3]);
 	}
 
 

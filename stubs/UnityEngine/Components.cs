@@ -228,6 +228,7 @@ namespace UnityEngine
     {
         bool on = true;
         public bool enabled { get => on; set => on = value; }
+        public Material material { get; set; } = new Material(null);
     }
 
     public class SpriteRenderer : Renderer, IShown

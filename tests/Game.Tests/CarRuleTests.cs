@@ -95,6 +95,27 @@ public class CarRuleTests
         Assert.Equal(2, PlayerPrefs.GetInt("playerCarLevel"));
     }
 
+    [Fact]
+    public void AnAlertOverTheWaitingOverlayKeepsInputForItsOKButton()
+    {
+        GameObject canvas = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefab/UI/Canvas"));
+        HUDUI hud = canvas.transform.Find("HUD").GetComponent<HUDUI>();
+        hud.eventsystem = new GameObject("EventSystem");
+        hud.ToggleVisible(true, HUDCategory.HUDCategoryWaiting);
+        Assert.False(hud.eventsystem.activeSelf);
+        hud.ToggleVisible(true, HUDCategory.HUDCategoryAlert, "You Reached New Ranking Level!");
+        Assert.True(hud.eventsystem.activeSelf);
+        canvas.SetActive(false);
+    }
+
+    [Fact]
+    public void TheShaderTestStartsOnItsRenderersMaterial()
+    {
+        TestShader shader = new GameObject("Shaded", typeof(Renderer)).AddComponent<TestShader>();
+        shader.gameObject.SetActive(false);
+        Assert.Null(Record.Exception(() => typeof(TestShader).GetMethod("Start", Hidden).Invoke(shader, null)));
+    }
+
     /// <summary>A GameManager that has only woken (no Start: no servers, no scene).</summary>
     static GameManager NewGame()
     {

@@ -12,4 +12,12 @@ public class CarTableTests
         Assert.Equal(180, gold.LevelScore());
         Assert.Null(CarLevelItem.GetCarLevel(36));
     }
+
+    [Fact]
+    public void EachCoinUnlockRuleStatesTheCoinsItAsks()
+    {
+        CarUnlockItem.LoadJson();
+        foreach (CarUnlockItem item in CarUnlockItem.items.Where(i => i.unlocktype == 1))
+            Assert.Equal(item.condition + " Coins to Unlock", item.statement);
+    }
 }
