@@ -153,10 +153,10 @@ public class AICar : Car
         {
             if (target == null || target.GetComponent<Car>().GetWillDie())
             {
-                aiFollowTime = 0;
                 target = carsController.getOtherTarget(gameObject);
-                nextAiMoveType = AICarMoveType.AICarMoveTypeFollow;
             }
+            aiFollowTime = 0;
+            nextAiMoveType = AICarMoveType.AICarMoveTypeFollow;
         }
 
         if (nextAiMoveType == AICarMoveType.AICarMoveTypeFollow && target != null)

@@ -199,7 +199,6 @@ public class ArenaResult : MonoBehaviour
     public void RewardAction()
     {
         AdsManager.Instance.ShowRewardVideo();
-        AdsManager.Instance.ShowRewardVideo();
         // The wait flag is polled in Update until AdsManager reports a result.
         waitingReward = true;
     }

@@ -431,8 +431,7 @@ public class Car : MonoBehaviour
         {
             if (obj == gameObject) continue;
             Vector3 myPosition = transform.position;
-            // Compared against a squared distance, so with 15 the real radius is about 3.9.
-            if ((obj.transform.position - myPosition).sqrMagnitude < reviveSkillRange)
+            if ((obj.transform.position - myPosition).sqrMagnitude < reviveSkillRange * reviveSkillRange)
             {
                 obj.GetComponent<Car>().BeReviveSkillHit(gameObject);
             }

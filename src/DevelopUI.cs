@@ -151,7 +151,7 @@ public class DevelopUI : MonoBehaviour
     }
 
     /// <summary>
-    /// 通过循环，使文本内容从min慢慢达到max
+    /// 通过循环，使文本内容从max慢慢降到min
     /// </summary>
     /// <param name="max">大值</param>
     /// <param name="min">小值</param>
@@ -159,16 +159,16 @@ public class DevelopUI : MonoBehaviour
     /// <returns></returns>
     IEnumerator ModerateMoney(int max, int min, Text text)
     {
-        int Goldall = min;
+        int Goldall = max;
         // Step is a fifth of the difference, so the text changes in about five ticks of 0.03 s;
         // e.g. 1000 to 800 steps by 40.
         int all = (max - min) / 5;
-        // Counts up from min toward max; a difference under 5 gives a step of 0, so the loop would
-        // never end.
-        while (max > Goldall)
+        // Counts down from max toward min; a difference under 5 gives a step of 0, so the loop
+        // would never end.
+        while (Goldall > min)
         {
             yield return new WaitForSeconds(0.03f);
-            Goldall += (int)all;
+            Goldall -= (int)all;
             text.text = Goldall + "";
         }
         // Always finishes on min, the new balance, whatever the intermediate values were.

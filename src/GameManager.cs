@@ -198,7 +198,7 @@ public class GameManager : MonoBehaviour
         {
             AdsManager.Instance.ShowInterstitialAd();
         }
-        StartCoroutine(GameLoop());
+        StartCoroutine("GameLoop");
     }
 
     /// <summary>
@@ -229,7 +229,7 @@ public class GameManager : MonoBehaviour
 
     public void Resets()
     {
-        AiCount = UnityEngine.Random.Range(2, 3);
+        AiCount = UnityEngine.Random.Range(2, 4);
     }
 
     /// <summary>
@@ -859,7 +859,7 @@ public class GameManager : MonoBehaviour
             mobsterScore = UnityEngine.Random.Range((int)(miniMin), (int)(maxMin));
             if (UnityEngine.Random.Range(0, 100) > 50)
             {
-                copScore -= UnityEngine.Random.Range(100000, 1500000f);
+                copScore -= UnityEngine.Random.Range(100000, 200000f);
             }
             else
             {

@@ -8,7 +8,7 @@ public class LocalNotificationManager : MonoBehaviour {
         
         TestAndroidBridge.callAndroid();
         Debug.Log("sfdfefe:::::" + TestAndroidBridge.AndroidData());
-        TestAndroidBridge.androidNotification(hour * 60 *60 + minute * 60, "Car Bumper.io", message, isRepeatDay);
+        TestAndroidBridge.androidNotification(hour * 60 *60 + minute * 60 + second, "Car Bumper.io", message, isRepeatDay);
     }
 	
 	public void NotificationMessage( string message , System.DateTime newDate , bool isRepeatDay)

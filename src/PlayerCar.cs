@@ -260,9 +260,7 @@ public class PlayerCar : Car
     protected override void AddScore(int targetKillNumber, Car targetCar)
     {
         base.AddScore(targetKillNumber, targetCar);
-        // A new coroutine instance is passed here, so the timer that is already running is not
-        // stopped and an earlier one can hide a newer tip early.
-        StopCoroutine(DelayHiddenTip());
+        StopCoroutine("DelayHiddenTip");
         string killString = "";
         if (GameManager.Instance.gameMode == GameMode.GameModeArena1 || GameManager.Instance.gameMode == GameMode.GameModeNormal)
         {
@@ -281,7 +279,7 @@ public class PlayerCar : Car
         killTipGameObject.GetComponent<TextMesh>().text = killString;
         killTipGameObject.SetActive(true);
         carsController.killCarInfoList.Add(targetCar.carInfoItem);
-        StartCoroutine(DelayHiddenTip());
+        StartCoroutine("DelayHiddenTip");
     }
 
     protected override void OnCarCollision(Vector3 collisionPoint, float targetMess)

@@ -42,9 +42,8 @@ public class PlayerEvent : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         }
         else
         {
-            // Returns zero when nothing is under the pointer. OnDrag then measures against the
-            // origin, which can make the car jump.
-            return Vector3.zero;
+            // Nothing under the pointer: the point is taken on this element's own plane.
+            rect = transform as RectTransform;
         }
         Vector3 vector;
         RectTransformUtility.ScreenPointToWorldPointInRectangle(rect, eventData.position, eventData.pressEventCamera, out vector);

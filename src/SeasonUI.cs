@@ -213,9 +213,9 @@ public class SeasonUI : MonoBehaviour
                             // once.
                             SaveManager.Instance.SaveSeasonShowLastSeason(0);
                         }
-
-                        selectFreeNum.text = seasonDayGames.ToString();
                     }
+
+                    selectFreeNum.text = seasonDayGames.ToString();
                 }
                 else {
                     Debug.Log(SaveManager.Instance.seasonLastTime + "记录时间");
