@@ -175,8 +175,8 @@ public class ChooseLevelsScript : MonoBehaviour,IPanel{
 
 	private void delayToShowLevel(){
 		MainFacade.instance.SendNotification ("loading_game",false);
-		// This needs currentLevel ≥ 1, as set by initLevels.
-		Transform currenTransform = gridItems [currentLevel-1];
+		// With every level played initLevels leaves currentLevel at 0, so the last level is shown.
+		Transform currenTransform = gridItems [(currentLevel > 0 ? currentLevel : gridItems.Length)-1];
 		Vector3 p = GameMain.currentCamera.WorldToScreenPoint (currenTransform.position);
 		// s is the button's screen height in half-screens minus one, or 0 at or below the centre.
 		// On a 1000 px screen, p.y = 750 gives 1.5, then 0.5.
@@ -221,9 +221,10 @@ public class ChooseLevelsScript : MonoBehaviour,IPanel{
 		// caught.
 		LevelItem levelItem = gridItems [level-1].GetComponent<LevelItem> ();
 		levelItem.fish.transform.localScale = new Vector3(0.6f,0.6f,0.6f);
+		levelItem.fish.GetComponent<UISprite>().color = new Color (1,1,1,1);
 		levelItem.fish.SetActive (true);
 		levelItem.noFish.SetActive (false);
-        levelItem.lockObj.SetActive(false);
+        if (levelItem.lockObj!=null) levelItem.lockObj.SetActive(false);
 		levelItem.levelBtn.transform.localScale = Vector3.one;
 		levelItem.levelBtn.GetComponent<UISprite> ().color = new Color (1,1,1,1);
 	}

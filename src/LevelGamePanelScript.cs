@@ -35,7 +35,7 @@ public class LevelGamePanelScript : MonoBehaviour , IPanel
     private void init(string[] fish_arr)
     {
         // The unlock view needs level_lock set, no saved result for this level and more than one
-        // needed fish; it then reads three entries, so "need" must list at least three.
+        // needed fish; with only two the third slot is hidden.
         if (user.level_lock && !EncapsulateGameLevels.hasValue(GameData.currentGameLevel) && fish_arr.Length > 1)
         {
             unLockInfo.selectLocks[0].name = fish_arr[0];
@@ -46,8 +46,15 @@ public class LevelGamePanelScript : MonoBehaviour , IPanel
             unLockInfo.selectLocks[1].name = fish_arr[1];
             unLockInfo.locks[1].name = LevelArrayJson.allTujian[int.Parse(fish_arr[1])].style;
 
-            unLockInfo.selectLocks[2].name = fish_arr[2];
-            unLockInfo.locks[2].name = LevelArrayJson.allTujian[int.Parse(fish_arr[2])].style;
+            if (fish_arr.Length > 2)
+            {
+                unLockInfo.selectLocks[2].name = fish_arr[2];
+                unLockInfo.locks[2].name = LevelArrayJson.allTujian[int.Parse(fish_arr[2])].style;
+            }
+            else
+            {
+                unLockInfo.selectLocks[2].SetActive(false);
+            }
             unLockInfo.mainData = mainData;
             
             unLockInfo.setInfo();

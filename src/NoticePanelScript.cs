@@ -15,13 +15,13 @@ public class NoticePanelScript : MonoBehaviour {
 	public string link;
 
 	void Awake () {
+		for (int i = 0; i < imgs.Length; i++) {
+			imgs [i].SetActive (false);
+		}
 		if (I18N.language.Equals ("zh_CN")) {
 			imgs [0].SetActive(true);
 		}else{
 			imgs [1].SetActive(true);
-		}
-		for (int i = 0; i < imgs.Length; i++) {
-			imgs [i].SetActive (false);
 		}
 		text.enabled = true;
 	}

@@ -225,8 +225,8 @@ public class UILayer : MonoBehaviour
             }
             if (goList.Count == 0)
             {
-                // This removes the entry from dicPanels. The now-empty list stays in dicPanelList.
-                dicPanels.Remove(name);
+                // The now-empty list is dropped from dicPanelList.
+                dicPanelList.Remove(name);
             }
             else
             {

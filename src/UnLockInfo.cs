@@ -46,6 +46,7 @@ public class UnLockInfo : MonoBehaviour
     void addFish()
     {
         gameObject.SetActive(true);
+        unlock = 0;
         for (int i = 0; i < locks.Length; i++)
         {
             if (mainData.userItemsDic.ContainsKey(locks[i].name))
@@ -57,9 +58,7 @@ public class UnLockInfo : MonoBehaviour
                 sprite.spriteName = mainData.userItemsDic[locks[i].name].item_style;
                 sprite.gameObject.AddComponent<TujianAtlasCtrl>();
                 sprite.MakePixelPerfect();
-                // Scaling multiplies the current size, so running addFish twice shrinks the fish
-                // twice.
-                unLockFish[i].transform.localScale *= 0.75f;
+                unLockFish[i].transform.localScale = new Vector3(0.75f, 0.75f, 0.75f);
                 unLockFish[i].SetActive(true);
                 unlock++;
             }
