@@ -55,8 +55,9 @@ public class CountDown : MonoBehaviour
 				}
 				if (this.user != null)
 				{
-					// Resetting strength_time means the next start measures only from now.
-					this.user.strength_time = DateTime.Now.ToString();
+					// strength_time moves to when the last point was earned, so the next start keeps
+					// the part of the cycle already run.
+					this.user.strength_time = DateTime.Now.AddSeconds(this.second - 180).ToString();
 					this.user.strength = this.num;
 				}
 			}
@@ -113,7 +114,7 @@ public class CountDown : MonoBehaviour
 		if (this.second <= 0)
 		{
 			this.user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).user;
-			this.num++;
+			if (this.num < this.strengthCeiling) this.num++;
 			this.second = 180;
 			if (this.num >= this.strengthCeiling)
 			{

@@ -31,6 +31,7 @@ public class StrengthScript : MonoBehaviour, IPanel
     private GameObject tilixing;
     private GameObject kaishiguang;
     public GameObject kaishiguangParent;
+    private Vector3 ridTo;
 
     private void Awake()
     {
@@ -52,6 +53,7 @@ public class StrengthScript : MonoBehaviour, IPanel
         kaishiguang = Resources.Load("effects/kaishiguang", typeof(GameObject)) as GameObject;
         NGUITools.AddChild(ridAnimation, tilixing);
         NGUITools.AddChild(kaishiguangParent, kaishiguang);
+        ridTo = ridAnimation.GetComponent<TweenPosition>().to;
     }
 
     /// <summary>
@@ -137,9 +139,9 @@ public class StrengthScript : MonoBehaviour, IPanel
         TweenPosition bgAni = ridAnimation.GetComponent<TweenPosition>();
         if (strengthType == 0)
         {
-            // Type 0 shifts the tween target left by this panel's x offset; other types use a
-            // fixed target.
-            bgAni.to -= new Vector3(transform.localPosition.x, 0f, 0f);
+            // Type 0 shifts the prefab's tween target left by this panel's x offset; other types use
+            // a fixed target.
+            bgAni.to = ridTo - new Vector3(transform.localPosition.x, 0f, 0f);
         }
         else
         {
@@ -188,8 +190,8 @@ public class StrengthScript : MonoBehaviour, IPanel
                 }
                 else 
                 {
-                    // strengthType is never reset to 0 here, so once a cost above 10 is seen it
-                    // stays 1.
+                    // A cost above 10 is type 1, any other type 0.
+                    strengthType = 0;
                     if (point > 10)
                     {
                         strengthType = 1;
