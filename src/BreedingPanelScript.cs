@@ -297,6 +297,7 @@ public class BreedingPanelScript : MonoBehaviour, IPanel
 		MainFacade.instance.SendNotification("get_fish_panel", objs, "run");
 		breeding.init();
 		chooseBreed.init();
+		itemStyle = "";
 		moveBreedMachine(true);
 		newUserItems = null;
 	}

@@ -14,7 +14,8 @@ public class ChoosePaymentScript : MonoBehaviour {
 		param [0] = false;
 		MainFacade.instance.SendNotification ("choose_payment",param);
 		MainFacade.instance.SendNotification ("connection_panel",true);
-		StartCoroutine ("loadingEnd");
+		// The chooser is removed in this frame, so the wait runs on CountDownCtrl, which stays.
+		GameMain.countDownCtrl.GetComponent<CountDown> ().StartCoroutine (loadingEnd ());
 	}
 
 	IEnumerator loadingEnd(){

@@ -12,8 +12,8 @@ public class GridPositionCtrl : MonoBehaviour {
 		grid.transform.localPosition = Vector3.zero;
 		int lines = 1;
 		if (itemsCount > grid.maxPerLine) {
+			lines = (itemsCount + grid.maxPerLine - 1) / grid.maxPerLine;
 			itemsCount = grid.maxPerLine;
-			lines = itemsCount / grid.maxPerLine;
 			
 		}
 		// Shifts left one mWidth per item after the first, e.g. 3 items at width 100 give x =

@@ -82,6 +82,7 @@ public class ItemFish : MonoBehaviour {
 		}
 		else 
 		{
+			_isCheck = true;
 			checkMark.SetActive(true);
 		}
 	}

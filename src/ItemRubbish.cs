@@ -18,8 +18,8 @@ public class ItemRubbish : MonoBehaviour {
 		if (userItems!=null) 
 		{
 			rubbish.gameObject.SetActive(true);
-			rubbish.MakePixelPerfect();
 			rubbish.spriteName = userItems.item_style;
+			rubbish.MakePixelPerfect();
 			num.text = userItems.num.ToString();
 			if (userItems.num == 0)
 			{
@@ -46,6 +46,7 @@ public class ItemRubbish : MonoBehaviour {
 		}
 		else 
 		{
+			ischeck = true;
 			checkMark.SetActive(true);
 		}
 	}

@@ -15,10 +15,11 @@ public class NewPlayerScript : MonoBehaviour
     }
 
     /// <summary>
-    /// No lower bound: calling left on page 0 indexes -1 and throws.
+    /// On the first page left does nothing.
     /// </summary>
     void left()
     {
+        if (currentPage == 0) return;
         info[currentPage].SetActive(false);
         currentPage--;
         info[currentPage].SetActive(true);
