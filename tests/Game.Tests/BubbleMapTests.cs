@@ -50,16 +50,27 @@ public class BubbleMapTests
         Assert.Contains("level \"Level 7 \"", o);
         Assert.Contains("\"diamonds\":50", o);
         Assert.Contains("\"level_lock\":false", o);
+
+        // Every level played: the map opens on the last one.
+        var all = Enumerable.Range(1, 12).ToDictionary(i => i.ToString(), i => new { level_no = i, level_state = 2, level_evaluation = 3 });
+        o = PlayerRun.Run("bubble", Play + "show " + Cells + "level12", Prefs(new { }, ("playerStage", "{\"stage\":0}"), ("gameLevels", JsonSerializer.Serialize(all))));
+        Assert.Contains("fish sprite:f13", o);
+        Assert.DoesNotContain("Exception", o);
     }
 
     [Fact]
     public void StrengthCountsUpSpendsAndRefills()
     {
-        string o = PlayerRun.Run("bubble", Play + "show Main Camera/Strength; wait 180; show Main Camera/Strength",
+        string o = PlayerRun.Run("bubble", Play + "show Main Camera/Strength; focus off; focus on; show Main Camera/Strength; wait 180; show Main Camera/Strength",
             Prefs(new { strength = 50, strength_time = DateTime.Now.AddSeconds(-400).ToString() }));
         Assert.Contains("point \"52\"", o);
         Assert.Contains("min \"2\"", o);             // 400 s: two points, the next in 140 s
+        Assert.InRange(int.Parse(o.Split("> focus on")[1].Split("sec \"")[1].Split('"')[0]), 0, 39); // still, after a restart of the clock
         Assert.Contains("point \"53\"", o);
+
+        o = PlayerRun.Run("bubble", Play + "wait 150; show Main Camera/Strength", Prefs(new { strength = 99, strength_time = DateTime.Now.AddSeconds(-400).ToString() }));
+        Assert.Contains("point \"100\"", o);       // caught up to the ceiling, and no further
+        Assert.DoesNotContain("point \"101\"", o);
 
         o = PlayerRun.Run("bubble", Play + "tap " + Cells + "level1/btn; wait 2; tap Main Camera/LevelGamePanel/panel/start/btns/start; wait 1; "
             + "show Main Camera/OutPanel; tap Main Camera/OutPanel/confirm; wait 1; tap Main Camera/GetStrengthPanel/refill; wait 1; tap Main Camera/OutPanel/confirm; "
@@ -79,7 +90,7 @@ public class BubbleMapTests
         string o = PlayerRun.Run("bubble", Play + "tap Main Camera/MainMap/top; wait 1; tap Main Camera/MainButtons/notice; wait 1; show Main Camera/NoticePanel; "
             + "tap Main Camera/NoticePanel/close; wait 1; show Main Camera/NoticePanel; tap Main Camera/MainButtons/community; wait 1; "
             + "show Main Camera/ConnectionPanel; focus off; show Main Camera/ConnectionPanel", Prefs(new { }));
-        Assert.Contains("NoticePanel\n", o);
+        Assert.Contains("NoticePanel\n  img_en\n", o);  // the picture of the language
         Assert.Contains("no object: Main Camera/NoticePanel", o);
         Assert.Contains("Application.OpenURL", o);
         Assert.Contains("info \"Connecting...\"", o);
