@@ -112,7 +112,7 @@ public class InputCodePanelScript : MonoBehaviour
         clickLabel.SetActive(false);
         go.GetComponent<BoxCollider>().enabled = false;
         bottle.GetComponent<Animator>().enabled = false;
-        bottle.transform.localRotation = new Quaternion(0, 0, 0, 0);
+        bottle.transform.localRotation = Quaternion.identity;
         bottle.transform.GetChild(0).gameObject.SetActive(true);
         for (int i = 0; i < userItemList.Count; i++)
         {

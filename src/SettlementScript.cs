@@ -168,7 +168,7 @@ public class SettlementScript : MonoBehaviour,IPanel
 	{
 		if (subinfo.nickName.value.Equals (""))
 		{
-			I18N.text(1126);
+			subinfo.nickName.value = I18N.text(1126);
 		}
 		// Raises the local best before submitting, so the saved user matches the submitted score.
 		if (user.scores < scoreStatis.scores)
