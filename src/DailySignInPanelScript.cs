@@ -172,6 +172,7 @@ public class DailySignInPanelScript : MonoBehaviour
 		if (EncapsulateDailyReward.currentSign.state == 0)
 		{
 			boardInfo[0].SetActive(value: true);
+			_dailyReward = currentDailyReward;
 			boardInfo[0].GetComponent<RewardViewScript>().init(currentDailyReward);
 		}
 	}
@@ -211,6 +212,11 @@ public class DailySignInPanelScript : MonoBehaviour
 	private void callbackToSign(string json)
 	{
 		MainFacade.instance.SendNotification("connection_panel", false);
+		if (json.Equals("error"))
+		{
+			MainFacade.instance.SendNotification("connection_break");
+			return;
+		}
 		JSONNode jSONNode = JSON.Parse(json);
 		user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).takeBalances(EncapsulateUser.encapsulation(jSONNode));
 		hailuoNum.text = user.tickets.ToString();
@@ -248,6 +254,7 @@ public class DailySignInPanelScript : MonoBehaviour
 	{
 		chooseFillreward = go.GetComponent<DailyReward>();
 		boardInfo[1].SetActive(value: true);
+		_dailyReward = chooseFillreward;
 		boardInfo[1].GetComponent<RewardViewScript>().init(chooseFillreward);
 	}
 
@@ -273,6 +280,11 @@ public class DailySignInPanelScript : MonoBehaviour
 	private void callbackFillSign(string json)
 	{
 		MainFacade.instance.SendNotification("connection_panel", false);
+		if (json.Equals("error"))
+		{
+			MainFacade.instance.SendNotification("connection_break");
+			return;
+		}
 		JSONNode jSONNode = JSON.Parse(json);
 		user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).takeBalances(EncapsulateUser.encapsulation(jSONNode));
 		MainFacade.instance.SendNotification("consume");
@@ -317,6 +329,7 @@ public class DailySignInPanelScript : MonoBehaviour
 		dailyReward.rewardNum = dailyAllSign.rewardNum;
 		dailyReward.rewardStyle = dailyAllSign.rewardStyle;
 		boardInfo[2].SetActive(value: true);
+		_dailyReward = dailyReward;
 		boardInfo[2].GetComponent<RewardViewScript>().init(dailyReward);
 	}
 
@@ -329,6 +342,11 @@ public class DailySignInPanelScript : MonoBehaviour
 	private void callbackAllSignReward(string json)
 	{
 		MainFacade.instance.SendNotification("connection_panel", false);
+		if (json.Equals("error"))
+		{
+			MainFacade.instance.SendNotification("connection_break");
+			return;
+		}
 		JSONNode jSONNode = JSON.Parse(json);
 		AllSignRecord record = EncapsulateDailyReward.retrieveAllSignRecord(jSONNode["allSignRecord"]);
 		user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).takeBalances(EncapsulateUser.encapsulation(jSONNode));

@@ -105,8 +105,8 @@ public class HttpResponse : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Runs once a second. After more than 20 ticks it stops itself and reports "continue", but the
-	/// request keeps running and may still call back again later.
+	/// Runs once a second. After more than 20 ticks it ends the request as an error does: it frees
+	/// the lock, reports "continue" and hides the panel, and a late answer calls back no more.
 	/// </summary>
 	private void connectTime(){ //超时处理
 		EditorDebug.Log ("checkTime"+checkTime);
@@ -114,7 +114,11 @@ public class HttpResponse : MonoBehaviour {
 		checkTime++;
 		if (checkTime>20) {
 			CancelInvoke("connectTime");
+			StopCoroutine("createRequest");
+			requestLock = false;
 			_callback("continue");
+			MainFacade.instance.SendNotification ("connection_panel", false);
+			Destroy (this.gameObject);
 		}
 	}
 
@@ -214,6 +218,7 @@ public class HttpResponse : MonoBehaviour {
 			DateTime currentTime = new DateTime (y,m,d); 
 			timeInfo(currentTime);
 		}
+		Destroy (this.gameObject);
 	}
     #endregion
 }

@@ -37,7 +37,7 @@ public class InputNicknamePanelScript : MonoBehaviour
     public void changeName()
     {
         GameData.gameModelLimit = true;
-        if (user.nickname.Equals(inputName.value))
+        if (EncapsulateUser.Unicode2Chinese(user.nickname).Equals(inputName.value))
         {
             MainFacade.instance.SendNotification("use_strength",20);
         }

@@ -108,14 +108,14 @@ public class RankListScript : MonoBehaviour
 		MainFacade.instance.SendNotification("connection_panel",false);
 		List<UserFriend> users = EncapsulateUser.getFriendUser(SimpleJSON.JSON.Parse(json)["users"]);
 		users.Sort(scoresList);
-		// iScore still holds the rank from the previous fill, because toRank sets it further down.
-		// A rank above 100 is shown as "99+".
+		toRank(users, currentType);
+		// iScore holds the rank toRank has just found (or the last one, when this page lacks the own
+		// row). A rank above 100 is shown as "99+".
 		string topScores = iScore > 100 ? "99+" : iScore + "";
 		PlayerPrefs.SetString("rank", topScores);
 		GameMain.tileRank = topScores;
 		GameMain.weibo.GetComponent<Weibo>().setTileRank(topScores);
 		string name = EncapsulateUser.Unicode2Chinese(PlayerPrefs.GetString("name"));
-			toRank(users, currentType);
 			mineList();
 	}
 
@@ -132,7 +132,7 @@ public class RankListScript : MonoBehaviour
 				}else{
 					mineInfo.rank.text = iScore+"";
 				}
-				mineInfo.name.text = user.nickname;
+				mineInfo.name.text = EncapsulateUser.Unicode2Chinese(user.nickname);
 				mineInfo.score.text = user.scores+"";
 				if (user.scores == 0)
 				{
@@ -185,15 +185,15 @@ public class RankListScript : MonoBehaviour
 				break;
 			}
 
-			// An empty nickname falls back to a localized placeholder, checked before the own-user
-			// match. An own row with an empty nickname therefore never updates iScore.
-			if (list[i].nickname.Equals(""))
+			// An empty nickname falls back to a localized placeholder, except on the own row, which
+			// always updates iScore.
+			if (list[i].nickname.Equals("") && !list[i].user_id.Equals(user.user_id))
 			{
 				temp.playerName.text = I18N.text(1258);
 			}else if (list[i].user_id.Equals(user.user_id))
 			{
 				iScore = rank;
-				temp.playerName.text = user.nickname;
+				temp.playerName.text = EncapsulateUser.Unicode2Chinese(user.nickname);
 			}else
 			{
 				temp.playerName.text = EncapsulateUser.Unicode2Chinese(list[i].nickname);

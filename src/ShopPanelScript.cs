@@ -168,7 +168,8 @@ public class ShopPanelScript : MonoBehaviour
 			Destroy(currentGrid);
 		}
 		// The 0.2-second delay lets the destroyed grid go away before the new one is built under
-		// the same parent.
+		// the same parent. A click within it replaces the pending build, so one grid is built.
+		CancelInvoke("getItems");
 		Invoke("getItems",0.2f);
 	}
 
@@ -264,7 +265,7 @@ public class ShopPanelScript : MonoBehaviour
 					{
 						int fishId = LevelArrayJson.tujianFishId[gbi.item_style];
 						TujianFish tj = LevelArrayJson.allTujian[fishId];
-						gbo.giftInfo.text += I18N.text (tj.style + "_name") == null ? "N/A" : I18N.text(tj.style + "_name") + num + "、";
+						gbo.giftInfo.text += (I18N.text (tj.style + "_name") == null ? "N/A" : I18N.text(tj.style + "_name")) + num + "、";
 					}else if (item_type == 2)
 					{
 						// Waste item styles have the form "laji_N" and map to label index N-1. For

@@ -62,15 +62,12 @@ public class SweepOverScript : MonoBehaviour
 		if (rewardIsTrue)
 		{
 			NGUITools.PlaySound(openBox_yu_ac, GameMain.soundVol);
-			// A per-level flag records the first fish from this level; only then are the total
-			// count raised and the level submitted.
+			// A per-level flag records the first fish from this level; until it is set the level is
+			// submitted, and the server's reply sets it and raises the total count.
 			if (PlayerPrefs.GetInt("fishs"+GameData.currentGameLevel)==0) 
 			{
 				openNew.SetActive(true);
-				PlayerPrefs.SetInt("fishs"+GameData.currentGameLevel, 1);
-				PlayerPrefs.SetInt("fishs", PlayerPrefs.GetInt("fishs")+1);
-				// bottle2End waits for the server reply here, so a failed request never closes the
-				// panel.
+				// bottle2End waits for the server reply here.
 				HttpResponse.sendByJava("gameLevels/comitLevels.html",
 				                        		callBackLevels,
 				                        		"userId="+user.user_id,
@@ -94,6 +91,13 @@ public class SweepOverScript : MonoBehaviour
 
 	private void callBackLevels (string json)
 	{
+		MainFacade.instance.SendNotification("connection_panel", false);
+		// A failed submit leaves the flag unset, so the next fish from this level submits again.
+		if (!json.Equals("error") && !json.Equals("continue"))
+		{
+			PlayerPrefs.SetInt("fishs"+GameData.currentGameLevel, 1);
+			PlayerPrefs.SetInt("fishs", PlayerPrefs.GetInt("fishs")+1);
+		}
 		// Longer delay than the normal 1.1 seconds to let the new-fish effect play.
 		Invoke("bottle2End", 1.6f);
 	}

@@ -62,6 +62,12 @@ public class TurnTableScript : MonoBehaviour
 
     void callBackTableInfo(string json)
     {
+        // A failed request is not cached, so retrying or reopening the panel asks again.
+        if (json.Equals("error"))
+        {
+            MainFacade.instance.SendNotification("connection_break");
+            return;
+        }
         JSONNode data = JSON.Parse(json);
         GameData.turnTableJsonNode = data;
 
@@ -214,8 +220,8 @@ public class TurnTableScript : MonoBehaviour
         }
         else
         {
-            // Buttons stay locked while the wheel turns. endDraw unlocks them, but an error body
-            // leaves them locked.
+            // Buttons stay locked while the wheel turns and endDraw unlocks them. A refused spin
+            // unlocks them at once.
             startBtn.isEnabled = false;
             closeBtn.SetActive(false);
             JSONNode jsonNode = JSON.Parse(json);
@@ -223,12 +229,14 @@ public class TurnTableScript : MonoBehaviour
             if (jsonNode["error"] != null && jsonNode["error"].Value.Equals("1001"))
             {
                 MainFacade.instance.SendNotification(NoticeType.OUT_PANEL, I18N.text(1003));
-
+                startBtn.isEnabled = true;
+                closeBtn.SetActive(true);
             }
             else if (jsonNode["error"] != null && jsonNode["error"].Value.Equals("1008"))
             {
                 MainFacade.instance.SendNotification(NoticeType.OUT_PANEL, I18N.text(1236));
-
+                startBtn.isEnabled = true;
+                closeBtn.SetActive(true);
             }
             else
             {

@@ -33,8 +33,9 @@ namespace GameBackend
         /// <summary>While above 0, each request answers "error" (the server is down) and counts it down.</summary>
         public int FailNext;
 
-        /// <summary>Daily rewards by day of the week (0 Sunday): type 14 tickets, 4 diamonds.</summary>
-        static readonly int[] DayType = { 4, 14, 14, 4, 14, 14, 4 }, DayNum = { 20, 10, 20, 10, 30, 40, 30 };
+        /// <summary>Daily rewards by day of the week (0 Sunday): type 14 tickets, 4 diamonds, 1 fish number 1 (a test may set a day to it).</summary>
+        public readonly int[] DayType = { 4, 14, 14, 4, 14, 14, 4 };
+        static readonly int[] DayNum = { 20, 10, 20, 10, 30, 40, 30 };
         /// <summary>All-sign rewards by level: days signed in the week needed, type, number.</summary>
         static readonly (int days, int type, int num)[] AllSign = { (3, 14, 50), (5, 4, 50), (7, 4, 100) };
         const int LoginReward = 50, CodePrice = 10, CodeLimit = 9, FillPrice = 50, QuickGame = 10;
@@ -151,7 +152,7 @@ namespace GameBackend
         {
             ["dailyRewards"] = new JsonArray(Week.Select(d => (JsonNode)new JsonObject
             {
-                ["id"] = (int)d.DayOfWeek, ["rewardStyle"] = DayType[(int)d.DayOfWeek] == 4 ? "diamonds" : "tickets",
+                ["id"] = (int)d.DayOfWeek, ["rewardStyle"] = DayType[(int)d.DayOfWeek] == 4 ? "diamonds" : DayType[(int)d.DayOfWeek] == 1 ? "1" : "tickets",
                 ["rewardNum"] = DayNum[(int)d.DayOfWeek].ToString(), ["typeId"] = DayType[(int)d.DayOfWeek].ToString(), ["reward_date"] = d.ToString("yyyyMMdd"),
             }).ToArray()),
             ["dailySignRecords"] = new JsonArray(Week.Select(d => (JsonNode)Record(p, d.ToString("yyyyMMdd"))).ToArray()),
@@ -174,7 +175,7 @@ namespace GameBackend
             if (p.Signed.Add(date))
             {
                 p.Diamonds -= price;
-                Credit(p, DayType[(int)day.DayOfWeek], "", DayNum[(int)day.DayOfWeek]);
+                Credit(p, DayType[(int)day.DayOfWeek], DayType[(int)day.DayOfWeek] == 1 ? fishStyle.GetValueOrDefault(1, "f1") : "", DayNum[(int)day.DayOfWeek]);
             }
             int level = Enumerable.Range(0, AllSign.Length).FirstOrDefault(l => !p.AllSignTaken.Contains(l));
             return new JsonObject { ["user"] = UserJson(p), ["dailySignRecord"] = Record(p, date), ["allSignRecord"] = AllSignRecord(p, level) }.ToJsonString();

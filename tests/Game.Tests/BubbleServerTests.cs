@@ -2,8 +2,8 @@ using GameBackend;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Bubble game jobs that talk to the server (B6 login reward, B10 submit and share, B13 rank list,
-/// B18 codes, B19 sign-in, B22 quick game, connection break) in the player against the backend stand-in.</summary>
+/// <summary>Bubble game jobs that talk to the server (B6 login reward, B10 submit and share, B12 nickname, B13 rank list,
+/// B18 codes, B19 sign-in, B22 quick game, connection break) in the player against the backend stand-in; the gift shop's list (B20).</summary>
 public class BubbleServerTests
 {
     const string Map = "wait 5; tap Weicome/main/buttons/play; wait 3; ";
@@ -43,6 +43,25 @@ public class BubbleServerTests
         run = PlayerRun.Run("bubble", Map + "show Main Camera/Pearls/num; tap MainButtons/signIn; wait 2; show DailySignInPanel/tickets", prefs, b.Url);
         Assert.Contains("num \"" + p.Diamonds + "\"", run);
         Assert.Contains("num \"" + p.Tickets + "\"", run);
+    }
+
+    [Fact]
+    public void B19_TodaysFishRewardShowsTheFish_FailedSignFillAndClaimRaiseTheBreakPanelAndKeepTheBalance()
+    {
+        using var b = Backend.Start();
+        b.Bubble.DayType[(int)DateTime.Today.DayOfWeek] = 1;
+        var p = b.Bubble.User("sf");
+        p.Diamonds = 100;
+        for (int i = 1; i <= 3; i++) p.Signed.Add(DateTime.Today.AddDays(-i).ToString("yyyyMMdd"));
+        foreach (string path in new[] { "getDailyReward", "fillSign", "getAllSignReward" }) b.Route("userDatas/" + path + ".html", r => "error");
+        string run = PlayerRun.Run("bubble", Map + "tap MainButtons/signIn; wait 2; tap DailySignInPanel/board0/info/grid/item(Clone)/fish; wait 1; show GetFishPanel; "
+            + "tap DailySignInPanel/board0/sign; wait 3; tap ConnectionBreakPanel/quit; tap DailySignInPanel/days/grid/" + Day(4)
+            + "; wait 1; tap DailySignInPanel/board1/fill; wait 3; tap ConnectionBreakPanel/quit; tap DailySignInPanel/allSign/0; wait 1; tap DailySignInPanel/board2/get; wait 2; "
+            + "tap ConnectionBreakPanel/quit; show Main Camera/OutPanel; prefs", Prefs("sf", 1, diamonds: 100), b.Url);
+        Assert.Contains("fish sprite:f1", run);
+        Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(run, "add name : prefabs/ConnectionBreakPanel").Count);
+        Assert.Contains("no object: Main Camera/OutPanel", run);
+        Assert.Contains("\"diamonds\":100", run);
     }
 
     [Fact]
@@ -118,6 +137,27 @@ public class BubbleServerTests
     }
 
     [Fact]
+    public void B22_AFailedLevelSubmitHidesTheConnectionPanelAndIsSentAgainWithTheNextFish()
+    {
+        using var b = Backend.Start();
+        int commits = 0;
+        b.Route("gameLevels/comitLevels.html", r => commits++ == 0 ? "error" : "{\"levelNo\":1,\"levelState\":2}");
+        string prefs = Prefs("q2", 1, "{}", "{\"1\":{\"level_no\":1,\"level_state\":2,\"level_evaluation\":3}}");
+        string quick = Map + "tap MainMap/levels/view/scroll/level1/btn; wait 2; tap LevelGamePanel/panel/start/btns/quick; wait 2; "
+            + "tap SweepOver/bottle1; wait 4; show GetFishPanel; show Main Camera/ConnectionPanel; prefs";
+        string run = PlayerRun.Run("bubble", quick, prefs, b.Url);
+        Assert.Contains("fish sprite:f1", run);
+        Assert.Contains("no object: Main Camera/ConnectionPanel", run);
+        Assert.DoesNotContain("fishs1=1", run);
+
+        b.Bubble.User("q2").Boxes = 2;
+        run = PlayerRun.Run("bubble", quick, prefs, b.Url);
+        Assert.Equal(2, commits);
+        Assert.Contains("fishs1=1", run);
+        Assert.Contains("no object: Main Camera/ConnectionPanel", run);
+    }
+
+    [Fact]
     public void ConnectionBreakRetryResendsTheFailedRequest()
     {
         using var b = Backend.Start();
@@ -162,6 +202,39 @@ public class BubbleServerTests
         Assert.Contains("no object: Main Camera/Strength", run);
         Assert.Contains("tabs\n  score [button]\n  distance [button disabled]", run);
         Assert.Equal(3, b.Log.Count(l => l.StartsWith("GET userDatas/getRank.html")));
+    }
+
+    [Fact]
+    public void B13_OwnRowWithoutNicknameGivesTheRankShownAndSavedOnTheFirstLoad()
+    {
+        using var b = Backend.Start();
+        using var http = new HttpClient();
+        for (int i = 1; i <= 3; i++)
+            http.GetStringAsync(b.Url + "userDatas/comitScores.html?userId=n" + i + "&scores=" + (400 - 100 * i)).Wait();
+        string run = PlayerRun.Run("bubble", "wait 5; tap Weicome/main/buttons/rank; wait 2; show RankList/mine; prefs", Prefs("n2", 1), b.Url).Replace("\r", "");
+        Assert.Contains("mine\n  rank \"2\"", run);
+        Assert.Contains("rank=2\n", run);
+    }
+
+    [Fact]
+    public void B12_ConfirmingAnUnchangedNonAsciiNicknameStartsTheEndlessGame()
+    {
+        using var b = Backend.Start();
+        string run = PlayerRun.Run("bubble", "wait 5; tap Weicome/main/buttons/rank; wait 2; show RankList/mine/name; tap RankList/edit; wait 1; show InputNicknamePanel/input; "
+            + "tap InputNicknamePanel/ok; wait 3; prefs", Prefs("k1", 1, user: ",\"nickname\":\"\\\\u5c0f\\\\u9c7c\""), b.Url);
+        Assert.Contains("name \"小鱼\"", run);
+        Assert.Contains("input input:\"小鱼\"", run);
+        Assert.Contains("add name : prefabs/GamePlay", run);
+        Assert.Contains("\"nickname\":\"\\\\u5c0f\\\\u9c7c\",", run);
+        Assert.Contains("\"strength\":80,", run);
+    }
+
+    [Fact]
+    public void B20_TwoQuickTabClicksInTheGiftShopBuildOneList()
+    {
+        string run = PlayerRun.Run("bubble", Map + "tap MainButtons/gift; wait 1; tap ShopPanel/ticketTag; tap ShopPanel/diamondTag; wait 1; show ShopPanel/list", Prefs("h1", 3));
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(run, "grid\\(Clone\\)"));
+        Assert.Contains("title \"Starter bag\"", run);
     }
 
     [Fact]
