@@ -18,8 +18,8 @@ public class AddScaleTo : MonoBehaviour
     }
     void toStart()
     {     
-        if (this.gameObject.GetComponent<TweenScale>() != null)
-            Destroy(this.gameObject.GetComponent<TweenScale>());       
+        foreach (TweenScale old in this.gameObject.GetComponents<TweenScale>())
+            Destroy(old);
         TweenScale addPos = this.gameObject.AddComponent<TweenScale>();
         addPos.from = transform.localScale;
         addPos.to = targetValue;

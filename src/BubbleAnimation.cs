@@ -32,6 +32,7 @@ public class BubbleAnimation : MonoBehaviour
 
     void Update()
     {
+        tweenDiveIntoWater();
         if (unMove)//整体摆动
         {
             _offsetXPhase += Time.deltaTime * 30;
@@ -54,6 +55,7 @@ public class BubbleAnimation : MonoBehaviour
         }
         else
         {
+            _offsetXPhase = (_offsetXPhase + Time.deltaTime * 30) % 70;
             float phase = _offsetXPhase % 70;
             Vector3 pos = body.transform.localPosition;
             // Triangle wave: phase 0 or 70 gives x = 5, and phase 35 gives x = -5.
@@ -105,7 +107,7 @@ public class BubbleAnimation : MonoBehaviour
         // fades out.
         maxScale += (1.0f - maxScale) * Time.deltaTime * 0.5f;
         minScale += (0.95f - minScale) * Time.deltaTime * 0.5f;
-        midFrame += (6.0f - minScale) * Time.deltaTime * 0.5f;
+        midFrame += (6.0f - midFrame) * Time.deltaTime * 0.5f;
 
     }
 

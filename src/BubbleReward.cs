@@ -25,6 +25,7 @@ public class BubbleReward : MonoBehaviour
         }
         // Only the copy from the most recent show is held here.
         UnityEngine.Object.Destroy(this.currentEffect);
+        UnityEngine.Object.Destroy(this.rewards[0].GetComponent<TujianAtlasCtrl>());
         this.faces[1].SetActive(true);
         // Reset brings back face 1, not face 0, so the bubble returns to its state after run.
         this.faces[2].SetActive(false);

@@ -21,7 +21,7 @@ public class BubbleView : MonoBehaviour, IPanel
 
 	private float sWidth = (float)Screen.width / 10f;
 
-	private bool stepOneEnd = true;
+	private bool stepOneEnd = false;
 
 	private GameObject bubble;
 

@@ -38,7 +38,7 @@ public class CameraSnake : MonoBehaviour
             {
                 isShake = false;
                 eventShake(true);
-                // Reloaded from the last duration passed in, which times the next shake.
+                // Reloaded from the last duration passed in; setSnakeCamera sets it again.
                 ShakeTime = snaketime;
                 transform.position = new Vector3(BeforePos.x, BeforePos.y, transform.position.z);
                 return;
@@ -68,6 +68,7 @@ public class CameraSnake : MonoBehaviour
             eventShake(false);
             BeforePos = transform.position;
             this.DurationTime = durationTime;
+            ShakeTime = durationTime;
         }
     }
 }

@@ -149,36 +149,36 @@ public class EncapsulateUser
 
 
     /// <summary>
-    /// Builds the text by hand, and values are inserted without escaping. Numbers are written as
-    /// quoted strings. Example: strength 100 becomes "strength":"100", and level_lock true becomes
-    /// "level_lock":"True".
+    /// Builds the text by hand; text values are quoted and escaped by JSONData. Numbers are
+    /// written as quoted strings. Example: strength 100 becomes "strength":"100", and level_lock
+    /// true becomes "level_lock":"True".
     /// </summary>
     public static string createUserJson(User user)
     {
         StringBuilder stringBuilder = new StringBuilder();
         stringBuilder.Append("{");
-        stringBuilder.Append("\"user_id\"").Append(":").Append("\"" + user.user_id + "\"").Append(",");
-        stringBuilder.Append("\"login_id\"").Append(":").Append("\"" + user.login_id + "\"").Append(",");
-        stringBuilder.Append("\"pwd\"").Append(":").Append("\"" + user.pwd + "\"").Append(",");
-        stringBuilder.Append("\"nickname\"").Append(":").Append("\"" + user.nickname + "\"").Append(",");
+        stringBuilder.Append("\"user_id\"").Append(":").Append(new JSONData(user.user_id).ToString()).Append(",");
+        stringBuilder.Append("\"login_id\"").Append(":").Append(new JSONData(user.login_id).ToString()).Append(",");
+        stringBuilder.Append("\"pwd\"").Append(":").Append(new JSONData(user.pwd).ToString()).Append(",");
+        stringBuilder.Append("\"nickname\"").Append(":").Append(new JSONData(user.nickname).ToString()).Append(",");
         // This bool is appended without quotes, so it is written as bare True or False text.
         stringBuilder.Append("\"limit_strength\"").Append(":").Append(user.limit_strength).Append(",");
         stringBuilder.Append("\"strength\"").Append(":").Append("\"" + user.strength + "\"").Append(",");
         stringBuilder.Append("\"strength_ceiling\"").Append(":").Append("\"" + user.strength_ceiling + "\"").Append(",");
-        stringBuilder.Append("\"strength_time\"").Append(":").Append("\"" + user.strength_time + "\"").Append(",");
+        stringBuilder.Append("\"strength_time\"").Append(":").Append(new JSONData(user.strength_time).ToString()).Append(",");
         stringBuilder.Append("\"rank\"").Append(":").Append("\"" + user.rank + "\"").Append(",");
         stringBuilder.Append("\"scores\"").Append(":").Append("\"" + user.scores + "\"").Append(",");
         stringBuilder.Append("\"diamonds\"").Append(":").Append("\"" + user.diamonds + "\"").Append(",");
         stringBuilder.Append("\"current_level\"").Append(":").Append("\"" + user.current_level + "\"").Append(",");
         stringBuilder.Append("\"level_lock\"").Append(":").Append("\"" + user.level_lock.ToString() + "\"").Append(",");
-        stringBuilder.Append("\"bubbles\"").Append(":").Append("\"" + user.bubbles + "\"").Append(",");
+        stringBuilder.Append("\"bubbles\"").Append(":").Append(new JSONData(user.bubbles).ToString()).Append(",");
         stringBuilder.Append("\"item_cols\"").Append(":").Append("\"" + user.item_cols + "\"").Append(",");
         stringBuilder.Append("\"buyRevive\"").Append(":").Append(user.buyRevive).Append(",");
-        stringBuilder.Append("\"revive_time\"").Append(":").Append("\"" + user.revive_time + "\"").Append(",");
+        stringBuilder.Append("\"revive_time\"").Append(":").Append(new JSONData(user.revive_time).ToString()).Append(",");
         stringBuilder.Append("\"revice_num\"").Append(":").Append("\"" + user.revice_num + "\"").Append(",");
-        stringBuilder.Append("\"update_time\"").Append(":").Append("\"" + user.update_time + "\"").Append(",");
-        stringBuilder.Append("\"pic\"").Append(":").Append("\"" + user.pic + "\"").Append(",");
-        stringBuilder.Append("\"sign_date\"").Append(":").Append("\"" + user.sign_date + "\"").Append(",");
+        stringBuilder.Append("\"update_time\"").Append(":").Append(new JSONData(user.update_time).ToString()).Append(",");
+        stringBuilder.Append("\"pic\"").Append(":").Append(new JSONData(user.pic).ToString()).Append(",");
+        stringBuilder.Append("\"sign_date\"").Append(":").Append(new JSONData(user.sign_date).ToString()).Append(",");
         stringBuilder.Append("\"sign_in_times\"").Append(":").Append("\"" + user.sign_in_times + "\"").Append(",");
         stringBuilder.Append("\"sign_days\"").Append(":").Append("\"" + user.sign_days + "\"").Append(",");
         // The last field has no trailing comma. A field added after it needs a comma before it.

@@ -46,15 +46,15 @@ public class FishArrayJson
                 {
                     allPack[k + j * 5] = lifeNode[k].AsInt;
 
-                    // Values above 3 add 6 to their column, others add 1, so a total divisible by
-                    // 6 means every value in that column is above 3.
+                    // Values above 3 add 6 to their column, others set it to 1, so a total
+                    // divisible by 6 means every value in that column is above 3.
                     if (lifeNode[k].AsInt > 3)
                     {
                         copyNum[k] = copyNum[k] + 6;
                     }
                     else
                     {
-                        copyNum[k] = copyNum[k] + 1;
+                        copyNum[k] = 1;
                     }
                 }
             }

@@ -1017,7 +1017,7 @@ public class GamePlayScript : MonoBehaviour, IPanel
 		{
 			starCreate();
 			CatPump cp = initBg.GetComponent<CatPump>();
-			if (GameData.currentGameLevel <= 72)
+			if (GameData.currentGameLevel <= 24)
 			{
 				cp.seaBg.SetActive(true);
 				GameData.currentBg = -1;
@@ -1061,7 +1061,7 @@ public class GamePlayScript : MonoBehaviour, IPanel
 				// The interval shrinks with distance but never below boss2MaxShootSpeed. Example:
 				// 1.0 at moveDistance 200 gives 1.0 - 0.2 = 0.8. InvokeRepeating takes the value
 				// at call time, so later changes do not affect a repeat that is already running.
-				boss2Shoot = boss2Shoot <= boss2MaxShootSpeed ? boss2MaxShootSpeed : boss2Shoot - InGameStatisScript.moveDistance * 0.001f;
+				boss2Shoot = Mathf.Max(boss2MaxShootSpeed, boss2Shoot - InGameStatisScript.moveDistance * 0.001f);
 				print("why??");
 				frightenItem();
 				if (bossNum == 1)

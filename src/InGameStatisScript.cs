@@ -90,6 +90,7 @@ public class InGameStatisScript : MonoBehaviour,IPanel {
                 
                 miss.AddComponent<FontShake>();
                 currentBoss2 += missAdd;
+                InvokeRepeating("upboss2Value", 0, 0.01f);
             }
             else
             {             
@@ -185,8 +186,7 @@ public class InGameStatisScript : MonoBehaviour,IPanel {
 		
 		else if (notiName == "passlevel_eva")
 		{
-			// PassLevelCtrl sends a body of 0 when the drained bottle had started between 0.9 and
-			// 1.0.
+			// PassLevelCtrl sends a body of 0 when the drained bottle had started at 0.9 or more.
 			if((int)notification.Body==0)//普通关卡第二或第三星评价
 			{
 				if(GameData.isSuccessLevel==2 && GameData.getReward){

@@ -15,15 +15,17 @@ public class ParamsJson{ //键和值getParamJson(dictionary<string,object>)
 				_temp.Append(dicParam[k]+",");
 			} else if (dicParam [k].GetType () == typeof(string[])) {
 				string[] value = dicParam [k] as string[];
+				if (value.Length == 0) {
+					_temp.Append ("[],");
+				}
 				for (int i = 0; i < value.Length; i++) {
 					if (i == value.Length - 1) {
-						// The array items are written without quotes or escaping. An empty array
-						// writes nothing, leaving the key with no value.
-						_temp.Append ((i == 0 ? "[" : "") + value [i] + "],");
+						// The array items are written as quoted strings.
+						_temp.Append ((i == 0 ? "[" : "") + "\"" + value [i] + "\"],");
 					} else if (i == 0) {
-						_temp.Append ("[" + value [i] + ",");
+						_temp.Append ("[\"" + value [i] + "\",");
 					} else {
-						_temp.Append (value [i] + ",");
+						_temp.Append ("\"" + value [i] + "\",");
 					}
 				}
 			} else {

@@ -24,7 +24,7 @@ public class PassLevelCtrl : MonoBehaviour
 			
 			if(_slider.value<=0){
 				//执行三星奖励
-				if(initValue>=0.9f && initValue<1.0f)
+				if(initValue>=0.9f)
 				{
 					MainFacade.instance.SendNotification("passlevel_eva",0);
 				}

@@ -93,8 +93,8 @@ public class PauseGo : MonoBehaviour, IPanel
         {
             case "to_revive":
                 bool isGet = (bool)notification.Body;
-                // A second notice while a sequence is pending cancels the scheduled steps instead
-                // of starting a new one. beginBubblego stays true in that case.
+                // A second notice while a sequence is pending cancels the scheduled steps and
+                // schedules them again from the start. beginBubblego stays true in that case.
                 if (!beginBubblego)
                 {
                     beginBubblego = true;
@@ -124,6 +124,8 @@ public class PauseGo : MonoBehaviour, IPanel
                 {
                     CancelInvoke("delayBubbleFont");
                     CancelInvoke("gameGo");
+                    resetTween();
+                    Invoke("delayBubbleFont", 0.5f);
                 }
                 
                 break;

@@ -108,9 +108,10 @@ public class WaveBackground : MonoBehaviour, IPanel
         }
 
         // Exact equality, so the fish starts only on a frame whose distance equals this value. It
-        // fires again on every such frame.
+        // fires once: the length is then cleared to -1.
         if (InGameStatisScript.moveDistance == bigFishAppearLength)
         {
+            bigFishAppearLength = -1;
             bigFish.GetComponent<SingleBg>().enabled = true;
             iTween.MoveBy(bigFish, iTween.Hash("x", -10f, "easetype", iTween.EaseType.linear, "time", 50f));
         }
@@ -208,7 +209,7 @@ public class WaveBackground : MonoBehaviour, IPanel
             // Shows one of the first three children.
             addWave.transform.GetChild(Random.Range(0, 3)).gameObject.SetActive(true);
             int angle = Random.Range(0, 3);
-            addWave.transform.localRotation = new Quaternion(0, 180 * angle, 0, 0);
+            addWave.transform.localRotation = Quaternion.Euler(0, 180 * angle, 0);
 
             if (seaBg != null)
             {
