@@ -83,7 +83,9 @@ public class BubblePlayTests
     class Heard : IPanel
     {
         public int n;
-        public IList<string> noticeList() => new List<string> { "refresh_rewardbox" };
+        readonly string notice;
+        public Heard(string notice = "refresh_rewardbox") { this.notice = notice; new MediatorCreate(this); }
+        public IList<string> noticeList() => new List<string> { notice };
         public void receiveNotice(INotification notification) => n++;
     }
 
@@ -125,7 +127,6 @@ public class BubblePlayTests
         Assert.True(GameData.isAllClear && s.bottleState.max.activeSelf && !s.conditionLabel.gameObject.activeSelf);
 
         var heard = new Heard();
-        new MediatorCreate(heard);
         s = Statis(true);
         Assert.False(s.bottleState.gameObject.activeSelf);
         foreach (int add in new[] { 2900, 200, 1300, 200 })
@@ -151,5 +152,163 @@ public class BubblePlayTests
         b.restoreHealth();
         b.restoreHealth();
         Assert.Equal(2, BuffData.HP);
+    }
+
+    // The scripts below sit on inactive objects, so no other test's frames run them; their Awake,
+    // Start and Update are called here, each Update one frame step.
+    const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Instance;
+
+    static GameObject Inactive(string name)
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        return go;
+    }
+
+    static void Call(MonoBehaviour script, string method, params object[] args) => script.GetType().GetMethod(method, Hidden).Invoke(script, args);
+
+    static void Updates(MonoBehaviour script, int frames)
+    {
+        Player.Frame(); // Time.deltaTime is the frame step from here on
+        for (int i = 0; i < frames; i++) Call(script, "Update");
+    }
+
+    [Fact]
+    public void SquashEasesBackAfterAShake_DiveScalesFadesAndEndsTheBuff()
+    {
+        var shake = Inactive("bubble").AddComponent<BubbleAnimation>();
+        shake.body = shake.gameObject;
+        shake.unMove = true;
+        shake.setShakeIntensely();
+        Updates(shake, 1000);
+        Assert.InRange(shake.midFrame, 5.9f, 6.0f);
+
+        var dive = Inactive("view").AddComponent<BubbleAnimation>();
+        var panel = dive.gameObject.AddComponent<UIPanel>();
+        dive.body = dive.gameObject;
+        GameMain.isPause = false;
+        BuffData.currentBuff = "rush_state";
+        dive.diveIntoWater();
+        Updates(dive, 40);
+        Assert.InRange(dive.transform.localScale.x, 0.4f, 0.7f);
+        Assert.True(panel.alpha < 1);
+        Updates(dive, 80);
+        Assert.Equal("normal", BuffData.currentBuff);
+        Assert.Equal(1f, panel.alpha);
+    }
+
+    [Fact]
+    public void ANewPlayersSidewaysDragSendsTheTutorialStepOnce()
+    {
+        var player = Inactive("player");
+        new GameObject("bubble").transform.parent = player.transform;
+        var follow = new GameObject("follow", typeof(TweenPosition));
+        follow.transform.parent = player.transform;
+        var view = player.AddComponent<BubbleView>();
+        view.followItem = follow.transform;
+        Call(view, "Awake");
+        var heard = new Heard("new_player_step");
+        bool wasNew = GameData.isNewPlayer;
+        GameMain.isStart = GameMain.isFinger = GameData.isNewPlayer = true;
+        Call(view, "OnDrag", new DragGesture { DeltaMove = new Vector2(-60, 0) });
+        Assert.Equal(0, heard.n);
+        Call(view, "OnDrag", new DragGesture { DeltaMove = new Vector2(-60, 0) });
+        Call(view, "OnDrag", new DragGesture { DeltaMove = new Vector2(-60, 0) });
+        Assert.Equal(1, heard.n);
+        GameMain.isStart = GameMain.isFinger = false;
+        GameData.isNewPlayer = wasNew;
+    }
+
+    [Fact]
+    public void TheEngineShakeRunsForTheDurationAskedOnTheFirstShake()
+    {
+        var snake = Inactive("MainMap").AddComponent<CameraSnake>();
+        var canDrag = new List<bool>();
+        snake.eventShake = canDrag.Add;
+        Call(snake, "Start");
+        snake.setSnakeCamera(1);
+        Updates(snake, 45);
+        Assert.Equal(new[] { false }, canDrag);
+        Updates(snake, 20);
+        Assert.Equal(new[] { false, true }, canDrag);
+    }
+
+    [Fact]
+    public void AFullBottleDrainedSendsTheThreeStarNotice()
+    {
+        var slider = Inactive("slider").AddComponent<UISlider>();
+        slider.value = 1;
+        var pass = slider.gameObject.AddComponent<PassLevelCtrl>();
+        pass._slider = slider;
+        pass.speed = 1;
+        pass.run = true;
+        var heard = new Heard("passlevel_eva");
+        Call(pass, "Start");
+        Updates(pass, 60);
+        Assert.True(heard.n > 0);
+    }
+
+    [Fact]
+    public void SkyRowsTurnByAWholeRotation()
+    {
+        var templates = Inactive("templates");
+        GameObject Row(string name, int children)
+        {
+            var row = new GameObject(name);
+            row.transform.parent = templates.transform;
+            for (int i = 0; i < children; i++) new GameObject("item" + i).transform.parent = row.transform;
+            return row;
+        }
+        var wave = Inactive("wave").AddComponent<WaveBackground>();
+        wave.skyBgGrid = new[] { Row("sky", 3), Row("cloud", 1) };
+        if (GameMain.currentCamera == null) GameMain.currentCamera = Inactive("camera").AddComponent<Camera>();
+        bool wasNew = GameData.isNewPlayer;
+        GameData.isNewPlayer = false;
+        GameData.currentBg = 0;
+        for (int i = 0; i < 10; i++)
+        {
+            Call(wave, "createWave");
+            Quaternion turn = ((GameObject)typeof(WaveBackground).GetField("addWave", Hidden).GetValue(wave)).transform.localRotation;
+            Assert.Equal(1f, turn.x * turn.x + turn.y * turn.y + turn.z * turn.z + turn.w * turn.w, 3);
+        }
+        GameData.isNewPlayer = wasNew;
+    }
+
+    // Nothing in the player sends a second to_revive while the first is pending, so it runs here.
+    [Fact]
+    public void ASecondReviveNoticeWhilePendingStillResumesPlay()
+    {
+        var root = Inactive("GamePlay");
+        GameObject Font(string name, params Type[] tweens)
+        {
+            var font = new GameObject(name, tweens);
+            font.transform.parent = root.transform;
+            return font;
+        }
+        var pause = root.AddComponent<PauseGo>();
+        pause.bubbleFont = Font("bubbleFont", typeof(TweenAlpha), typeof(TweenPosition), typeof(TweenScale));
+        pause.goFont = Font("goFont", typeof(TweenAlpha), typeof(TweenScale));
+        Call(pause, "Awake");
+        UILayer.dicPanels["GamePlay"] = root;
+        GameMain.isPause = true;
+        MainFacade.instance.SendNotification("to_revive", false);
+        Player.Wait(1);
+        MainFacade.instance.SendNotification("to_revive", false);
+        Player.Wait(3);
+        UILayer.dicPanels.Remove("GamePlay");
+        Assert.False(GameMain.isPause);
+        GameMain.isStart = GameMain.isFinger = false;
+    }
+
+    [Fact]
+    public void SavedUserAndParamsJsonQuoteTheirText()
+    {
+        var user = new User { nickname = "Ann \"Fin\" Lee", strength = 42 };
+        User back = EncapsulateUser.encapsulation(EncapsulateUser.createUserJson(user));
+        Assert.Equal(user.nickname, back.nickname);
+        Assert.Equal(42, back.strength);
+
+        var methods = new Dictionary<string, object> { ["methodNames"] = new[] { "Java.loadChannelConfig", "Java.login" } };
+        Assert.Equal("{\"methodNames\":[\"Java.loadChannelConfig\",\"Java.login\"]}", ParamsJson.getParamJson(methods));
     }
 }
