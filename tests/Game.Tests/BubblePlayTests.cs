@@ -8,6 +8,7 @@ using Xunit;
 
 /// <summary>Jobs B8–B12 through the example (menu → map → level 1 → start → GO; endless: the map's
 /// endless button → rank list start → GO), and the bottle, endless score and HP rules they rest on.</summary>
+[Collection("frames in this process")]
 public class BubblePlayTests
 {
     const string Start = "wait 5; tap Main Camera/Weicome/main/buttons/play; wait 4; tap Main Camera/MainMap/levels/view/scroll/level1/btn; wait 2; "

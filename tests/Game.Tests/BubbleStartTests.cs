@@ -4,6 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Bubble game jobs B1–B4: start-up and guest play, settings, language, messages.</summary>
+[Collection("frames in this process")]
 public class BubbleStartTests
 {
     [Fact]

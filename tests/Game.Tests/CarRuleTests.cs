@@ -6,6 +6,7 @@ using Xunit;
 
 /// <summary>The rules rounds and seasons rest on: season weeks, knock-outs and growth, the kill
 /// tie-break, season points and rank up (the round's objects built in this process, no scene).</summary>
+[Collection("frames in this process")]
 public class CarRuleTests
 {
     const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Instance;
