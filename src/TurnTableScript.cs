@@ -220,26 +220,24 @@ public class TurnTableScript : MonoBehaviour
         }
         else
         {
-            // Buttons stay locked while the wheel turns and endDraw unlocks them. A refused spin
-            // unlocks them at once.
-            startBtn.isEnabled = false;
-            closeBtn.SetActive(false);
             JSONNode jsonNode = JSON.Parse(json);
 
             if (jsonNode["error"] != null && jsonNode["error"].Value.Equals("1001"))
             {
                 MainFacade.instance.SendNotification(NoticeType.OUT_PANEL, I18N.text(1003));
-                startBtn.isEnabled = true;
-                closeBtn.SetActive(true);
+
             }
             else if (jsonNode["error"] != null && jsonNode["error"].Value.Equals("1008"))
             {
                 MainFacade.instance.SendNotification(NoticeType.OUT_PANEL, I18N.text(1236));
-                startBtn.isEnabled = true;
-                closeBtn.SetActive(true);
+
             }
             else
             {
+                // Buttons stay locked while the wheel turns and endDraw unlocks them; a refused
+                // spin never locks them.
+                startBtn.isEnabled = false;
+                closeBtn.SetActive(false);
                 userItem = EncapsulateUserItems.retrieveUserItems(jsonNode["items"]);
                 // The balance is reduced here with the old price; the server then sends the next
                 // price and currency.
