@@ -1,7 +1,7 @@
 using System.Text.Json;
 using Xunit;
 
-/// <summary>Fish book, inventory, received items, breeding and gift shop (B14–B17, B20), from a save
+/// <summary>Fish book, inventory, received items, breeding and gift shop, from a save
 /// that owns two fish, a rubbish, a prop and two reward boxes, through the map's buttons.</summary>
 public class BubbleItemsTests
 {

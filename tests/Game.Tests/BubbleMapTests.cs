@@ -1,7 +1,7 @@
 using System.Text.Json;
 using Xunit;
 
-/// <summary>Story, main map and levels, strength, notice board (jobs B5, B6, B7, B24) through the player.</summary>
+/// <summary>Story, main map and levels, strength, notice board through the player.</summary>
 public class BubbleMapTests
 {
     const string Play = "wait 5; tap Main Camera/Weicome/main/buttons/play; wait 4; ";

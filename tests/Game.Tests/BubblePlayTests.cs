@@ -6,7 +6,7 @@ using PureMVC.Patterns;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs B8–B12 through the example (menu → map → level 1 → start → GO; endless: the map's
+/// <summary>Level play, revive, game over, level passed and endless mode through the example (menu → map → level 1 → start → GO; endless: the map's
 /// endless button → rank list start → GO), and the bottle, endless score and HP rules they rest on.</summary>
 [Collection("frames in this process")]
 public class BubblePlayTests
@@ -26,14 +26,14 @@ public class BubblePlayTests
     }
 
     [Fact]
-    public void B8_StarsInTheLaneFillTheBottle()
+    public void StarsInTheLaneFillTheBottle()
     {
         string o = PlayerRun.Run("bubble", Start + "wait 4; show Main Camera/InGameStatis", Prefs());
         Assert.Contains("condition \"6  /  12\"", o);
     }
 
     [Fact]
-    public void B9_ObstacleTakesTheHp_ReviveForDiamonds_ThenRefuse()
+    public void ObstacleTakesTheHp_ReviveForDiamonds_ThenRefuse()
     {
         string p = Prefs();
         string o = PlayerRun.Run("bubble", Start + $"drag {Bubble} -400 0; wait 8; show Main Camera/Revice; tap Main Camera/Revice/choose/revive; wait 3; show Main Camera/Revice; prefs", p);
@@ -43,7 +43,7 @@ public class BubblePlayTests
     }
 
     [Fact]
-    public void B11_LevelPassed_RewardBox_NextLevelSaved()
+    public void LevelPassed_RewardBox_NextLevelSaved()
     {
         string o = PlayerRun.Run("bubble", Start + "wait 18; show Main Camera/PassLevel; tap Main Camera/PassLevel/bottle1; wait 3; tap Main Camera/PassLevel/statistic/reward/fish; wait 8; prefs", Prefs());
         Assert.Contains("star2 sprite:u_star", o);
@@ -52,7 +52,7 @@ public class BubblePlayTests
     }
 
     [Fact]
-    public void B11_MissedStarsFailTheLevel_NothingOpens()
+    public void MissedStarsFailTheLevel_NothingOpens()
     {
         string o = PlayerRun.Run("bubble", Start + $"drag {Bubble} 400 0; wait 18; show Main Camera/PassLevel; prefs", Prefs());
         Assert.Contains("fail \"Level failed\"", o);
@@ -61,7 +61,7 @@ public class BubblePlayTests
     }
 
     [Fact]
-    public void B12_EndlessFromTheRankListCosts20Strength_StarsScore()
+    public void EndlessFromTheRankListCosts20Strength_StarsScore()
     {
         string o = PlayerRun.Run("bubble", Endless + "wait 5; show Main Camera/InGameStatis; prefs", Prefs("1/1/2030 00:00:00"));
         Assert.Contains("\"strength\":80", o);
@@ -69,7 +69,7 @@ public class BubblePlayTests
     }
 
     [Fact]
-    public void B10_EndlessObstacle_RefuseRevive_SettlementShowsScoreBestTickets_SubmitsScore()
+    public void EndlessObstacle_RefuseRevive_SettlementShowsScoreBestTickets_SubmitsScore()
     {
         string o = PlayerRun.Run("bubble", Endless + "wait 8; tap Main Camera/Revice/choose/close; wait 3; show Main Camera/Settlement; "
             + "tap Main Camera/Settlement/info/submit/ok; wait 1; prefs", Prefs());

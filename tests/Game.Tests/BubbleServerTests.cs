@@ -2,8 +2,8 @@ using GameBackend;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Bubble game jobs that talk to the server (B6 login reward, B10 submit and share, B12 nickname, B13 rank list,
-/// B18 codes, B19 sign-in, B22 quick game, connection break) in the player against the backend stand-in; the gift shop's list (B20).</summary>
+/// <summary>Bubble game parts that talk to the server (login reward, submit and share, nickname, rank list,
+/// codes, sign-in, quick game, connection break) in the player against the backend stand-in; the gift shop's list.</summary>
 public class BubbleServerTests
 {
     const string Map = "wait 5; tap Weicome/main/buttons/play; wait 3; ";
@@ -23,7 +23,7 @@ public class BubbleServerTests
     static string Day(int back) => DateTime.Today.AddDays(-back).ToString("dd");
 
     [Fact]
-    public void B19_SignTodayMakeUpTwoDaysAndClaimTheThreeDayReward()
+    public void SignTodayMakeUpTwoDaysAndClaimTheThreeDayReward()
     {
         using var b = Backend.Start();
         b.Bubble.User("s1").Diamonds = 100;
@@ -46,7 +46,7 @@ public class BubbleServerTests
     }
 
     [Fact]
-    public void B19_TodaysFishRewardShowsTheFish_FailedSignFillAndClaimRaiseTheBreakPanelAndKeepTheBalance()
+    public void TodaysFishRewardShowsTheFish_FailedSignFillAndClaimRaiseTheBreakPanelAndKeepTheBalance()
     {
         using var b = Backend.Start();
         b.Bubble.DayType[(int)DateTime.Today.DayOfWeek] = 1;
@@ -65,7 +65,7 @@ public class BubbleServerTests
     }
 
     [Fact]
-    public void B6_LoginRewardCreditsFiftyDiamondsAndKeepsTheLevelsAndTheStrengthSpentAfter()
+    public void LoginRewardCreditsFiftyDiamondsAndKeepsTheLevelsAndTheStrengthSpentAfter()
     {
         using var b = Backend.Start();
         string prefs = Prefs("l1", 1, user: ",\"strength\":100,\"strength_ceiling\":100,\"strength_time\":\"1/1/2026 10:00:00\",\"current_level\":6");
@@ -82,7 +82,7 @@ public class BubbleServerTests
     }
 
     [Fact]
-    public void B18_BuyACodeSeeItInMyCodesRedeemIt_AWrongCodeIsRefused()
+    public void BuyACodeSeeItInMyCodesRedeemIt_AWrongCodeIsRefused()
     {
         using var b = Backend.Start();
         b.Bubble.User("c1").Diamonds = 10;
@@ -107,7 +107,7 @@ public class BubbleServerTests
     }
 
     [Fact]
-    public void B16_AGiftCodeGivesEachItemInTurnOncePerPlayer()
+    public void AGiftCodeGivesEachItemInTurnOncePerPlayer()
     {
         using var b = Backend.Start();
         string redeem = "tap MainButtons/package; wait 1; tap ChooseProp/code; wait 1; type InputCodePanel/info/input WELCOME; tap InputCodePanel/info/get; wait 2; ";
@@ -124,7 +124,7 @@ public class BubbleServerTests
     }
 
     [Fact]
-    public void B22_QuickGameSpendsStrengthAndOpensTheTreasureBox()
+    public void QuickGameSpendsStrengthAndOpensTheTreasureBox()
     {
         using var b = Backend.Start();
         string levels = "{\"1\":{\"level_no\":1,\"level_state\":2,\"level_evaluation\":3}}";
@@ -137,7 +137,7 @@ public class BubbleServerTests
     }
 
     [Fact]
-    public void B22_AFailedLevelSubmitHidesTheConnectionPanelAndIsSentAgainWithTheNextFish()
+    public void AFailedLevelSubmitHidesTheConnectionPanelAndIsSentAgainWithTheNextFish()
     {
         using var b = Backend.Start();
         int commits = 0;
@@ -170,7 +170,7 @@ public class BubbleServerTests
     }
 
     [Fact]
-    public void B10_SettlementSubmitsTheScoreAndSharesTheResult()
+    public void SettlementSubmitsTheScoreAndSharesTheResult()
     {
         using var b = Backend.Start();
         string run = PlayerRun.Run("bubble", Map + "tap MainMap/top; wait 1; tap MainMap/ship/endless; wait 3; tap RankList/start; wait 8; tap GamePlay/player/ring/go; "
@@ -184,7 +184,7 @@ public class BubbleServerTests
     }
 
     [Fact]
-    public void B13_RankListShowsSubmittedScores_OwnRow_PagesAndTabs()
+    public void RankListShowsSubmittedScores_OwnRow_PagesAndTabs()
     {
         using var b = Backend.Start();
         using var http = new HttpClient();
@@ -205,7 +205,7 @@ public class BubbleServerTests
     }
 
     [Fact]
-    public void B13_OwnRowWithoutNicknameGivesTheRankShownAndSavedOnTheFirstLoad()
+    public void OwnRowWithoutNicknameGivesTheRankShownAndSavedOnTheFirstLoad()
     {
         using var b = Backend.Start();
         using var http = new HttpClient();
@@ -217,7 +217,7 @@ public class BubbleServerTests
     }
 
     [Fact]
-    public void B12_ConfirmingAnUnchangedNonAsciiNicknameStartsTheEndlessGame()
+    public void ConfirmingAnUnchangedNonAsciiNicknameStartsTheEndlessGame()
     {
         using var b = Backend.Start();
         string run = PlayerRun.Run("bubble", "wait 5; tap Weicome/main/buttons/rank; wait 2; show RankList/mine/name; tap RankList/edit; wait 1; show InputNicknamePanel/input; "
@@ -230,7 +230,7 @@ public class BubbleServerTests
     }
 
     [Fact]
-    public void B20_TwoQuickTabClicksInTheGiftShopBuildOneList()
+    public void TwoQuickTabClicksInTheGiftShopBuildOneList()
     {
         string run = PlayerRun.Run("bubble", Map + "tap MainButtons/gift; wait 1; tap ShopPanel/ticketTag; tap ShopPanel/diamondTag; wait 1; show ShopPanel/list", Prefs("h1", 3));
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(run, "grid\\(Clone\\)"));

@@ -3,7 +3,7 @@ using PureMVC.Patterns;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Bubble game jobs B1–B4: start-up and guest play, settings, language, messages.</summary>
+/// <summary>Bubble game start-up and guest play, settings, language, messages.</summary>
 [Collection("frames in this process")]
 public class BubbleStartTests
 {
@@ -49,7 +49,7 @@ public class BubbleStartTests
     }
 
     [Fact]
-    public void B4_BackKeyOpensTheQuitPanelOnTheMapButNotInARound()
+    public void BackKeyOpensTheQuitPanelOnTheMapButNotInARound()
     {
         string prefs = PlayerRun.NewPrefs();
         File.WriteAllText(prefs, "{\"isNewPlayer\": 1, \"user\": \"{\\\"strength\\\":100}\"}");
@@ -67,7 +67,7 @@ public class BubbleStartTests
         Assert.Contains("pause [button]", output);
     }
 
-    // No panel of these jobs sends out_panel, so the message runs in this process.
+    // No panel of these tests sends out_panel, so the message runs in this process.
     [Fact]
     public void OutPanelConfirmActsOnItsText()
     {
