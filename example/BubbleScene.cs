@@ -15,7 +15,7 @@ public static class BubbleScene
         cam.tag = "MainCamera";
         cam.AddComponent<Camera>();
         // NGUI's root scale: one stage pixel is 2/1280 of the camera's view (ViewConstants.PIXEL_TO_METER).
-        cam.transform.localScale = Vector3.one * (2f / 1280f);
+        cam.transform.localScale = Vector3.one * ViewConstants.PIXEL_TO_METER;
         GameObject music = new GameObject("Music");
         music.transform.parent = cam.transform;
         music.AddComponent<AudioSource>();
