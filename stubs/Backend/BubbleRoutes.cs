@@ -38,7 +38,7 @@ namespace GameBackend
         static readonly int[] DayNum = { 20, 10, 20, 10, 30, 40, 30 };
         /// <summary>All-sign rewards by level: days signed in the week needed, type, number.</summary>
         static readonly (int days, int type, int num)[] AllSign = { (3, 14, 50), (5, 4, 50), (7, 4, 100) };
-        const int LoginReward = 50, CodePrice = 10, CodeLimit = 9, FillPrice = 50, QuickGame = 10;
+        const int LoginReward = 50, CodePrice = 10, CodeLimit = 9, FillPrice = 50, QuickGameStrength = 10;
         /// <summary>The prize wheel's slots (six of eight; the rest are blanks).</summary>
         static readonly (string style, int type, int num)[] Wheel = { ("tickets", 14, 10), ("diamonds", 4, 5), ("f1", 1, 1), ("tickets", 14, 50), ("laji_1", 2, 1), ("diamonds", 4, 30) };
         /// <summary>Fish style by level (the game's fishes.json "appear", for the quick-game box) and by id (codes).</summary>
@@ -198,8 +198,8 @@ namespace GameBackend
         string CheckStrength(Request r)
         {
             Player p = User(r);
-            bool enough = p.Strength >= QuickGame;
-            if (enough) p.Strength -= QuickGame;
+            bool enough = p.Strength >= QuickGameStrength;
+            if (enough) p.Strength -= QuickGameStrength;
             return new JsonObject { ["user"] = UserJson(p), ["enough"] = enough }.ToJsonString();
         }
 
