@@ -80,7 +80,7 @@ namespace UnityEngine
         static GameObject Build(JsonElement e, Transform parent, string defaultName, List<Pending> pending)
         {
             string name = e.TryGetProperty("name", out var n) ? n.GetString() : defaultName;
-            bool rect = e.TryGetProperty("components", out var cs0) && cs0.EnumerateArray().Any(c => c.TryGetProperty("type", out var ty) && ty.GetString() == "RectTransform");
+            bool rect = e.TryGetProperty("components", out var componentsJson) && componentsJson.EnumerateArray().Any(c => c.TryGetProperty("type", out var ty) && ty.GetString() == "RectTransform");
             var go = new GameObject(name, true, rect);
             if (parent != null) go.tf.Attach(parent, -1);
             if (e.TryGetProperty("active", out var a)) go.activeFlag = a.GetBoolean();
