@@ -82,8 +82,6 @@ public class ArenaScoreUI : MonoBehaviour
         }
         else
         {
-            DateTime a = carInfo1.lastUpdateKillTime;
-            DateTime b = carInfo2.lastUpdateKillTime;
             return carInfo1.lastUpdateKillTime.CompareTo(carInfo2.lastUpdateKillTime);
         }
     }
