@@ -7,7 +7,7 @@ using System.Collections;
 /// </summary>
 public class DevelopUI : MonoBehaviour
 {
-    PlayerCar fs_Player;
+    PlayerCar playerCar;
 
     [Header("首页金钱")]
     public Text moneyText;
@@ -29,7 +29,7 @@ public class DevelopUI : MonoBehaviour
     {
         // The player car is looked up by its clone name on every enable; PlayerUp calls need it
         // found.
-        fs_Player = GameObject.Find("PlayerCar(Clone)").gameObject.GetComponent<PlayerCar>();
+        playerCar = GameObject.Find("PlayerCar(Clone)").gameObject.GetComponent<PlayerCar>();
     }
     void Start()
     {
@@ -82,7 +82,7 @@ public class DevelopUI : MonoBehaviour
             StatServer.Instance.Strengthen(1, CurrentEngineLevel);
             StatServer.Instance.GoldCost(1, MaxValue);
 
-            fs_Player.PlayerUp(Up.devEngineLevel);
+            playerCar.PlayerUp(Up.devEngineLevel);
         }
         else
         {
@@ -112,7 +112,7 @@ public class DevelopUI : MonoBehaviour
             StatServer.Instance.Strengthen(2, CurrentTireLevel);
             StatServer.Instance.GoldCost(2, MaxValue);
 
-            fs_Player.PlayerUp(Up.devTireLevel);
+            playerCar.PlayerUp(Up.devTireLevel);
         }
         else
         {
@@ -142,7 +142,7 @@ public class DevelopUI : MonoBehaviour
             StatServer.Instance.Strengthen(3, CurrentArmorLevel);
             StatServer.Instance.GoldCost(3, MaxValue);
 
-            fs_Player.PlayerUp(Up.devArmorLevel);
+            playerCar.PlayerUp(Up.devArmorLevel);
         }
         else
         {
