@@ -159,17 +159,17 @@ public class DevelopUI : MonoBehaviour
     /// <returns></returns>
     IEnumerator ModerateMoney(int max, int min, Text text)
     {
-        int Goldall = max;
+        int shownMoney = max;
         // Step is a fifth of the difference, so the text changes in about five ticks of 0.03 s;
         // e.g. 1000 to 800 steps by 40.
-        int all = (max - min) / 5;
+        int step = (max - min) / 5;
         // Counts down from max toward min; a difference under 5 gives a step of 0, so the loop
         // would never end.
-        while (Goldall > min)
+        while (shownMoney > min)
         {
             yield return new WaitForSeconds(0.03f);
-            Goldall -= (int)all;
-            text.text = Goldall + "";
+            shownMoney -= step;
+            text.text = shownMoney + "";
         }
         // Always finishes on min, the new balance, whatever the intermediate values were.
         text.text = min + "";
