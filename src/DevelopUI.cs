@@ -59,12 +59,12 @@ public class DevelopUI : MonoBehaviour
     {
         int HaveGoldCoin = SaveManager.Instance.moneyCount;
         int CurrentEngineLevel = SaveManager.Instance.devEngineLevel;
-        int MaxValue = 50 * (CurrentEngineLevel * CurrentEngineLevel) - 50 * CurrentEngineLevel + 100;
+        int UpgradeCost = 50 * (CurrentEngineLevel * CurrentEngineLevel) - 50 * CurrentEngineLevel + 100;
 
         // Affordable when money equals the cost exactly, leaving 0.
-        if (HaveGoldCoin >= MaxValue)
+        if (HaveGoldCoin >= UpgradeCost)
         {
-            HaveGoldCoin -= MaxValue;
+            HaveGoldCoin -= UpgradeCost;
             // Animates the shown money from the old balance down to the new one; the coroutine
             // also saves the final value.
             StartCoroutine(ModerateMoney(SaveManager.Instance.moneyCount, HaveGoldCoin, moneyText));
@@ -80,7 +80,7 @@ public class DevelopUI : MonoBehaviour
 
             // Part type ids sent to stats: 1 engine, 2 tires, 3 armor.
             StatServer.Instance.Strengthen(1, CurrentEngineLevel);
-            StatServer.Instance.GoldCost(1, MaxValue);
+            StatServer.Instance.GoldCost(1, UpgradeCost);
 
             playerCar.PlayerUp(Up.devEngineLevel);
         }
@@ -95,11 +95,11 @@ public class DevelopUI : MonoBehaviour
     {
         int HaveGoldCoin = SaveManager.Instance.moneyCount;
         int CurrentTireLevel = SaveManager.Instance.devTireLevel;
-        int MaxValue = 50 * (CurrentTireLevel * CurrentTireLevel) - 50 * CurrentTireLevel + 100;
+        int UpgradeCost = 50 * (CurrentTireLevel * CurrentTireLevel) - 50 * CurrentTireLevel + 100;
 
-        if (HaveGoldCoin >= MaxValue)
+        if (HaveGoldCoin >= UpgradeCost)
         {
-            HaveGoldCoin -= MaxValue;
+            HaveGoldCoin -= UpgradeCost;
             StartCoroutine(ModerateMoney(SaveManager.Instance.moneyCount, HaveGoldCoin, moneyText));
 
             CurrentTireLevel += 1;         
@@ -110,7 +110,7 @@ public class DevelopUI : MonoBehaviour
             tireMoneyText.text = (50 * (CurrentTireLevel * CurrentTireLevel) - 50 * CurrentTireLevel + 100).ToString();
 
             StatServer.Instance.Strengthen(2, CurrentTireLevel);
-            StatServer.Instance.GoldCost(2, MaxValue);
+            StatServer.Instance.GoldCost(2, UpgradeCost);
 
             playerCar.PlayerUp(Up.devTireLevel);
         }
@@ -125,11 +125,11 @@ public class DevelopUI : MonoBehaviour
     {
         int HaveGoldCoin = SaveManager.Instance.moneyCount;
         int CurrentArmorLevel = SaveManager.Instance.devArmorLevel;
-        int MaxValue = 50 * (CurrentArmorLevel * CurrentArmorLevel) - 50 * CurrentArmorLevel + 100;
+        int UpgradeCost = 50 * (CurrentArmorLevel * CurrentArmorLevel) - 50 * CurrentArmorLevel + 100;
 
-        if (HaveGoldCoin >= MaxValue)
+        if (HaveGoldCoin >= UpgradeCost)
         {
-            HaveGoldCoin -= MaxValue;
+            HaveGoldCoin -= UpgradeCost;
             StartCoroutine(ModerateMoney(SaveManager.Instance.moneyCount, HaveGoldCoin, moneyText));
 
             CurrentArmorLevel += 1;
@@ -140,7 +140,7 @@ public class DevelopUI : MonoBehaviour
             armorMoneyText.text = (50 * (CurrentArmorLevel * CurrentArmorLevel) - 50 * CurrentArmorLevel + 100).ToString();
 
             StatServer.Instance.Strengthen(3, CurrentArmorLevel);
-            StatServer.Instance.GoldCost(3, MaxValue);
+            StatServer.Instance.GoldCost(3, UpgradeCost);
 
             playerCar.PlayerUp(Up.devArmorLevel);
         }
