@@ -184,9 +184,9 @@ public class UIManager : MonoBehaviour
         hud.GetComponent<HUDUI>().ToggleVisible(show, HUDCategory.HUDCategoryWaiting,"");
     }
 
-    public void ShowHud(HUDCategory complete)
+    public void ShowHud(HUDCategory category)
     {
-        hud.GetComponent<HUDUI>().ToggleVisible(true, complete, "");
+        hud.GetComponent<HUDUI>().ToggleVisible(true, category, "");
     }
 
     public void ShowAlert(string content)
