@@ -83,8 +83,8 @@ public class DebugGMUI : MonoBehaviour
         string coinString = coinObj.GetComponent<InputField>().text;
         if (coinString != "" && coinString != null && coinString.Length > 0)
         {
-            int level = int.Parse(coinString);
-            SaveManager.Instance.SaveCoinCount(level);
+            int coins = int.Parse(coinString);
+            SaveManager.Instance.SaveCoinCount(coins);
             // The coin change is shown by destroying all UI and rebuilding it for the current game
             // state.
             UIManager.Instance.DebugDestoryAllUI();
