@@ -30,8 +30,8 @@ public class SettingUI : MonoBehaviour, IPointerDownHandler {
 	public void ChangeShakeAction()
 	{
 		// The value passed in is the opposite of disableShake, which makes the change a toggle.
-		bool shake = !SaveManager.Instance.disableShake;
-		SaveManager.Instance.SaveShake(shake);
+		bool disableShake = !SaveManager.Instance.disableShake;
+		SaveManager.Instance.SaveShake(disableShake);
 		UpdateShakeImage();
 	}
 
