@@ -99,7 +99,7 @@ public class WaitingUI : MonoBehaviour
         if (playerLevelID != SaveManager.Instance.playerLevel)
         {
             playerLevelID = SaveManager.Instance.playerLevel;
-            Image levelBoxSprite = levelImage.GetComponent<Image>();
+            Image levelIcon = levelImage.GetComponent<Image>();
             currentPlayerLevel = CarLevelItem.GetCarLevel(SaveManager.Instance.playerLevel);
             if (currentPlayerLevel != null)
             {
@@ -110,7 +110,7 @@ public class WaitingUI : MonoBehaviour
                 // on indexing.
                 string[] color = currentPlayerLevel.font.Split(',');
                 levelTextComponent.color = new Color(Int32.Parse(color[0]) / 255f, Int32.Parse(color[1]) / 255f, Int32.Parse(color[2]) / 255f);
-                levelBoxSprite.sprite = Resources.Load<Sprite>("UI/Wating/ranklevel_" + currentPlayerLevel.icon);
+                levelIcon.sprite = Resources.Load<Sprite>("UI/Wating/ranklevel_" + currentPlayerLevel.icon);
             }
         }
     }
@@ -159,9 +159,9 @@ public class WaitingUI : MonoBehaviour
         }
 
     }
-    private void UpdateCoin(int val)
+    private void UpdateCoin(int coins)
     {
-        coinObj.GetComponent<Text>().text = $"{val}";
+        coinObj.GetComponent<Text>().text = $"{coins}";
     }
 
     public void SkinAction(bool next)
@@ -227,10 +227,10 @@ public class WaitingUI : MonoBehaviour
                 if (SaveManager.Instance.playerLevel >= Convert.ToInt32(AdServer.adConf.seasonUnlockLevel))
                 {
                     Debug.Log("符合段位");
-                    int mode = GameManager.Instance.GetSeasonTeam();
+                    int seasonTeam = GameManager.Instance.GetSeasonTeam();
                     //每次打开
                     GameManager.Instance.UpdateSeasonTeamScore(0, 0);
-                    if (mode == 0)  //未打开过游戏
+                    if (seasonTeam == 0)  //未打开过游戏
                     {
 
                         UIManager.Instance.ShowSeasonSelect();
