@@ -131,7 +131,7 @@ public class WaitingUI : MonoBehaviour
             UpdateCoin(SaveManager.Instance.coinCount - changeValue);
             // Cleared right away so enabling the lobby again does not replay the same change.
             SaveManager.Instance.coinChangeValue = 0;
-            animationCoin.GetComponent<Text>().text = ((changeValue > 0 ? "+" : "") + changeValue).ToString();
+            animationCoin.GetComponent<Text>().text = (changeValue > 0 ? "+" : "") + changeValue;
 
             animationCoinBox.SetActive(true);
             animationCoinBox.transform.localPosition = Vector3.zero;
@@ -148,8 +148,7 @@ public class WaitingUI : MonoBehaviour
                 }
                 mScoreSequence.Append(DOTween.To((value) =>
                 {
-                    int newValue = (int)Math.Floor(value);
-                    UpdateCoin(newValue);
+                    UpdateCoin((int)Math.Floor(value));
                 }, SaveManager.Instance.coinCount - changeValue, SaveManager.Instance.coinCount, 0.6f));
             });
         }
