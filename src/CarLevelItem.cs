@@ -52,13 +52,11 @@ public class CarLevelItem
         // Parses only once; later calls keep the existing array.
         if (items != null) return;
         // The key must match the field name Items in Wrapper, or Items stays null.
-        string json = "{\"Items\":" + jsonContent + "}";
-        items = FromJson<CarLevelItem>(json);
+        items = FromJson<CarLevelItem>("{\"Items\":" + jsonContent + "}");
     }
     public static T[] FromJson<T>(string json)
     {
-        Wrapper<T> wrapper = JsonUtility.FromJson<Wrapper<T>>(json);
-        return wrapper.Items;
+        return JsonUtility.FromJson<Wrapper<T>>(json).Items;
     }
     /// <summary>
     /// Returns null for an id outside 1 to 35 or before LoadJson; callers must check.
