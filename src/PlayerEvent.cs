@@ -24,8 +24,8 @@ public class PlayerEvent : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 
     public void OnDrag(PointerEventData eventData)
     {
-        Vector3 d = PositionWithEventData(eventData) - startPoint;
-        GameManager.Instance.RotatePlayerCar(d);
+        Vector3 dragOffset = PositionWithEventData(eventData) - startPoint;
+        GameManager.Instance.RotatePlayerCar(dragOffset);
     }
 
     public void OnEndDrag(PointerEventData eventData)
@@ -45,8 +45,8 @@ public class PlayerEvent : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
             // Nothing under the pointer: the point is taken on this element's own plane.
             rect = transform as RectTransform;
         }
-        Vector3 vector;
-        RectTransformUtility.ScreenPointToWorldPointInRectangle(rect, eventData.position, eventData.pressEventCamera, out vector);
-        return vector;
+        Vector3 worldPoint;
+        RectTransformUtility.ScreenPointToWorldPointInRectangle(rect, eventData.position, eventData.pressEventCamera, out worldPoint);
+        return worldPoint;
     }
 }
