@@ -7,9 +7,9 @@ public class IOSXUI : MonoBehaviour
     void Start()
     {
 #if UNITY_IPHONE
-        var height = UnityEngine.iOS.Device.generation;
+        var generation = UnityEngine.iOS.Device.generation;
 
-        if((int)height >= 83)
+        if((int)generation >= 83)
         {
             Debug.Log("isthisisthisisthis true");
         }
