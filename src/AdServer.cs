@@ -65,8 +65,8 @@ public class AdServer : MonoBehaviour
 					if (!string.IsNullOrEmpty(SaveManager.Instance.debugProxyAddress))
 					{
 						Debug.Log("\u6253\u70b9\u542f\u7528\u4ee3\u7406:" + SaveManager.Instance.debugProxyAddress);
-						string[] array = SaveManager.Instance.debugProxyAddress.Split(':');
-						request.Proxy = new WebProxy(array[0], int.Parse(array[1]));
+						string[] hostAndPort = SaveManager.Instance.debugProxyAddress.Split(':');
+						request.Proxy = new WebProxy(hostAndPort[0], int.Parse(hostAndPort[1]));
 					}
 					using (Stream stream = request.GetRequestStream())
 					{
@@ -105,9 +105,9 @@ public class AdServer : MonoBehaviour
 			TimeOut = true;
 			return;
 		}
-		string text = new StreamReader(dataStream).ReadToEnd();
-		Debug.Log("AdConfig data:" + text);
-		adConf = JsonMapper.ToObject<AdConf>(text);
+		string responseText = new StreamReader(dataStream).ReadToEnd();
+		Debug.Log("AdConfig data:" + responseText);
+		adConf = JsonMapper.ToObject<AdConf>(responseText);
 		string bannerAd = adConf.bannerAd;
 		string screenAd = adConf.screenAd;
 		Debug.Log("adConf bannerAd:" + bannerAd);

@@ -114,9 +114,9 @@ public class GameServer : MonoBehaviour
 			Debug.Log("GameServer download fail!");
 			return;
 		}
-		string text = new StreamReader(dataStream).ReadToEnd();
-		Debug.Log("GameModel data:" + text);
-		gameModel = JsonMapper.ToObject<GameModel>(text);
+		string responseText = new StreamReader(dataStream).ReadToEnd();
+		Debug.Log("GameModel data:" + responseText);
+		gameModel = JsonMapper.ToObject<GameModel>(responseText);
 		int act = gameModel.act;
 		string uid = gameModel.uid;
 		string sync = gameModel.sync;
