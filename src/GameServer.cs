@@ -99,10 +99,10 @@ public class GameServer : MonoBehaviour
 					}
 				}
 			}).Wait();
-		}).ContinueInMainThreadWith(OnFinishAdConfigDownload);
+		}).ContinueInMainThreadWith(OnFinishGamePost);
 	}
 
-	public void OnFinishAdConfigDownload(U3D.Threading.Tasks.Task t)
+	public void OnFinishGamePost(U3D.Threading.Tasks.Task t)
 	{
 		if (!t.IsCompleted)
 		{

@@ -294,7 +294,7 @@ public class StatServer : MonoBehaviour {
 		data ["log"] = log;
 		var bytes = Encoding.UTF8.GetBytes (data.ToJson());
 		// The outer task only completes after the inner one does. Its continuation then runs
-		// OnFinishAdConfigDownload on the main thread.
+		// OnFinishStatPost on the main thread.
 		Task.Run(() => 
 			{
 				Task.Run(() => 
@@ -347,10 +347,10 @@ public class StatServer : MonoBehaviour {
 						}
 					}
 				}).Wait();
-			}).ContinueInMainThreadWith(OnFinishAdConfigDownload);
+			}).ContinueInMainThreadWith(OnFinishStatPost);
 	}
 
-	public void OnFinishAdConfigDownload (Task t)
+	public void OnFinishStatPost (Task t)
 	{
 		if (t.IsCompleted) {
 			// A null dataStream means no response stream was obtained.
