@@ -29,12 +29,12 @@ public class ArenaResult : MonoBehaviour
 
         List<CarInfoItem> list = GameManager.Instance.GetReportInfo();
         list.Sort(CompareByKilled);
-        GameObject go = Resources.Load<GameObject>("Prefab/UI/Item/ReportItem");
+        GameObject itemPrefab = Resources.Load<GameObject>("Prefab/UI/Item/ReportItem");
         // One hidden row is created per report entry, named "Item" plus its index. Update finds
         // rows by that name.
         for (int i = 0; i < list.Count; i++)
         {
-            GameObject child = Instantiate(go, scrollContent.transform);
+            GameObject child = Instantiate(itemPrefab, scrollContent.transform);
             child.SetActive(false);
             child.name = "Item" + i;
             if (list[i].isPlayer)
