@@ -5,11 +5,11 @@ public class TestShader : MonoBehaviour {
 	void Start () {
 		// The two arrays are parallel: the texture property at each index pairs with the keyword
 		// at the same index.
-		string[] keywordName = { "_MetallicGlossMap", "_BumpMap", "_ParallaxMap", "_OcclusionMap", "_DetailMask", "_DetailAlbedoMap", "_DetailNormalMap" };
-		string[] keywordValName = { "_METALLICGLOSSMAP", "_NORMALMAP", "_PARALLAXMAP", "", "_DETAIL_MULX2", "_DETAIL_MULX2", "_DETAIL_MULX2" };
+		string[] textureNames = { "_MetallicGlossMap", "_BumpMap", "_ParallaxMap", "_OcclusionMap", "_DetailMask", "_DetailAlbedoMap", "_DetailNormalMap" };
+		string[] keywordNames = { "_METALLICGLOSSMAP", "_NORMALMAP", "_PARALLAXMAP", "", "_DETAIL_MULX2", "_DETAIL_MULX2", "_DETAIL_MULX2" };
 
 		Material mat = this.transform.GetComponent<Renderer> ().material;
-		mat.EnableKeyword (keywordValName [3]);
+		mat.EnableKeyword (keywordNames [3]);
 	}
 
 
