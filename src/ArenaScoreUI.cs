@@ -2,7 +2,6 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using System;
 
 /// <summary>
 /// Scoreboard for the arena mode: redraws time, remaining lives and the top-three kill ranking
