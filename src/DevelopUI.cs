@@ -57,22 +57,22 @@ public class DevelopUI : MonoBehaviour
     //引擎升级按钮
     public void LevelUpEngine()
     {
-        int HaveGoldCoin = SaveManager.Instance.moneyCount;
+        int HaveMoney = SaveManager.Instance.moneyCount;
         int CurrentEngineLevel = SaveManager.Instance.devEngineLevel;
         int UpgradeCost = 50 * (CurrentEngineLevel * CurrentEngineLevel) - 50 * CurrentEngineLevel + 100;
 
         // Affordable when money equals the cost exactly, leaving 0.
-        if (HaveGoldCoin >= UpgradeCost)
+        if (HaveMoney >= UpgradeCost)
         {
-            HaveGoldCoin -= UpgradeCost;
+            HaveMoney -= UpgradeCost;
             // Animates the shown money from the old balance down to the new one; the coroutine
             // also saves the final value.
-            StartCoroutine(ModerateMoney(SaveManager.Instance.moneyCount, HaveGoldCoin, moneyText));
+            StartCoroutine(ModerateMoney(SaveManager.Instance.moneyCount, HaveMoney, moneyText));
 
             CurrentEngineLevel += 1;
             // Saved at once as well, so the balance is correct even if the animation is
             // interrupted.
-            SaveManager.Instance.SaveMoneyCount(HaveGoldCoin);
+            SaveManager.Instance.SaveMoneyCount(HaveMoney);
             Debug.Log("<color=blue> 当前的引擎等级为" + CurrentEngineLevel + "</color>");
             SaveManager.Instance.SaveDevEngineLevel(CurrentEngineLevel);
             engineLevelText.text = CurrentEngineLevel.ToString();
@@ -93,17 +93,17 @@ public class DevelopUI : MonoBehaviour
     //轮胎升级按钮
     public void LevelUpTire()
     {
-        int HaveGoldCoin = SaveManager.Instance.moneyCount;
+        int HaveMoney = SaveManager.Instance.moneyCount;
         int CurrentTireLevel = SaveManager.Instance.devTireLevel;
         int UpgradeCost = 50 * (CurrentTireLevel * CurrentTireLevel) - 50 * CurrentTireLevel + 100;
 
-        if (HaveGoldCoin >= UpgradeCost)
+        if (HaveMoney >= UpgradeCost)
         {
-            HaveGoldCoin -= UpgradeCost;
-            StartCoroutine(ModerateMoney(SaveManager.Instance.moneyCount, HaveGoldCoin, moneyText));
+            HaveMoney -= UpgradeCost;
+            StartCoroutine(ModerateMoney(SaveManager.Instance.moneyCount, HaveMoney, moneyText));
 
             CurrentTireLevel += 1;         
-            SaveManager.Instance.SaveMoneyCount(HaveGoldCoin);
+            SaveManager.Instance.SaveMoneyCount(HaveMoney);
             Debug.Log("<color=blue> 当前的装甲等级为" + CurrentTireLevel + "</color>");
             SaveManager.Instance.SaveDevTireLevel(CurrentTireLevel);
             tireLevelText.text = CurrentTireLevel.ToString();
@@ -123,17 +123,17 @@ public class DevelopUI : MonoBehaviour
     //装甲升级按钮
     public void LevelUpArmor()
     {
-        int HaveGoldCoin = SaveManager.Instance.moneyCount;
+        int HaveMoney = SaveManager.Instance.moneyCount;
         int CurrentArmorLevel = SaveManager.Instance.devArmorLevel;
         int UpgradeCost = 50 * (CurrentArmorLevel * CurrentArmorLevel) - 50 * CurrentArmorLevel + 100;
 
-        if (HaveGoldCoin >= UpgradeCost)
+        if (HaveMoney >= UpgradeCost)
         {
-            HaveGoldCoin -= UpgradeCost;
-            StartCoroutine(ModerateMoney(SaveManager.Instance.moneyCount, HaveGoldCoin, moneyText));
+            HaveMoney -= UpgradeCost;
+            StartCoroutine(ModerateMoney(SaveManager.Instance.moneyCount, HaveMoney, moneyText));
 
             CurrentArmorLevel += 1;
-            SaveManager.Instance.SaveMoneyCount(HaveGoldCoin);
+            SaveManager.Instance.SaveMoneyCount(HaveMoney);
             Debug.Log("<color=blue> 当前的轮胎等级为" + CurrentArmorLevel + "</color>");
             SaveManager.Instance.SaveDevArmorLevel(CurrentArmorLevel);
             armorLevelText.text = CurrentArmorLevel.ToString();
