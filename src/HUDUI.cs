@@ -10,7 +10,7 @@ using UnityEngine.UI;
 /// </summary>
 public class HUDUI : MonoBehaviour
 {
-    private HUDCategory hUDCategory;
+    private HUDCategory category;
     [Header("进度")]
     public GameObject progressObj;
     [Header("事件")]
@@ -45,7 +45,7 @@ public class HUDUI : MonoBehaviour
     {
         // ToggleVisible stores the category before it activates the object; alerts keep input so
         // the OK button works.
-        if (hUDCategory != HUDCategory.HUDCategoryAlert)
+        if (category != HUDCategory.HUDCategoryAlert)
         {
             eventsystem.SetActive(false);
         }
@@ -57,16 +57,16 @@ public class HUDUI : MonoBehaviour
         eventsystem.SetActive(true);
     }
 
-    public void ToggleVisible(bool show, HUDCategory hUDCategory, string content = "")
+    public void ToggleVisible(bool show, HUDCategory category, string content = "")
     {
         // While an alert is on screen, further show requests are queued, whatever their category,
         // and shown by AlertOKAction.
-        if ((this.hUDCategory == HUDCategory.HUDCategoryAlert && gameObject.activeInHierarchy) & show)
+        if ((this.category == HUDCategory.HUDCategoryAlert && gameObject.activeInHierarchy) & show)
         {
             alertContents.Add(content);
             return;
         }
-        this.hUDCategory = hUDCategory;
+        this.category = category;
         gameObject.SetActive(show);
         waitingObj.SetActive(false);
         successObj.SetActive(false);
@@ -74,22 +74,22 @@ public class HUDUI : MonoBehaviour
         alertObj.SetActive(false);
         if (show)
         {
-            if (hUDCategory == HUDCategory.HUDCategoryWaiting)
+            if (category == HUDCategory.HUDCategoryWaiting)
             {
                 waitingObj.SetActive(true);
             }
-            else if (hUDCategory == HUDCategory.HUDCategorySuccess)
+            else if (category == HUDCategory.HUDCategorySuccess)
             {
                 successObj.SetActive(true);
                 // Success and fail hide themselves after 1.2 s.
                 StartCoroutine(ExecuteAfterTime(1.2f));
             }
-            else if (hUDCategory == HUDCategory.HUDCategoryFail)
+            else if (category == HUDCategory.HUDCategoryFail)
             {
                 failObj.SetActive(true);
                 StartCoroutine(ExecuteAfterTime(1.2f));
             }
-            else if (hUDCategory == HUDCategory.HUDCategoryAlert)
+            else if (category == HUDCategory.HUDCategoryAlert)
             {
                 alertContentObj.GetComponent<Text>().text = content;
                 // Shown over an overlay that is already up, OnEnable does not run again.
