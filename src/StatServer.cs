@@ -316,11 +316,11 @@ public class StatServer : MonoBehaviour {
 						if(!string.IsNullOrEmpty(SaveManager.Instance.debugProxyAddress))
 						{
 							Debug.Log("打点启用代理:" + SaveManager.Instance.debugProxyAddress);
-							string[] serverStr;
+							string[] hostAndPort;
 							// debugProxyAddress must be "host:port". The part after the colon is
 							// parsed as the port number.
-							serverStr = SaveManager.Instance.debugProxyAddress.Split (new char[1] {':'});
-							request.Proxy = new WebProxy(serverStr[0],int.Parse(serverStr[1]));
+							hostAndPort = SaveManager.Instance.debugProxyAddress.Split (new char[1] {':'});
+							request.Proxy = new WebProxy(hostAndPort[0],int.Parse(hostAndPort[1]));
 						}
 							
 						using (Stream writer = request.GetRequestStream()) {
