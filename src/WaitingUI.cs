@@ -108,8 +108,8 @@ public class WaitingUI : MonoBehaviour
                 // The font field is "r,g,b" in 0–255, e.g. "255,128,0" gives (1, 0.502, 0).
                 // Int32.Parse throws if a part is not a number, and fewer than three parts throws
                 // on indexing.
-                string[] color = currentPlayerLevel.font.Split(',');
-                levelTextComponent.color = new Color(Int32.Parse(color[0]) / 255f, Int32.Parse(color[1]) / 255f, Int32.Parse(color[2]) / 255f);
+                string[] rgb = currentPlayerLevel.font.Split(',');
+                levelTextComponent.color = new Color(Int32.Parse(rgb[0]) / 255f, Int32.Parse(rgb[1]) / 255f, Int32.Parse(rgb[2]) / 255f);
                 levelIcon.sprite = Resources.Load<Sprite>("UI/Wating/ranklevel_" + currentPlayerLevel.icon);
             }
         }
