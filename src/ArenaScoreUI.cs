@@ -2,7 +2,6 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using System;
 
 /// <summary>
 /// Scoreboard for the arena mode: redraws time, remaining lives and the top-three kill ranking
@@ -82,8 +81,6 @@ public class ArenaScoreUI : MonoBehaviour
         }
         else
         {
-            DateTime a = carInfo1.lastUpdateKillTime;
-            DateTime b = carInfo2.lastUpdateKillTime;
             return carInfo1.lastUpdateKillTime.CompareTo(carInfo2.lastUpdateKillTime);
         }
     }

@@ -7,7 +7,7 @@ using System.Collections;
 /// </summary>
 public class DevelopUI : MonoBehaviour
 {
-    PlayerCar fs_Player;
+    PlayerCar playerCar;
 
     [Header("首页金钱")]
     public Text moneyText;
@@ -29,7 +29,7 @@ public class DevelopUI : MonoBehaviour
     {
         // The player car is looked up by its clone name on every enable; PlayerUp calls need it
         // found.
-        fs_Player = GameObject.Find("PlayerCar(Clone)").gameObject.GetComponent<PlayerCar>();
+        playerCar = GameObject.Find("PlayerCar(Clone)").gameObject.GetComponent<PlayerCar>();
     }
     void Start()
     {
@@ -57,22 +57,22 @@ public class DevelopUI : MonoBehaviour
     //引擎升级按钮
     public void LevelUpEngine()
     {
-        int HaveGoldCoin = SaveManager.Instance.moneyCount;
+        int HaveMoney = SaveManager.Instance.moneyCount;
         int CurrentEngineLevel = SaveManager.Instance.devEngineLevel;
-        int MaxValue = 50 * (CurrentEngineLevel * CurrentEngineLevel) - 50 * CurrentEngineLevel + 100;
+        int UpgradeCost = 50 * (CurrentEngineLevel * CurrentEngineLevel) - 50 * CurrentEngineLevel + 100;
 
         // Affordable when money equals the cost exactly, leaving 0.
-        if (HaveGoldCoin >= MaxValue)
+        if (HaveMoney >= UpgradeCost)
         {
-            HaveGoldCoin -= MaxValue;
+            HaveMoney -= UpgradeCost;
             // Animates the shown money from the old balance down to the new one; the coroutine
             // also saves the final value.
-            StartCoroutine(ModerateMoney(SaveManager.Instance.moneyCount, HaveGoldCoin, moneyText));
+            StartCoroutine(ModerateMoney(SaveManager.Instance.moneyCount, HaveMoney, moneyText));
 
             CurrentEngineLevel += 1;
             // Saved at once as well, so the balance is correct even if the animation is
             // interrupted.
-            SaveManager.Instance.SaveMoneyCount(HaveGoldCoin);
+            SaveManager.Instance.SaveMoneyCount(HaveMoney);
             Debug.Log("<color=blue> 当前的引擎等级为" + CurrentEngineLevel + "</color>");
             SaveManager.Instance.SaveDevEngineLevel(CurrentEngineLevel);
             engineLevelText.text = CurrentEngineLevel.ToString();
@@ -80,9 +80,9 @@ public class DevelopUI : MonoBehaviour
 
             // Part type ids sent to stats: 1 engine, 2 tires, 3 armor.
             StatServer.Instance.Strengthen(1, CurrentEngineLevel);
-            StatServer.Instance.GoldCost(1, MaxValue);
+            StatServer.Instance.GoldCost(1, UpgradeCost);
 
-            fs_Player.PlayerUp(Up.devEngineLevel);
+            playerCar.PlayerUp(Up.devEngineLevel);
         }
         else
         {
@@ -93,26 +93,26 @@ public class DevelopUI : MonoBehaviour
     //轮胎升级按钮
     public void LevelUpTire()
     {
-        int HaveGoldCoin = SaveManager.Instance.moneyCount;
+        int HaveMoney = SaveManager.Instance.moneyCount;
         int CurrentTireLevel = SaveManager.Instance.devTireLevel;
-        int MaxValue = 50 * (CurrentTireLevel * CurrentTireLevel) - 50 * CurrentTireLevel + 100;
+        int UpgradeCost = 50 * (CurrentTireLevel * CurrentTireLevel) - 50 * CurrentTireLevel + 100;
 
-        if (HaveGoldCoin >= MaxValue)
+        if (HaveMoney >= UpgradeCost)
         {
-            HaveGoldCoin -= MaxValue;
-            StartCoroutine(ModerateMoney(SaveManager.Instance.moneyCount, HaveGoldCoin, moneyText));
+            HaveMoney -= UpgradeCost;
+            StartCoroutine(ModerateMoney(SaveManager.Instance.moneyCount, HaveMoney, moneyText));
 
             CurrentTireLevel += 1;         
-            SaveManager.Instance.SaveMoneyCount(HaveGoldCoin);
+            SaveManager.Instance.SaveMoneyCount(HaveMoney);
             Debug.Log("<color=blue> 当前的装甲等级为" + CurrentTireLevel + "</color>");
             SaveManager.Instance.SaveDevTireLevel(CurrentTireLevel);
             tireLevelText.text = CurrentTireLevel.ToString();
             tireMoneyText.text = (50 * (CurrentTireLevel * CurrentTireLevel) - 50 * CurrentTireLevel + 100).ToString();
 
             StatServer.Instance.Strengthen(2, CurrentTireLevel);
-            StatServer.Instance.GoldCost(2, MaxValue);
+            StatServer.Instance.GoldCost(2, UpgradeCost);
 
-            fs_Player.PlayerUp(Up.devTireLevel);
+            playerCar.PlayerUp(Up.devTireLevel);
         }
         else
         {
@@ -123,26 +123,26 @@ public class DevelopUI : MonoBehaviour
     //装甲升级按钮
     public void LevelUpArmor()
     {
-        int HaveGoldCoin = SaveManager.Instance.moneyCount;
+        int HaveMoney = SaveManager.Instance.moneyCount;
         int CurrentArmorLevel = SaveManager.Instance.devArmorLevel;
-        int MaxValue = 50 * (CurrentArmorLevel * CurrentArmorLevel) - 50 * CurrentArmorLevel + 100;
+        int UpgradeCost = 50 * (CurrentArmorLevel * CurrentArmorLevel) - 50 * CurrentArmorLevel + 100;
 
-        if (HaveGoldCoin >= MaxValue)
+        if (HaveMoney >= UpgradeCost)
         {
-            HaveGoldCoin -= MaxValue;
-            StartCoroutine(ModerateMoney(SaveManager.Instance.moneyCount, HaveGoldCoin, moneyText));
+            HaveMoney -= UpgradeCost;
+            StartCoroutine(ModerateMoney(SaveManager.Instance.moneyCount, HaveMoney, moneyText));
 
             CurrentArmorLevel += 1;
-            SaveManager.Instance.SaveMoneyCount(HaveGoldCoin);
+            SaveManager.Instance.SaveMoneyCount(HaveMoney);
             Debug.Log("<color=blue> 当前的轮胎等级为" + CurrentArmorLevel + "</color>");
             SaveManager.Instance.SaveDevArmorLevel(CurrentArmorLevel);
             armorLevelText.text = CurrentArmorLevel.ToString();
             armorMoneyText.text = (50 * (CurrentArmorLevel * CurrentArmorLevel) - 50 * CurrentArmorLevel + 100).ToString();
 
             StatServer.Instance.Strengthen(3, CurrentArmorLevel);
-            StatServer.Instance.GoldCost(3, MaxValue);
+            StatServer.Instance.GoldCost(3, UpgradeCost);
 
-            fs_Player.PlayerUp(Up.devArmorLevel);
+            playerCar.PlayerUp(Up.devArmorLevel);
         }
         else
         {
@@ -159,17 +159,17 @@ public class DevelopUI : MonoBehaviour
     /// <returns></returns>
     IEnumerator ModerateMoney(int max, int min, Text text)
     {
-        int Goldall = max;
+        int shownMoney = max;
         // Step is a fifth of the difference, so the text changes in about five ticks of 0.03 s;
         // e.g. 1000 to 800 steps by 40.
-        int all = (max - min) / 5;
+        int step = (max - min) / 5;
         // Counts down from max toward min; a difference under 5 gives a step of 0, so the loop
         // would never end.
-        while (Goldall > min)
+        while (shownMoney > min)
         {
             yield return new WaitForSeconds(0.03f);
-            Goldall -= (int)all;
-            text.text = Goldall + "";
+            shownMoney -= step;
+            text.text = shownMoney + "";
         }
         // Always finishes on min, the new balance, whatever the intermediate values were.
         text.text = min + "";

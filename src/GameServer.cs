@@ -99,10 +99,10 @@ public class GameServer : MonoBehaviour
 					}
 				}
 			}).Wait();
-		}).ContinueInMainThreadWith(OnFinishAdConfigDownload);
+		}).ContinueInMainThreadWith(OnFinishGamePost);
 	}
 
-	public void OnFinishAdConfigDownload(U3D.Threading.Tasks.Task t)
+	public void OnFinishGamePost(U3D.Threading.Tasks.Task t)
 	{
 		if (!t.IsCompleted)
 		{
@@ -114,9 +114,9 @@ public class GameServer : MonoBehaviour
 			Debug.Log("GameServer download fail!");
 			return;
 		}
-		string text = new StreamReader(dataStream).ReadToEnd();
-		Debug.Log("GameModel data:" + text);
-		gameModel = JsonMapper.ToObject<GameModel>(text);
+		string responseText = new StreamReader(dataStream).ReadToEnd();
+		Debug.Log("GameModel data:" + responseText);
+		gameModel = JsonMapper.ToObject<GameModel>(responseText);
 		int act = gameModel.act;
 		string uid = gameModel.uid;
 		string sync = gameModel.sync;

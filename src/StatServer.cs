@@ -294,7 +294,7 @@ public class StatServer : MonoBehaviour {
 		data ["log"] = log;
 		var bytes = Encoding.UTF8.GetBytes (data.ToJson());
 		// The outer task only completes after the inner one does. Its continuation then runs
-		// OnFinishAdConfigDownload on the main thread.
+		// OnFinishStatPost on the main thread.
 		Task.Run(() => 
 			{
 				Task.Run(() => 
@@ -316,11 +316,11 @@ public class StatServer : MonoBehaviour {
 						if(!string.IsNullOrEmpty(SaveManager.Instance.debugProxyAddress))
 						{
 							Debug.Log("打点启用代理:" + SaveManager.Instance.debugProxyAddress);
-							string[] serverStr;
+							string[] hostAndPort;
 							// debugProxyAddress must be "host:port". The part after the colon is
 							// parsed as the port number.
-							serverStr = SaveManager.Instance.debugProxyAddress.Split (new char[1] {':'});
-							request.Proxy = new WebProxy(serverStr[0],int.Parse(serverStr[1]));
+							hostAndPort = SaveManager.Instance.debugProxyAddress.Split (new char[1] {':'});
+							request.Proxy = new WebProxy(hostAndPort[0],int.Parse(hostAndPort[1]));
 						}
 							
 						using (Stream writer = request.GetRequestStream()) {
@@ -347,10 +347,10 @@ public class StatServer : MonoBehaviour {
 						}
 					}
 				}).Wait();
-			}).ContinueInMainThreadWith(OnFinishAdConfigDownload);
+			}).ContinueInMainThreadWith(OnFinishStatPost);
 	}
 
-	public void OnFinishAdConfigDownload (Task t)
+	public void OnFinishStatPost (Task t)
 	{
 		if (t.IsCompleted) {
 			// A null dataStream means no response stream was obtained.

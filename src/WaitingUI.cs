@@ -99,7 +99,7 @@ public class WaitingUI : MonoBehaviour
         if (playerLevelID != SaveManager.Instance.playerLevel)
         {
             playerLevelID = SaveManager.Instance.playerLevel;
-            Image levelBoxSprite = levelImage.GetComponent<Image>();
+            Image levelIcon = levelImage.GetComponent<Image>();
             currentPlayerLevel = CarLevelItem.GetCarLevel(SaveManager.Instance.playerLevel);
             if (currentPlayerLevel != null)
             {
@@ -108,9 +108,9 @@ public class WaitingUI : MonoBehaviour
                 // The font field is "r,g,b" in 0–255, e.g. "255,128,0" gives (1, 0.502, 0).
                 // Int32.Parse throws if a part is not a number, and fewer than three parts throws
                 // on indexing.
-                string[] color = currentPlayerLevel.font.Split(',');
-                levelTextComponent.color = new Color(Int32.Parse(color[0]) / 255f, Int32.Parse(color[1]) / 255f, Int32.Parse(color[2]) / 255f);
-                levelBoxSprite.sprite = Resources.Load<Sprite>("UI/Wating/ranklevel_" + currentPlayerLevel.icon);
+                string[] rgb = currentPlayerLevel.font.Split(',');
+                levelTextComponent.color = new Color(Int32.Parse(rgb[0]) / 255f, Int32.Parse(rgb[1]) / 255f, Int32.Parse(rgb[2]) / 255f);
+                levelIcon.sprite = Resources.Load<Sprite>("UI/Wating/ranklevel_" + currentPlayerLevel.icon);
             }
         }
     }
@@ -131,7 +131,7 @@ public class WaitingUI : MonoBehaviour
             UpdateCoin(SaveManager.Instance.coinCount - changeValue);
             // Cleared right away so enabling the lobby again does not replay the same change.
             SaveManager.Instance.coinChangeValue = 0;
-            animationCoin.GetComponent<Text>().text = ((changeValue > 0 ? "+" : "") + changeValue).ToString();
+            animationCoin.GetComponent<Text>().text = (changeValue > 0 ? "+" : "") + changeValue;
 
             animationCoinBox.SetActive(true);
             animationCoinBox.transform.localPosition = Vector3.zero;
@@ -148,8 +148,7 @@ public class WaitingUI : MonoBehaviour
                 }
                 mScoreSequence.Append(DOTween.To((value) =>
                 {
-                    int newValue = (int)Math.Floor(value);
-                    UpdateCoin(newValue);
+                    UpdateCoin((int)Math.Floor(value));
                 }, SaveManager.Instance.coinCount - changeValue, SaveManager.Instance.coinCount, 0.6f));
             });
         }
@@ -159,9 +158,9 @@ public class WaitingUI : MonoBehaviour
         }
 
     }
-    private void UpdateCoin(int val)
+    private void UpdateCoin(int coins)
     {
-        coinObj.GetComponent<Text>().text = $"{val}";
+        coinObj.GetComponent<Text>().text = $"{coins}";
     }
 
     public void SkinAction(bool next)
@@ -227,10 +226,10 @@ public class WaitingUI : MonoBehaviour
                 if (SaveManager.Instance.playerLevel >= Convert.ToInt32(AdServer.adConf.seasonUnlockLevel))
                 {
                     Debug.Log("符合段位");
-                    int mode = GameManager.Instance.GetSeasonTeam();
+                    int seasonTeam = GameManager.Instance.GetSeasonTeam();
                     //每次打开
                     GameManager.Instance.UpdateSeasonTeamScore(0, 0);
-                    if (mode == 0)  //未打开过游戏
+                    if (seasonTeam == 0)  //未打开过游戏
                     {
 
                         UIManager.Instance.ShowSeasonSelect();
