@@ -81,13 +81,13 @@ public class TujianPanelScript : MonoBehaviour, IPanel
     void getUserItems()
     {
         dicMyFishes = mainData.userItemsDic;
-        int num = 0;
+        int ownedFishCount = 0;
         foreach (var key in dicMyFishes.Keys)
         {
             if (dicMyFishes[key].item_type == 1)
-                num++;
+                ownedFishCount++;
         }
-        unLockFish.text = num.ToString();
+        unLockFish.text = ownedFishCount.ToString();
         this.allNum.text = LevelArrayJson.allTujian.Count.ToString();
         currentPageLabel.text = currentPage.ToString();
         // Pages needed to hold every book entry, rounded up: 53 entries at 25 per page give 2 full
@@ -97,23 +97,23 @@ public class TujianPanelScript : MonoBehaviour, IPanel
 
         // Maps page number to how many entries it holds; every page is full except the last, which
         // takes the remainder (53 entries give 25, 25, 3).
-        for (int s = 1; s <= fishPageCount; s++)
+        for (int page = 1; page <= fishPageCount; page++)
         {
-            if (s == fishPageCount)
+            if (page == fishPageCount)
             {
                 int length = LevelArrayJson.allTujian.Count % oneFishPageCount != 0 ? LevelArrayJson.allTujian.Count % oneFishPageCount : oneFishPageCount;
-                fishPages.Add(s, length);
+                fishPages.Add(page, length);
             }
             else
             {
-                fishPages.Add(s, oneFishPageCount);
+                fishPages.Add(page, oneFishPageCount);
             }
         }
         // Trash pages likewise, 20 to a page over every trash label (44 give 20, 20, 4).
         rubbishPageCount = (ViewConstants.rubbishLabels.Length + oneRubbishPageCount - 1) / oneRubbishPageCount;
-        for (int s = 1; s <= rubbishPageCount; s++)
+        for (int page = 1; page <= rubbishPageCount; page++)
         {
-            rubbishPages.Add(s, Math.Min(oneRubbishPageCount, ViewConstants.rubbishLabels.Length - (s - 1) * oneRubbishPageCount));
+            rubbishPages.Add(page, Math.Min(oneRubbishPageCount, ViewConstants.rubbishLabels.Length - (page - 1) * oneRubbishPageCount));
         }
         setFishPage();
         MainFacade.instance.SendNotification(NoticeType.TUJIAN_LOADED);
@@ -143,11 +143,11 @@ public class TujianPanelScript : MonoBehaviour, IPanel
         grid.transform.localPosition = tujianManage.tujianGrid.transform.localPosition;
 
         currentFishGrid = grid;
-        for (int gridC = 0; gridC < 5; gridC++)
+        for (int row = 0; row < 5; row++)
         {
             GameObject perfectGrid = NGUITools.AddChild(grid, tujianManage.tujianPerfectGrid);
-            perfectGrid.name = perfectGrid.name + (gridC + 1).ToString();
-            int sp = 0;
+            perfectGrid.name = perfectGrid.name + (row + 1).ToString();
+            int ownedCount = 0;
             int perfectC = 0;
 
             for (int i = 1; i <= 5; i++)
@@ -155,7 +155,7 @@ public class TujianPanelScript : MonoBehaviour, IPanel
                 GameObject itemObj = NGUITools.AddChild(perfectGrid, tujianManage.tujianItem);
                 // Book number of this slot. For example, page 2, row 3, slot 4 gives 4 + 10 + 25 =
                 // 39.
-                int fishId = i + gridC * 5 + (currentPage - 1) * oneFishPageCount;
+                int fishId = i + row * 5 + (currentPage - 1) * oneFishPageCount;
                 // Past the last numbered fish the row stops early, so its owned count cannot reach
                 // 5. The item already added for this slot is left inactive.
                 if (!LevelArrayJson.sortTujianFishId.ContainsKey(fishId))
@@ -172,7 +172,7 @@ public class TujianPanelScript : MonoBehaviour, IPanel
                 if (dicMyFishes.ContainsKey(fishStyle))
                 {
                     itemFish.userItems = dicMyFishes[fishStyle];
-                    sp++;
+                    ownedCount++;
                     if (itemFish.userItems.item_level > 0)
                     {
                         perfectC++;
@@ -183,10 +183,10 @@ public class TujianPanelScript : MonoBehaviour, IPanel
                 itemFish.NoFish.text = id.ToString();
                 itemObj.SetActive(true);
             }
-            UISprite icon = tujianManage.perfectBgs[gridC].GetComponent<UISprite>();
+            UISprite icon = tujianManage.perfectBgs[row].GetComponent<UISprite>();
             // Perfect needs every slot owned and levelled. All five owned without full levels
             // shows allget, and anything less shows noperfect.
-            if (sp == 5)
+            if (ownedCount == 5)
             {
                 if (perfectC == 5)
                 {
