@@ -203,8 +203,8 @@ public class ShopPanelScript : MonoBehaviour
 			// The bundle with id 1 is never listed.
 			if (id != 1)
 			{
-				GameObject obj = NGUITools.AddChild(grid,giftBag);
-				GiftBagObj gbo = obj.GetComponent<GiftBagObj>();
+				GameObject bundleObj = NGUITools.AddChild(grid,giftBag);
+				GiftBagObj gbo = bundleObj.GetComponent<GiftBagObj>();
 
 				int purchase = itemList[index].purchase ? 1 : 0;
 				int discount = itemList[index].discount;
@@ -257,7 +257,7 @@ public class ShopPanelScript : MonoBehaviour
 					GiftBagItems gbi = gbiList[k];
 
 					// An item count of 0 is shown without a "+ n" suffix.
-					string num = gbi.num == 0 ? "" : " + " + gbi.num;
+					string countSuffix = gbi.num == 0 ? "" : " + " + gbi.num;
 
 					int item_type = gbi.item_type;
 
@@ -265,16 +265,16 @@ public class ShopPanelScript : MonoBehaviour
 					{
 						int fishId = LevelArrayJson.tujianFishId[gbi.item_style];
 						TujianFish tj = LevelArrayJson.allTujian[fishId];
-						gbo.giftInfo.text += (I18N.text (tj.style + "_name") == null ? "N/A" : I18N.text(tj.style + "_name")) + num + "、";
+						gbo.giftInfo.text += (I18N.text (tj.style + "_name") == null ? "N/A" : I18N.text(tj.style + "_name")) + countSuffix + "、";
 					}else if (item_type == 2)
 					{
 						// Waste item styles have the form "laji_N" and map to label index N-1. For
 						// example, "laji_3" uses label 2.
 						int waste_id = int.Parse(gbi.item_style.Replace("laji_", ""));
 						string[] waste = I18N.text(ViewConstants.rubbishLabels[waste_id - 1]).Split('#');
-						gbo.giftInfo.text += waste[0] + num + "、";
+						gbo.giftInfo.text += waste[0] + countSuffix + "、";
 					}else{
-						gbo.giftInfo.text += I18N.text("gift_bag_items_" + gbi.id) + num + "、";
+						gbo.giftInfo.text += I18N.text("gift_bag_items_" + gbi.id) + countSuffix + "、";
 					}
 
 
@@ -284,7 +284,7 @@ public class ShopPanelScript : MonoBehaviour
 				// and would throw.
 				gbo.giftInfo.text = gbo.giftInfo.text.Substring (0, gbo.giftInfo.text.Length - 1);
 				
-				obj.SetActive(true);
+				bundleObj.SetActive(true);
 			}
 		}
 		
@@ -365,10 +365,10 @@ public class ShopPanelScript : MonoBehaviour
 
 	private void callBackBuyGift(int giftId)
 	{
-		List<GiftBagItems> list = giftBagItemsDic[giftId];
-		for (int i = 0; i < list.Count; i++)
+		List<GiftBagItems> bagItems = giftBagItemsDic[giftId];
+		for (int i = 0; i < bagItems.Count; i++)
 		{
-			GiftBagItems gbi = list[i];
+			GiftBagItems gbi = bagItems[i];
 			UserItems userItems = null;
 			// Items are merged by style: an existing entry only gains count, and a new entry takes
 			// the gift id as its id.
