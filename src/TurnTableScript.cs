@@ -136,16 +136,16 @@ public class TurnTableScript : MonoBehaviour
 
             GameObject grid = tableRewardsTran[index];
             randomList.RemoveAt(rand);
-            GameObject obj = NGUITools.AddChild(grid, tableItem);
-            obj.transform.localPosition = tableItem.transform.localPosition;
-            TableRewards tableRewards = obj.GetComponent<TableRewards>();
+            GameObject rewardObj = NGUITools.AddChild(grid, tableItem);
+            rewardObj.transform.localPosition = tableItem.transform.localPosition;
+            TableRewards tableRewards = rewardObj.GetComponent<TableRewards>();
             tableRewards.userItem = itemslist[i];
             tableRewards.set();
             tableRewardsList.Add(tableRewards);
         }
 
         //加载没抽中的背景
-        int a = 0;
+        int blankIndex = 0;
         // Every slot left empty gets a blank prefab in turn, so the blank arrays need at least as
         // many entries as there are empty slots.
         for (int j = 0; j < tableRewardsTran.Length; j++)
@@ -154,13 +154,13 @@ public class TurnTableScript : MonoBehaviour
             {
                 if (I18N.language.Equals("zh_CN"))
                 {
-                    NGUITools.AddChild(tableRewardsTran[j], noRewardsChina[a]).SetActive(true);
-                    a++;
+                    NGUITools.AddChild(tableRewardsTran[j], noRewardsChina[blankIndex]).SetActive(true);
+                    blankIndex++;
                 }
                 else
                 {
-                    NGUITools.AddChild(tableRewardsTran[j], noRewards[a]).SetActive(true);
-                    a++;
+                    NGUITools.AddChild(tableRewardsTran[j], noRewards[blankIndex]).SetActive(true);
+                    blankIndex++;
                 }
             }
         }
@@ -257,11 +257,11 @@ public class TurnTableScript : MonoBehaviour
                 List<Transform> tableRewardsTranList = new List<Transform>();
                 // Slots whose item matches both the style and the amount of the prize. One is
                 // picked at random, and if none matches the index lookup throws.
-                foreach (var v in tableRewardsList)
+                foreach (var reward in tableRewardsList)
                 {
-                    if (v.userItem.item_style.Equals(userItem.item_style) && v.userItem.num == userItem.num)
+                    if (reward.userItem.item_style.Equals(userItem.item_style) && reward.userItem.num == userItem.num)
                     {
-                        tableRewardsTranList.Add(v.transform);
+                        tableRewardsTranList.Add(reward.transform);
                     }
                 }
                 int randomRewards = UnityEngine.Random.Range(0, tableRewardsTranList.Count);
