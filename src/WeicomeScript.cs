@@ -86,7 +86,6 @@ public class WeicomeScript : MonoBehaviour, IPanel
 
 
         // A stored flag of 1 marks a returning player.
-        int isNewPlayer = PlayerPrefs.GetInt("isNewPlayer");
         if (PlayerPrefs.GetInt("isNewPlayer") == 1)
         {
             GameData.isNewPlayer = false;
@@ -95,7 +94,7 @@ public class WeicomeScript : MonoBehaviour, IPanel
 
     void Start()
     {
-        AudioSource audio = NGUITools.PlaySound(Resources.Load("sounds/startgame", typeof(AudioClip)) as AudioClip);
+        NGUITools.PlaySound(Resources.Load("sounds/startgame", typeof(AudioClip)) as AudioClip);
     }
 
     /// <summary>
@@ -104,7 +103,7 @@ public class WeicomeScript : MonoBehaviour, IPanel
     /// </summary>
     public void logoAnimationEnd()
     {
-        AudioSource audio = NGUITools.PlaySound(Resources.Load("sounds/coin", typeof(AudioClip)) as AudioClip);
+        NGUITools.PlaySound(Resources.Load("sounds/coin", typeof(AudioClip)) as AudioClip);
         this.Invoke("showMainPanel", 1f);
     }
 
