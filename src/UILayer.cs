@@ -42,7 +42,7 @@ public class UILayer : MonoBehaviour
         {
             dicGateWay.Add(pathName, 1);
             GameObject goTemp = Resources.Load(path, typeof(GameObject)) as GameObject;
-            GameObject go = (GameObject)GameObject.Instantiate(goTemp); //克隆实例
+            GameObject go = GameObject.Instantiate(goTemp); //克隆实例
             go.name = goTemp.name;
             go.transform.parent = GameMain._uiRoot;//设置父节点
             go.transform.localScale = Vector3.one;//设置坐标缩放比例
@@ -109,7 +109,7 @@ public class UILayer : MonoBehaviour
         // Waits for the asynchronous load to finish before instantiating.
         yield return resource;
         GameObject goTemp = resource.asset as GameObject;
-        GameObject go = (GameObject)GameObject.Instantiate(goTemp);//实例面板
+        GameObject go = GameObject.Instantiate(goTemp);//实例面板
         go.name = goTemp.name;
         go.transform.parent = GameMain._uiRoot;
         go.transform.localScale = Vector3.one;
@@ -176,7 +176,7 @@ public class UILayer : MonoBehaviour
     private static GameObject createGameObject(string path, Transform root)
     {
         GameObject goTemp = Resources.Load(path, typeof(GameObject)) as GameObject;
-        GameObject go = (GameObject)GameObject.Instantiate(goTemp);
+        GameObject go = GameObject.Instantiate(goTemp);
         go.name = goTemp.name;
         go.transform.parent = root;
         go.transform.localScale = Vector3.one;
