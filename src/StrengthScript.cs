@@ -26,8 +26,8 @@ public class StrengthScript : MonoBehaviour, IPanel
 
     private int point;
     private int strengthType;
-    private Color color1 = new Color(1f, 1f, 1f, 1f);
-    private Color color2 = new Color(0f, 1f, 1f, 1f);
+    private Color normalColor = new Color(1f, 1f, 1f, 1f);
+    private Color overCeilingColor = new Color(0f, 1f, 1f, 1f);
     private GameObject tilixing;
     private GameObject kaishiguang;
     public GameObject kaishiguangParent;
@@ -47,7 +47,7 @@ public class StrengthScript : MonoBehaviour, IPanel
         // first.
         if (user.strength > user.strength_ceiling)
         {
-            strengthPoint.color = color2;
+            strengthPoint.color = overCeilingColor;
         }
         tilixing = Resources.Load("effects/tilixing", typeof(GameObject)) as GameObject;
         kaishiguang = Resources.Load("effects/kaishiguang", typeof(GameObject)) as GameObject;
@@ -72,20 +72,20 @@ public class StrengthScript : MonoBehaviour, IPanel
             {
                 if (user.strength == user.strength_ceiling)
                 {
-                    strengthPoint.color = color1;
+                    strengthPoint.color = normalColor;
                 }
                 else
                 {
-                    strengthPoint.color = color2;
+                    strengthPoint.color = overCeilingColor;
                 }
                 // At or over the ceiling nothing more regenerates, so the countdown is hidden.
                 countDown.SetActive(false);
             }
             else
             {
-                if (strengthPoint.color != color1)
+                if (strengthPoint.color != normalColor)
                 {
-                    strengthPoint.color = color1;
+                    strengthPoint.color = normalColor;
                 }
             }
         }
@@ -202,7 +202,7 @@ public class StrengthScript : MonoBehaviour, IPanel
                 break;
             case "show_strength":
                 // Fixed cost of 10 with no balance check, unlike use_strength.
-                user.strength -= 10;
+                user.strength -= GameData.through_str;
                 GameMain.countDownCtrl.GetComponent<CountDown>().startTime(null);
                 GameMain.isUseReturnBtn = false;
                 strengthPoint.text = user.strength.ToString();
