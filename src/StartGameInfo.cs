@@ -21,7 +21,7 @@ public class StartGameInfo : MonoBehaviour
     void Start()
     {
         Invoke("Appear", 0.5f);
-        strengthPoint.text = 10.ToString();
+        strengthPoint.text = GameData.through_str.ToString();
         GameLevels gameLevels = EncapsulateGameLevels.getValue(GameData.currentGameLevel);
         if (gameLevels != null && gameLevels.level_evaluation >= 3)
         {
