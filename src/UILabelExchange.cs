@@ -5,7 +5,7 @@ using UnityEngine;
 [RequireComponent(typeof(UILabel))]
 public class UILabelExchange : MonoBehaviour
 {
-    private UILabel l;
+    private UILabel label;
     public int _index;
     public bool changeFont;
 
@@ -15,7 +15,7 @@ public class UILabelExchange : MonoBehaviour
     /// </summary>
     void Start()
     {
-        l = GetComponent<UILabel>();
+        label = GetComponent<UILabel>();
         changeBitmapFont();
         setText();
     }
@@ -37,7 +37,7 @@ public class UILabelExchange : MonoBehaviour
         changeBitmapFont();
         if (_index > 0)
         {
-            l.text = info + I18N.text(_index);
+            label.text = info + I18N.text(_index);
         }
     }
 
@@ -48,19 +48,19 @@ public class UILabelExchange : MonoBehaviour
     private void changeBitmapFont()
     {
         // setText may be called before Start, so the label is fetched lazily here.
-        if (l == null)
+        if (label == null)
         {
-            l = GetComponent<UILabel>();
+            label = GetComponent<UILabel>();
         }
         if (changeFont)
         {
             if (I18N.language.Equals(LanguageType.ZH_CN))
             {
-                l.bitmapFont = UILayer.getFont("MyFonts/haibao/haibao_jian");
+                label.bitmapFont = UILayer.getFont("MyFonts/haibao/haibao_jian");
             }
             else
             {
-                l.bitmapFont = UILayer.getFont("MyFonts/haibao/haibao_fan");
+                label.bitmapFont = UILayer.getFont("MyFonts/haibao/haibao_fan");
             }
         }
     }
@@ -69,7 +69,7 @@ public class UILabelExchange : MonoBehaviour
     {
         if (_index > 0)
         {
-            l.text = I18N.text(_index);
+            label.text = I18N.text(_index);
         }
     }
 
