@@ -15,7 +15,7 @@ public class SweepOverScript : MonoBehaviour
 	private AudioClip openBox_laji_ac;
 	private UserItems userItems;
 	private User user;
-	private bool rewardIsTrue;
+	private bool rewardIsFish;
 
 	private void Awake()
 	{
@@ -45,11 +45,11 @@ public class SweepOverScript : MonoBehaviour
 		// Item type 1 is a fish; anything else is treated as junk.
 		if (userItems.item_type == 1)
 		{
-			rewardIsTrue = true;
+			rewardIsFish = true;
 		}
 		else 
 		{
-			rewardIsTrue = false;
+			rewardIsFish = false;
 		}
 
 		bottle1.SetActive(false);
@@ -59,7 +59,7 @@ public class SweepOverScript : MonoBehaviour
 	private void bottle2Start()
 	{
 		bottle2.SetActive(true);
-		if (rewardIsTrue)
+		if (rewardIsFish)
 		{
 			NGUITools.PlaySound(openBox_yu_ac, GameMain.soundVol);
 			// A per-level flag records the first fish from this level; until it is set the level is
