@@ -79,8 +79,8 @@ public class Weibo : MonoBehaviour
     /// </summary>
     public void toShare(string info, byte[] imgbytes)
     {
-        object[] info2 = { info, imgbytes };
-        StartCoroutine("share",info2);
+        object[] args = { info, imgbytes };
+        StartCoroutine("share",args);
         // A blocking panel is shown during the upload; share sends "loading_game" false on both
         // success and failure.
         UILayer.dicPanels["BlackBoard"].SetActive(true);
@@ -91,11 +91,11 @@ public class Weibo : MonoBehaviour
         url.Append("?access_token=");
         url.Append(GameMain.skey);
         // The message is URL-escaped before it is put into the form.
-        string info3 = WWW.EscapeURL((string)info[0]);
+        string status = WWW.EscapeURL((string)info[0]);
         WWWForm wf = new WWWForm();
         wf.AddField("Method", "Post");
         wf.AddField("Enctype", "multipart/form-data");
-        wf.AddField("status", info3);
+        wf.AddField("status", status);
         wf.AddBinaryData("pic", (byte[])info[1]);
 
         Debug.Log(WRITE_WEIBO_IMG);
