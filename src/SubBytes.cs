@@ -76,17 +76,17 @@ public class SubBytes : MonoBehaviour
         // Reads UTF-16 little-endian bytes. Each character counts 1, plus 1 more when its high
         // byte is nonzero, so 'a' counts 1 and '中' counts 2.
         byte[] bytestr = System.Text.UTF8Encoding.Unicode.GetBytes(str);
-        int j = 0;
+        int length = 0;
         for (int i = 0; i < bytestr.GetLength(0); i++)
         {
             if (i % 2 == 0)
-                j++;
+                length++;
             else
             {
                 if (bytestr[i] > 0)
-                    j++;
+                    length++;
             }
         }
-        return j;
+        return length;
     }
 }
