@@ -3,7 +3,7 @@ using UnityEngine;
 public class TujianAtlasCtrl : MonoBehaviour 
 {
     private int indexLength = 2;
-    private string str = "TujianFish";
+    private string atlasName = "TujianFish";
 
     private UISprite _sprite;
 
@@ -26,7 +26,7 @@ public class TujianAtlasCtrl : MonoBehaviour
                     index = i.ToString();
                 }
 
-                UIAtlas uiAtlas = Resources.Load("Project/bin/fish/" + str + index, typeof (UIAtlas)) as UIAtlas;
+                UIAtlas uiAtlas = Resources.Load("Project/bin/fish/" + atlasName + index, typeof (UIAtlas)) as UIAtlas;
 
                 _sprite.atlas = uiAtlas;
 
