@@ -7,7 +7,7 @@ public class SharkController : MonoBehaviour {
     public float a = 15;
     [Header("x轴半径")]
     public float b = 15;
-    GameObject tarilObj;
+    GameObject tailObj;
     float angle = 0f; //角度
     [Header("速度")]
     public float angleSpeed = 0.5f;
@@ -17,9 +17,9 @@ public class SharkController : MonoBehaviour {
     Vector3 _pos;
     // Use this for initialization
     void Start () {
-        tarilObj = GameObject.Instantiate(tailPrefab, transform);
-        tarilObj.transform.localRotation = Quaternion.identity;
-        tarilObj.transform.localPosition = Vector3.zero;
+        tailObj = GameObject.Instantiate(tailPrefab, transform);
+        tailObj.transform.localRotation = Quaternion.identity;
+        tailObj.transform.localPosition = Vector3.zero;
         angle = 0;
 
         // Starts at angle 0 on the ellipse, which is (0, -1.8, a).
