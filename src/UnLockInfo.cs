@@ -21,7 +21,7 @@ public class UnLockInfo : MonoBehaviour
     /// <summary>
     /// Count of owned fish; at 3 the paid button is hidden since nothing needs paying.
     /// </summary>
-    private int unlock = 0;
+    private int ownedCount = 0;
     public TweenPosition tp;
     private List<int> unlockIndex = new List<int>();
     private AudioClip openLevel;
@@ -46,7 +46,7 @@ public class UnLockInfo : MonoBehaviour
     void addFish()
     {
         gameObject.SetActive(true);
-        unlock = 0;
+        ownedCount = 0;
         for (int i = 0; i < locks.Length; i++)
         {
             if (mainData.userItemsDic.ContainsKey(locks[i].name))
@@ -60,10 +60,10 @@ public class UnLockInfo : MonoBehaviour
                 sprite.MakePixelPerfect();
                 unLockFish[i].transform.localScale = new Vector3(0.75f, 0.75f, 0.75f);
                 unLockFish[i].SetActive(true);
-                unlock++;
+                ownedCount++;
             }
         }
-        if (unlock == 3)
+        if (ownedCount == 3)
         {
             payUnlockBtn.gameObject.SetActive(false);
         }
