@@ -328,8 +328,8 @@ public class TujianPanelScript : MonoBehaviour, IPanel
                 itemFish.isNew.SetActive(false);
                 itemFish.fish.gameObject.SetActive(true);
             }
-            (itemFish).fish.depth += 4;
-            (itemFish).fishCol.depth += 4;
+            itemFish.fish.depth += 4;
+            itemFish.fishCol.depth += 4;
             TweenPosition tp = go.GetComponent<TweenPosition>();
             if (tp == null)
             {
@@ -362,7 +362,7 @@ public class TujianPanelScript : MonoBehaviour, IPanel
         if (isOpenInfo)
         {
             int fishId = int.Parse(itemFish.NoFish.text);
-            MainFacade.instance.SendNotification(NoticeType.TUJIAN_INFO, new object[] { true, fishId, (dicMyFishes.ContainsKey(LevelArrayJson.allTujian[fishId].style) ? true : false), (itemFish.userItems != null ? itemFish.userItems.item_level : 0) });
+            MainFacade.instance.SendNotification(NoticeType.TUJIAN_INFO, new object[] { true, fishId, dicMyFishes.ContainsKey(LevelArrayJson.allTujian[fishId].style), (itemFish.userItems != null ? itemFish.userItems.item_level : 0) });
         }
         else
         {
