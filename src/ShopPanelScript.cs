@@ -392,8 +392,7 @@ public class ShopPanelScript : MonoBehaviour
 			{
 				// Each item of type 1 increases the global collection counter and marks that style
 				// as unlocked, even if it was already owned.
-				int count = PlayerPrefs.GetInt("tujian") + 1;
-				PlayerPrefs.SetInt("tujian",count);
+				PlayerPrefs.SetInt("tujian",PlayerPrefs.GetInt("tujian") + 1);
 				
 				PlayerPrefs.SetInt("fishtujian" + userItems.item_style, 1);
 				MainFacade.instance.SendNotification("tujian_click");
