@@ -102,7 +102,7 @@ public class WaveBackground : MonoBehaviour, IPanel
         {
             // Integer division: distance 0–99 gives -1, 100–199 gives 0, and 200 or more is
             // clamped to 1.
-            GameData.currentBg = InGameStatisScript.moveDistance / 100 - 1;
+            GameData.currentBg = InGameStatisScript.moveDistance / ViewConstants.CHANGE_BG_LENGTH - 1;
             if (GameData.currentBg >= 1)
                 GameData.currentBg = 1;
         }
@@ -186,9 +186,9 @@ public class WaveBackground : MonoBehaviour, IPanel
             if (Random.Range(0, 8) == 0)
             {
                 addStone = NGUITools.AddChild(gameObject, starBgGrid[2]);
-                Transform tempT = addStone.transform.GetChild(Random.Range(0, addStone.transform.childCount));
-                tempT.localPosition = new Vector3(tempT.localPosition.x + Random.Range(-50f, 50f), tempT.localPosition.y + Random.Range(-30f, 30f), 0f);
-                tempT.gameObject.SetActive(true);
+                Transform child = addStone.transform.GetChild(Random.Range(0, addStone.transform.childCount));
+                child.localPosition = new Vector3(child.localPosition.x + Random.Range(-50f, 50f), child.localPosition.y + Random.Range(-30f, 30f), 0f);
+                child.gameObject.SetActive(true);
             } else
             {
                 addStone = null;
@@ -221,9 +221,9 @@ public class WaveBackground : MonoBehaviour, IPanel
             {
                 //附近背景，比如漂浮在天上的城堡
                 addCloud = NGUITools.AddChild(gameObject, skyBgGrid[1]);
-                Transform tempT = addCloud.transform.GetChild(Random.Range(0, addCloud.transform.childCount));
-                tempT.localPosition = new Vector3(tempT.localPosition.x + Random.Range(-50f, 50f), tempT.localPosition.y + Random.Range(-30f, 30f), 0f);
-                tempT.gameObject.SetActive(true);
+                Transform child = addCloud.transform.GetChild(Random.Range(0, addCloud.transform.childCount));
+                child.localPosition = new Vector3(child.localPosition.x + Random.Range(-50f, 50f), child.localPosition.y + Random.Range(-30f, 30f), 0f);
+                child.gameObject.SetActive(true);
             }
             else
             {
@@ -249,9 +249,9 @@ public class WaveBackground : MonoBehaviour, IPanel
             int count = addWave.transform.childCount;
             for (int i = 0; i < count; i++)
             {
-                Transform tempT = addWave.transform.GetChild(i);
-                tempT.localPosition = new Vector3(tempT.localPosition.x + Random.Range(-50f, 50f), tempT.localPosition.y + Random.Range(-30f, 30f), tempT.localPosition.z);
-                UISprite uis = tempT.GetChild(0).GetComponent<UISprite>();
+                Transform child = addWave.transform.GetChild(i);
+                child.localPosition = new Vector3(child.localPosition.x + Random.Range(-50f, 50f), child.localPosition.y + Random.Range(-30f, 30f), child.localPosition.z);
+                UISprite uis = child.GetChild(0).GetComponent<UISprite>();
                 // The suffix is 1 to 3 because the upper bound is exclusive.
                 uis.spriteName = starType + Random.Range(1, 4).ToString();
                 uis.MakePixelPerfect();
@@ -280,7 +280,7 @@ public class WaveBackground : MonoBehaviour, IPanel
                 if (NGUITools.GetActive(t.gameObject))
                 {
                     float depth = t.localPosition.z + increaseZ;
-                    Vector3 pos = new Vector3(71.5f * rCtrWidth, 71.5f * rCtrHight, depth);
+                    Vector3 pos = new Vector3(ViewConstants.WAVE_RADIO * rCtrWidth, ViewConstants.WAVE_RADIO * rCtrHight, depth);
                     if (Application.isPlaying)
                     {
                         t.localPosition = pos;
