@@ -4,11 +4,11 @@ public class Util
 {
     public static Vector3 GetForceByAngles(float angles = 0, float force = 0)
     {
-        float d = angles * Mathf.Deg2Rad;
+        float radians = angles * Mathf.Deg2Rad;
         // 0 degrees points along +z and 90 degrees along +x. For example, 90 degrees with force 2
         // gives about (2, 0, 0).
-        float v_x = (float)(force * Mathf.Sin(d));
-        float v_y = (float)(force * Mathf.Cos(d));
+        float v_x = force * Mathf.Sin(radians);
+        float v_y = force * Mathf.Cos(radians);
         return new Vector3(v_x, 0, v_y);
     }
     /// <summary>
