@@ -5,7 +5,6 @@ public class SpriteAnchor : MonoBehaviour
     void Awake()
     {
         // Requires a UISprite on the same object. It anchors to the UI root itself.
-        UISprite sp = GetComponent<UISprite>();
-        sp.SetAnchor(GameMain._uiRoot.gameObject);
+        GetComponent<UISprite>().SetAnchor(GameMain._uiRoot.gameObject);
     }
 }
