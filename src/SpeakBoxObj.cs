@@ -20,12 +20,12 @@ public class SpeakBoxObj : MonoBehaviour
             ts.from = Vector3.zero;
             ts.to = Vector3.one;
             ts.duration = 0.2f;
-            ts.AddOnFinished(eventdelegate);
+            ts.AddOnFinished(removeScaleTween);
             ts.Play();
         }
     }
 
-    void eventdelegate()
+    void removeScaleTween()
     {
         // The tween is removed when it ends, so the next playEnd adds a new one.
         Destroy(button.GetComponent<TweenScale>());
