@@ -148,7 +148,7 @@ public class TujianPanelScript : MonoBehaviour, IPanel
             GameObject perfectGrid = NGUITools.AddChild(grid, tujianManage.tujianPerfectGrid);
             perfectGrid.name = perfectGrid.name + (row + 1).ToString();
             int ownedCount = 0;
-            int perfectC = 0;
+            int levelledCount = 0;
 
             for (int i = 1; i <= 5; i++)
             {
@@ -175,7 +175,7 @@ public class TujianPanelScript : MonoBehaviour, IPanel
                     ownedCount++;
                     if (itemFish.userItems.item_level > 0)
                     {
-                        perfectC++;
+                        levelledCount++;
                     }
                 }
                 // The label carries the allTujian key; openTujianEnd parses it back to look up the
@@ -188,7 +188,7 @@ public class TujianPanelScript : MonoBehaviour, IPanel
             // shows allget, and anything less shows noperfect.
             if (ownedCount == 5)
             {
-                if (perfectC == 5)
+                if (levelledCount == 5)
                 {
                     icon.spriteName = "u_tujian_perfect";
                     icon.transform.GetChild(0).gameObject.SetActive(true);
@@ -335,8 +335,8 @@ public class TujianPanelScript : MonoBehaviour, IPanel
             {
                 // Target that moves the item to a fixed point near the page origin, undoing its
                 // row and grid offsets.
-                Vector3 v3 = new Vector3(0, 10, 0) - go.transform.parent.localPosition - go.transform.parent.parent.localPosition;
-                TweenPosition.Begin(go, 0.2f, v3);
+                Vector3 target = new Vector3(0, 10, 0) - go.transform.parent.localPosition - go.transform.parent.parent.localPosition;
+                TweenPosition.Begin(go, 0.2f, target);
                 tp = go.GetComponent<TweenPosition>();
                 EventDelegate ed = new EventDelegate();
                 ed.methodName = "openTujianEnd";
