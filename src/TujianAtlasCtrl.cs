@@ -19,14 +19,14 @@ public class TujianAtlasCtrl : MonoBehaviour
             // resolves. If neither matches, the last atlas tried stays assigned.
             for (int i = 1; i <= indexLength; i++)
             {
-                string index = "";
+                string suffix = "";
 
                 if (i != 1)
                 {
-                    index = i.ToString();
+                    suffix = i.ToString();
                 }
 
-                UIAtlas uiAtlas = Resources.Load("Project/bin/fish/" + atlasName + index, typeof (UIAtlas)) as UIAtlas;
+                UIAtlas uiAtlas = Resources.Load("Project/bin/fish/" + atlasName + suffix, typeof (UIAtlas)) as UIAtlas;
 
                 _sprite.atlas = uiAtlas;
 
