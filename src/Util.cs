@@ -7,9 +7,9 @@ public class Util
         float radians = angles * Mathf.Deg2Rad;
         // 0 degrees points along +z and 90 degrees along +x. For example, 90 degrees with force 2
         // gives about (2, 0, 0).
-        float v_x = force * Mathf.Sin(radians);
-        float v_y = force * Mathf.Cos(radians);
-        return new Vector3(v_x, 0, v_y);
+        float forceX = force * Mathf.Sin(radians);
+        float forceZ = force * Mathf.Cos(radians);
+        return new Vector3(forceX, 0, forceZ);
     }
     /// <summary>
     /// 获取最小的角度差
