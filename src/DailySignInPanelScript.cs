@@ -50,8 +50,7 @@ public class DailySignInPanelScript : MonoBehaviour
 	private void Awake()
 	{
 		fillPriceLabel.text = fillPrice.ToString();
-		AllSignRewardBtn[] array = allSignRewardBtns;
-		foreach (AllSignRewardBtn allSignRewardBtn in array)
+		foreach (AllSignRewardBtn allSignRewardBtn in allSignRewardBtns)
 		{
 			allSignRewardBtn.info.text = I18N.text(1228);
 		}
@@ -110,21 +109,21 @@ public class DailySignInPanelScript : MonoBehaviour
 			{
 				currentDailyReward = dailyReward;
 			}
-			GameObject gameObject = NGUITools.AddChild(dailyGrid, dailyRewardCompoment);
-			SignItem signItem = gameObject.GetComponent<SignItem>();
+			GameObject cell = NGUITools.AddChild(dailyGrid, dailyRewardCompoment);
+			SignItem signItem = cell.GetComponent<SignItem>();
 			// Each cell carries its own DailyReward copy so toFillSign can read the date from the
 			// clicked object.
-			DailyReward dailyReward2 = gameObject.AddComponent<DailyReward>();
-			dailyReward2.id = dailyReward.id;
-			dailyReward2.rewardStyle = dailyReward.rewardStyle;
-			dailyReward2.reward_date = dailyReward.reward_date;
-			dailyReward2.rewardNum = dailyReward.rewardNum;
-			dailyReward2.typeId = dailyReward.typeId;
+			DailyReward cellReward = cell.AddComponent<DailyReward>();
+			cellReward.id = dailyReward.id;
+			cellReward.rewardStyle = dailyReward.rewardStyle;
+			cellReward.reward_date = dailyReward.reward_date;
+			cellReward.rewardNum = dailyReward.rewardNum;
+			cellReward.typeId = dailyReward.typeId;
 			// Characters from index 6 onward become the cell name and title, so a trailing "05"
 			// shows as "5". reward_date must have at least six characters.
-			string text = dailyReward.reward_date.Substring(6);
-			gameObject.name = text;
-			signItem.title.text = int.Parse(text).ToString();
+			string day = dailyReward.reward_date.Substring(6);
+			cell.name = day;
+			signItem.title.text = int.Parse(day).ToString();
 			if (EncapsulateDailyReward.dailySignRecordDic.ContainsKey(dailyReward.reward_date))
 			{
 				DailySignRecord dailySignRecord = EncapsulateDailyReward.dailySignRecordDic[dailyReward.reward_date];
@@ -134,7 +133,7 @@ public class DailySignInPanelScript : MonoBehaviour
 				{
 					if (!dailySignRecord.sign_date.Equals(EncapsulateDailyReward.currentSign.sign_date))
 					{
-						buttonRed(signItem, gameObject);
+						buttonRed(signItem, cell);
 					}
 				}
 				else if (dailySignRecord.state == 1)
@@ -144,11 +143,11 @@ public class DailySignInPanelScript : MonoBehaviour
 			}
 			else if (int.Parse(dailyReward.reward_date) < int.Parse(EncapsulateDailyReward.currentSign.sign_date))
 			{
-				buttonRed(signItem, gameObject);
+				buttonRed(signItem, cell);
 			}
 			// Add throws if two rewards share a reward_date.
 			dicSignItems.Add(dailyReward.reward_date, signItem);
-			gameObject.SetActive(value: true);
+			cell.SetActive(value: true);
 		}
 		dailyGrid.GetComponent<UIGrid>().repositionNow = true;
 		foreach (int key in EncapsulateDailyReward.allSignRecordDic.Keys)
@@ -226,9 +225,9 @@ public class DailySignInPanelScript : MonoBehaviour
 		_dailyReward = currentDailyReward;
 		AllSignRecord record = EncapsulateDailyReward.retrieveAllSignRecord(jSONNode["allSignRecord"]);
 		allSignStateChange(record);
-		DailySignRecord record2 = EncapsulateDailyReward.retrieveDailySignRecord(jSONNode["dailySignRecord"]);
-		EncapsulateDailyReward.currentSign = record2;
-		EncapsulateDailyReward.dailySignRecordDic[EncapsulateDailyReward.currentSign.sign_date] = record2;
+		DailySignRecord signRecord = EncapsulateDailyReward.retrieveDailySignRecord(jSONNode["dailySignRecord"]);
+		EncapsulateDailyReward.currentSign = signRecord;
+		EncapsulateDailyReward.dailySignRecordDic[EncapsulateDailyReward.currentSign.sign_date] = signRecord;
 		EncapsulateUserItems.init(jSONNode);
 		boardInfo[0].GetComponent<RewardViewScript>().info.GetComponent<TweenScale>().enabled = true;
 	}
@@ -294,9 +293,9 @@ public class DailySignInPanelScript : MonoBehaviour
 		_dailyReward = chooseFillreward;
 		AllSignRecord record = EncapsulateDailyReward.retrieveAllSignRecord(jSONNode["allSignRecord"]);
 		allSignStateChange(record);
-		DailySignRecord record2 = EncapsulateDailyReward.retrieveDailySignRecord(jSONNode["dailySignRecord"]);
+		DailySignRecord signRecord = EncapsulateDailyReward.retrieveDailySignRecord(jSONNode["dailySignRecord"]);
 		// The record is stored under the chosen past date, and currentSign stays unchanged.
-		EncapsulateDailyReward.dailySignRecordDic[chooseFillreward.reward_date] = record2;
+		EncapsulateDailyReward.dailySignRecordDic[chooseFillreward.reward_date] = signRecord;
 		EncapsulateUserItems.init(jSONNode);
 		boardInfo[1].GetComponent<RewardViewScript>().info.GetComponent<TweenScale>().enabled = true;
 	}
@@ -309,11 +308,10 @@ public class DailySignInPanelScript : MonoBehaviour
 		userItems.item_style = style;
 		userItems.id = 0;
 		userItems.user_id = user.user_id;
-		UserItems value = userItems;
 		object[] body = new object[2]
 		{
 			true,
-			value
+			userItems
 		};
 		MainFacade.instance.SendNotification("get_fish_panel", body, "run");
 	}
