@@ -64,11 +64,11 @@ public class GamePlayScript : MonoBehaviour, IPanel
 
 	void counterCreate(int num)
 	{
-		GameObject obj = NGUITools.AddChild(fishParentTran, fishTemp[4]);
-		obj.name = "Counter" + num;
+		GameObject counter = NGUITools.AddChild(fishParentTran, fishTemp[4]);
+		counter.name = "Counter" + num;
 		Vector3 pos = GameMain.currentCamera.ScreenToWorldPoint(new Vector3(360 * FitScreen.xPercent, 700 * FitScreen.yPercent - 200, 0));
-		obj.transform.position = pos;
-		obj.SetActive(true);
+		counter.transform.position = pos;
+		counter.SetActive(true);
 	}
 
 	GameObject completeStateCreate()
@@ -83,9 +83,9 @@ public class GamePlayScript : MonoBehaviour, IPanel
 
 	void starCreate(int level)
 	{
-		string[] ss = LevelArrayJson.limitFishsDic[level].Split(',');
+		string[] groupIds = LevelArrayJson.limitFishsDic[level].Split(',');
 
-		List<FishData> listFishData = LevelArrayJson.fishsDic[ss[UnityEngine.Random.Range(0, ss.Length)]];
+		List<FishData> listFishData = LevelArrayJson.fishsDic[groupIds[UnityEngine.Random.Range(0, groupIds.Length)]];
 		starCreatePub(listFishData);
 	}
 
@@ -283,11 +283,11 @@ public class GamePlayScript : MonoBehaviour, IPanel
 	/// </summary>
 	void cacheStarCreate()
 	{
-		GameObject oller = listFishDatas[cacheRow];
-		GroupMoves groupMove = oller.GetComponent<GroupMoves>();
+		GameObject group = listFishDatas[cacheRow];
+		GroupMoves groupMove = group.GetComponent<GroupMoves>();
 		GameData.currentFormation[groupMove.groupNumber] = groupMove.itemCount;
 		GameData.currentEatNum[groupMove.groupNumber] = 0;
-		oller.SetActive(true);
+		group.SetActive(true);
 		cacheRow++;
 		if (cacheRow == listFishDatas.Count - 1)
 		{
@@ -348,17 +348,17 @@ public class GamePlayScript : MonoBehaviour, IPanel
 		}
 
 		fishData._Id = "boss";
-		fishData._NextFishId = "boss"; ;
+		fishData._NextFishId = "boss";
 
-		GameObject obj = NGUITools.AddChild(fishParentTran, fishTemp[level]);
+		GameObject item = NGUITools.AddChild(fishParentTran, fishTemp[level]);
 		// The boss sprite's local position is passed in as screen coordinates. posx adds half the
 		// standard width to measure from the left edge. posy flips the sign and drops by a third
 		// of the screen height.
 		Vector3 pos = GameMain.currentCamera.ScreenToWorldPoint(bossSprite.transform.localPosition);
-		obj.transform.position = new Vector3(pos.x * FitScreen.xPercent, pos.y * FitScreen.yPercent, 1);
-		float posx = (obj.transform.localPosition.x + StageConstant.STANDARD_WIDTH * FitScreen.xPercent / 2);
+		item.transform.position = new Vector3(pos.x * FitScreen.xPercent, pos.y * FitScreen.yPercent, 1);
+		float posx = (item.transform.localPosition.x + StageConstant.STANDARD_WIDTH * FitScreen.xPercent / 2);
 		fishData._StartX = posx;
-		float posy = -(obj.transform.localPosition.y) - (UnityEngine.Screen.height / 3f) * FitScreen.yPercent;
+		float posy = -(item.transform.localPosition.y) - (UnityEngine.Screen.height / 3f) * FitScreen.yPercent;
 		fishData._StartY = posy;
 
 		// randomMode is 0..19. Values 1-5 (25%) move straight toward x ±360, values 15-17 (15%)
@@ -395,9 +395,9 @@ public class GamePlayScript : MonoBehaviour, IPanel
 		{
 			fishData._MoveState = "static";
 		}
-		obj.name = fishData._Id;
-		obj.GetComponent<ItemCtrl>().fishData = fishData;
-		obj.SetActive(true);
+		item.name = fishData._Id;
+		item.GetComponent<ItemCtrl>().fishData = fishData;
+		item.SetActive(true);
 	}
 	void CreateItemByBoss2()
 	{
@@ -411,14 +411,14 @@ public class GamePlayScript : MonoBehaviour, IPanel
 		int randomMode = UnityEngine.Random.Range(0, gameLevel);
 		fishData._Style = "k_k1_c1";
 		fishData._Id = "boss";
-		fishData._NextFishId = "boss"; ;
+		fishData._NextFishId = "boss";
 
-		GameObject obj = NGUITools.AddChild(fishParentTran, fishTemp[level]);
+		GameObject item = NGUITools.AddChild(fishParentTran, fishTemp[level]);
 		Vector3 pos = GameMain.currentCamera.ScreenToWorldPoint(bossSprite.transform.localPosition);
-		obj.transform.position = new Vector3(pos.x * FitScreen.xPercent, pos.y * FitScreen.yPercent, 1);
-		float posx = (obj.transform.localPosition.x + StageConstant.STANDARD_WIDTH * FitScreen.xPercent / 2);
+		item.transform.position = new Vector3(pos.x * FitScreen.xPercent, pos.y * FitScreen.yPercent, 1);
+		float posx = (item.transform.localPosition.x + StageConstant.STANDARD_WIDTH * FitScreen.xPercent / 2);
 		fishData._StartX = posx;
-		float posy = -(obj.transform.localPosition.y) - (UnityEngine.Screen.height / 3f) * FitScreen.yPercent;
+		float posy = -(item.transform.localPosition.y) - (UnityEngine.Screen.height / 3f) * FitScreen.yPercent;
 		fishData._StartY = posy;
 		// randomMode is 0..gameLevel-1. With gameLevel 20, values 0-8 give 9/20 = 45% fast line
 		// shots toward x ±360. The rest are static.
@@ -445,10 +445,10 @@ public class GamePlayScript : MonoBehaviour, IPanel
 		{
 			fishData._MoveState = "static";
 		}
-		obj.name = fishData._Id;
-		obj.transform.localScale = obj.transform.localScale * 1.5f;
-		obj.GetComponent<ItemCtrl>().fishData = fishData;
-		obj.SetActive(true);
+		item.name = fishData._Id;
+		item.transform.localScale = item.transform.localScale * 1.5f;
+		item.GetComponent<ItemCtrl>().fishData = fishData;
+		item.SetActive(true);
 	}
 	void addRainbow()
 	{
@@ -462,11 +462,11 @@ public class GamePlayScript : MonoBehaviour, IPanel
 
 	void addLevelComplete()
 	{
-		GameObject rainbowObj = NGUITools.AddChild(fishParentTran, levelCompleteObj);
-		rainbowObj.transform.localPosition = new Vector3(0, 700, 0);
-		GroupMoves groupMove = rainbowObj.AddComponent<GroupMoves>();
+		GameObject completeObj = NGUITools.AddChild(fishParentTran, levelCompleteObj);
+		completeObj.transform.localPosition = new Vector3(0, 700, 0);
+		GroupMoves groupMove = completeObj.AddComponent<GroupMoves>();
 		groupMove.levelLength = 2000;
-		rainbowObj.SetActive(true);
+		completeObj.SetActive(true);
 
 	}
 
@@ -492,25 +492,25 @@ public class GamePlayScript : MonoBehaviour, IPanel
 	void milestoneBlock()
 	{
 		int ariseColumns = UnityEngine.Random.Range(0, 5);
-		int chushi = 0;
+		int row = 0;
 		int[] total5x50 = new int[50];
 		int[] choose = { -2, -1, 1, 2 };
-		List<int> getN = new List<int>();
-		getN.AddRange(choose);
+		List<int> shifts = new List<int>();
+		shifts.AddRange(choose);
 		int times = 0;
-		while (chushi < block1RowNums)
+		while (row < block1RowNums)
 		{
-			total5x50[ariseColumns + chushi * 5] = 1;
-			int getOne = getN[UnityEngine.Random.Range(0, getN.Count)];
-			if (ariseColumns + getOne >= 0 && ariseColumns + getOne < 5 && times % 2 == 0)
+			total5x50[ariseColumns + row * 5] = 1;
+			int shift = shifts[UnityEngine.Random.Range(0, shifts.Count)];
+			if (ariseColumns + shift >= 0 && ariseColumns + shift < 5 && times % 2 == 0)
 			{
-				int spanCount = getOne > 0 ? getOne : -getOne;
-				if (getOne < 0)
+				int spanCount = shift > 0 ? shift : -shift;
+				if (shift < 0)
 				{
 					for (int index = 0; index < spanCount; index++)
 					{
 						ariseColumns--;
-						total5x50[ariseColumns + chushi * 5] = 1;
+						total5x50[ariseColumns + row * 5] = 1;
 					}
 				}
 				else
@@ -518,12 +518,12 @@ public class GamePlayScript : MonoBehaviour, IPanel
 					for (int index = 0; index < spanCount; index++)
 					{
 						ariseColumns++;
-						total5x50[ariseColumns + chushi * 5] = 1;
+						total5x50[ariseColumns + row * 5] = 1;
 					}
 				}
 			}
 			times++;
-			chushi++;
+			row++;
 		}
 		for (int index = 0; index < total5x50.Length; index++)
 		{
@@ -540,15 +540,14 @@ public class GamePlayScript : MonoBehaviour, IPanel
 	/// </summary>
 	void dropStone(float placeX)
 	{
-		GameObject obj = NGUITools.AddChild(dropObj.transform.parent.gameObject, dropObj);
+		GameObject marker = NGUITools.AddChild(dropObj.transform.parent.gameObject, dropObj);
 		Vector3 posObj = GameMain.currentCamera.ScreenToWorldPoint(new Vector3(0, 1280 * FitScreen.yPercent - 76, 0));
-		obj.transform.position = posObj;
-		Vector3 dropPos = obj.transform.localPosition;
-		obj.transform.localPosition = new Vector3(placeX, dropPos.y, 0);
+		marker.transform.position = posObj;
+		Vector3 dropPos = marker.transform.localPosition;
+		marker.transform.localPosition = new Vector3(placeX, dropPos.y, 0);
 		FishData fishData = new FishData();
 		fishData._Id = "stone";
 		fishData._NextFishId = "test2";
-		int temp = WaveBackground.starStyle;
 		fishData._Style = "k_k1_c1";
 		fishData._StartX = placeX;
 		fishData._MoveState = "straight";
@@ -562,9 +561,9 @@ public class GamePlayScript : MonoBehaviour, IPanel
 		item.name = fishData._Id;
 		item.GetComponent<ItemCtrl>().fishData = fishData;
 		item.transform.localScale = item.transform.localScale * 1.7f;
-		DropStone dropSt = obj.GetComponent<DropStone>();
+		DropStone dropSt = marker.GetComponent<DropStone>();
 		dropSt.dropStone = item;
-		obj.SetActive(true);
+		marker.SetActive(true);
 	}
 	/// <summary>
 	/// Mirror of dropStone: the marker sits 76 pixels above the bottom, and the stone uses a line
@@ -572,15 +571,14 @@ public class GamePlayScript : MonoBehaviour, IPanel
 	/// </summary>
 	void upStone(float placeX)
 	{
-		GameObject obj = NGUITools.AddChild(dropObj.transform.parent.gameObject, dropObj);
+		GameObject marker = NGUITools.AddChild(dropObj.transform.parent.gameObject, dropObj);
 		Vector3 posObj = GameMain.currentCamera.ScreenToWorldPoint(new Vector3(0, 76, 0));
-		obj.transform.position = posObj;
-		Vector3 dropPos = obj.transform.localPosition;
-		obj.transform.localPosition = new Vector3(placeX, dropPos.y, 0);
+		marker.transform.position = posObj;
+		Vector3 dropPos = marker.transform.localPosition;
+		marker.transform.localPosition = new Vector3(placeX, dropPos.y, 0);
 		FishData fishData = new FishData();
 		fishData._Id = "stone";
 		fishData._NextFishId = "test2";
-		int temp = WaveBackground.starStyle;
 		fishData._Style = "k_k1_c1";
 		fishData._StartX = placeX;
 		fishData._MoveState = "line";
@@ -594,16 +592,15 @@ public class GamePlayScript : MonoBehaviour, IPanel
 		item.name = fishData._Id;
 		item.GetComponent<ItemCtrl>().fishData = fishData;
 		item.transform.localScale = item.transform.localScale * 1.7f;
-		DropStone dropSt = obj.GetComponent<DropStone>();
+		DropStone dropSt = marker.GetComponent<DropStone>();
 		dropSt.dropStone = item;
-		obj.SetActive(true);
+		marker.SetActive(true);
 	}
 	void woodRewardCreate(string rewardStyle)
 	{
 		FishData fishData = new FishData();
 		fishData._Id = "woodReward";
 		fishData._NextFishId = "bb";
-		int temp = WaveBackground.starStyle;
 		// Example: "i_i50" becomes the style "i_i50_c1". The reward moves across from x -290 to
 		// 290 at y 700.
 		fishData._Style = rewardStyle + "_c1";
@@ -831,30 +828,30 @@ public class GamePlayScript : MonoBehaviour, IPanel
 	void getGroup(int level, int num, int choose)
 	{
 		string[] group_54321_1 = new string[19] { "g_423", "g_424", "g_425", "g_136", "g_141", "g_142", "g_143", "g_144", "g_139", "g_134", "g_135", "g_140", "g_133", "g_137", "g_230", "g_231", "g_60", "g_446", "g_5" };
-		int[] group2 = new int[] { -290, -145, 0, 145, 290 };
+		int[] stoneColumns = new int[] { -290, -145, 0, 145, 290 };
 		num = UnityEngine.Random.Range(1, 5);
 		if (level == 1)
 		{
 			starCreate(group_54321_1[UnityEngine.Random.Range(0, group_54321_1.Length)]);
 			for (int index = 0; index < num; index++)
 			{
-				dropStone(group2[UnityEngine.Random.Range(0, 5)]);
+				dropStone(stoneColumns[UnityEngine.Random.Range(0, 5)]);
 			}
 		}
 	}
 
 	/// <summary>
-	/// angel is the number of completed 50-step cycles. The group passed to starCreate is always
+	/// cycles is the number of completed 50-step cycles. The group passed to starCreate is always
 	/// level, so level must be a key of LevelArrayJson.limitFishsDic.
 	/// </summary>
 	void getGroup(int level, int num)
 	{
 		int result = 0;
 		int ran = UnityEngine.Random.Range(0, 100);
-		int angel = moveRows / 50;
+		int cycles = moveRows / 50;
 		if (ran > 70)
 		{
-			num = angel + num;
+			num = cycles + num;
 		}
 		if (num == 1)
 		{
@@ -929,7 +926,7 @@ public class GamePlayScript : MonoBehaviour, IPanel
 			}
 		}
 		if (ran < 40)
-			result += angel;
+			result += cycles;
 		if (result > 5)
 			result = 5;
 		starCreate(level);
