@@ -40,17 +40,17 @@ public class EncapsulateDailyReward
     /// </summary>
     public static void encapulateDailyReward(JSONNode jsonNode)
     {
-        JSONNode array = jsonNode["dailyRewards"];
+        JSONNode rewards = jsonNode["dailyRewards"];
         dailyRewardList.Clear();
-        for (int i = 0; i < array.Count; i++)
+        for (int i = 0; i < rewards.Count; i++)
         {
-            JSONNode temp = array[i];
+            JSONNode rewardNode = rewards[i];
             DailyReward dailyReward = new DailyReward();
-            dailyReward.id = temp["id"].AsInt;
-            dailyReward.rewardStyle = temp["rewardStyle"].Value;
-            dailyReward.rewardNum = temp["rewardNum"].Value;
-            dailyReward.typeId = temp["typeId"].Value;
-            dailyReward.reward_date = temp["reward_date"].Value;
+            dailyReward.id = rewardNode["id"].AsInt;
+            dailyReward.rewardStyle = rewardNode["rewardStyle"].Value;
+            dailyReward.rewardNum = rewardNode["rewardNum"].Value;
+            dailyReward.typeId = rewardNode["typeId"].Value;
+            dailyReward.reward_date = rewardNode["reward_date"].Value;
             dailyRewardList.Add(dailyReward);
         }
     }
@@ -60,11 +60,11 @@ public class EncapsulateDailyReward
     /// </summary>
     public static void encapulateDailySignRecord(JSONNode jsonNode)
     {
-        JSONNode array = jsonNode["dailySignRecords"];
+        JSONNode records = jsonNode["dailySignRecords"];
         dailySignRecordDic.Clear();
-        for (int i = 0; i < array.Count; i++)
+        for (int i = 0; i < records.Count; i++)
         {
-            DailySignRecord record = retrieveDailySignRecord(array[i]);
+            DailySignRecord record = retrieveDailySignRecord(records[i]);
             dailySignRecordDic[record.sign_date] = record;
         }
     }
@@ -74,11 +74,11 @@ public class EncapsulateDailyReward
     /// </summary>
     public static void encapulateAllSignRecord(JSONNode jsonNode)
     {
-        JSONNode array = jsonNode["allSignRecords"];
+        JSONNode records = jsonNode["allSignRecords"];
         allSignRecordDic.Clear();
-        for (int i = 0; i < array.Count; i++)
+        for (int i = 0; i < records.Count; i++)
         {
-            retrieveAllSignRecord(array[i]);
+            retrieveAllSignRecord(records[i]);
         }
     }
 
@@ -88,16 +88,16 @@ public class EncapsulateDailyReward
     /// </summary>
     public static void encapulateDailyAllSign(JSONNode jsonNode)
     {
-        JSONNode array = jsonNode["dailyAllSigns"];
+        JSONNode allSigns = jsonNode["dailyAllSigns"];
         dailyAllSignDic.Clear();
-        for (int i = 0; i < array.Count; i++)
+        for (int i = 0; i < allSigns.Count; i++)
         {
-            JSONNode temp = array[i];
+            JSONNode allSignNode = allSigns[i];
             DailyAllSign dailyAllSign = new DailyAllSign();
-            dailyAllSign.rewardStyle = temp["rewardStyle"].Value;
-            dailyAllSign.rewardNum = temp["rewardNum"].Value;
-            dailyAllSign.typeId = temp["typeId"].Value;
-            dailyAllSignDic[temp["rewardLevel"].AsInt] = dailyAllSign;
+            dailyAllSign.rewardStyle = allSignNode["rewardStyle"].Value;
+            dailyAllSign.rewardNum = allSignNode["rewardNum"].Value;
+            dailyAllSign.typeId = allSignNode["typeId"].Value;
+            dailyAllSignDic[allSignNode["rewardLevel"].AsInt] = dailyAllSign;
         }
     }
 

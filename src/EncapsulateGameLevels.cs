@@ -26,15 +26,15 @@ public class EncapsulateGameLevels
         gameLevelsDic.Clear();
         for (int i = 0; i < levels.Count; i++)
         {
-            JSONNode temp = levels[i];
+            JSONNode levelNode = levels[i];
             GameLevels gameLevels = new GameLevels();
-            gameLevels.id = temp["id"].AsInt;
-            gameLevels.user_id = temp["user_id"].Value;
-            gameLevels.level_state = temp["level_state"].AsInt;
-            gameLevels.level_evaluation = temp["level_evaluation"].AsInt;
-            gameLevels.level_no = temp["level_no"].AsInt;
-            gameLevels.item_style = temp["item_style"].Value;
-            gameLevels.num = temp["num"].AsInt;
+            gameLevels.id = levelNode["id"].AsInt;
+            gameLevels.user_id = levelNode["user_id"].Value;
+            gameLevels.level_state = levelNode["level_state"].AsInt;
+            gameLevels.level_evaluation = levelNode["level_evaluation"].AsInt;
+            gameLevels.level_no = levelNode["level_no"].AsInt;
+            gameLevels.item_style = levelNode["item_style"].Value;
+            gameLevels.num = levelNode["num"].AsInt;
             gameLevelsDic[gameLevels.level_no.ToString()] = gameLevels;
         }
     }
