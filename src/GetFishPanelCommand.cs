@@ -9,11 +9,11 @@ public class GetFishPanelCommand : SimpleCommand {
 				// notice per item in the same frame (type "run" on the last one), so each item
 				// gets its own panel on UILayer's stack: the first is shown, the others wait
 				// inactive, and removePanels shows the next one when the shown one closes.
-				object[] obj_arr = (object[])notification.Body;
-				if((bool)obj_arr[0]) {
+				object[] body = (object[])notification.Body;
+				if((bool)body[0]) {
 						GameObject getFishPanel = UILayer.addPanels("prefabs/GetFishPanel");
 						// rewardInfo credits diamonds and tickets at once, shown or waiting.
-						getFishPanel.GetComponent<GetFishPanelScript>().rewardInfo((UserItems)obj_arr[1]);
+						getFishPanel.GetComponent<GetFishPanelScript>().rewardInfo((UserItems)body[1]);
 						if(UILayer.dicPanelList["GetFishPanel"].Count > 1) {
 								getFishPanel.SetActive(false);
 						}
