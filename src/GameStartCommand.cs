@@ -32,8 +32,7 @@ public class GameStartCommand : SimpleCommand {
 			UILayer.removePanel("InputNicknamePanel");
 			// Hides the main map, using the same {bool show} body convention as the other
 			// commands.
-			object[] obj = new object[] {false};
-			MainFacade.instance.SendNotification("main_map",obj);
+			MainFacade.instance.SendNotification("main_map",new object[] {false});
 			InGameUIScript.isInGamePlay = true;
 			GameMain.reset();
 			GameMain.isFinger = true;
