@@ -18,25 +18,25 @@ public class DragSpin : MonoBehaviour
 		}
 	}
 
-	private void OnDrag(Vector2 v2)
+	private void OnDrag(Vector2 delta)
 	{
 		// Only vertical drags beyond 5 units spin; each unit turns 0.08°, so 50 units rotate z by
 		// -4°.
-		if (v2.y > this.stength || v2.y < -this.stength)
+		if (delta.y > this.stength || delta.y < -this.stength)
 		{
 			// Disabling the parent stops its own motion while the finger drives the angle.
 			this._parent.enabled = false;
 			this._parent.isMoveAngle = true;
-			if (v2.y > 0f)
+			if (delta.y > 0f)
 			{
 				this.isReverse = false;
 			}
-			else if (v2.y < 0f)
+			else if (delta.y < 0f)
 			{
 				this.isReverse = true;
 			}
 			Vector3 euler = this._parent.transform.localRotation.eulerAngles;
-			euler -= new Vector3(0f, 0f, v2.y * this.degrees);
+			euler -= new Vector3(0f, 0f, delta.y * this.degrees);
 			this._parent.transform.localRotation = Quaternion.Euler(euler);
 		}
 	}

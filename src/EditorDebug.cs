@@ -7,7 +7,7 @@ public class EditorDebug : MonoBehaviour
 	/// Log takes a message and does nothing with it, so calling it has no effect beyond building
 	/// the argument.
 	/// </summary>
-	public static void Log(string str)
+	public static void Log(string message)
 	{
 
 	}

@@ -18,10 +18,10 @@ public class FrogAnimation : MonoBehaviour
     void Start()
     {
         //创建水滴动画
-        GameObject gameObject = GameObject.Instantiate(dropPrefab, transform);
-        gameObject.transform.localRotation = Quaternion.identity;
-        gameObject.transform.localPosition = new Vector3(0.19f, 0, 4f);
-        dropParticle = gameObject.transform.Find("bo").GetComponent<ParticleSystem>();
+        GameObject drop = GameObject.Instantiate(dropPrefab, transform);
+        drop.transform.localRotation = Quaternion.identity;
+        drop.transform.localPosition = new Vector3(0.19f, 0, 4f);
+        dropParticle = drop.transform.Find("bo").GetComponent<ParticleSystem>();
         dropParticle.Play();
     }
     float timeOff;
