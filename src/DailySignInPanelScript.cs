@@ -90,12 +90,12 @@ public class DailySignInPanelScript : MonoBehaviour
 			return;
 		}
 		EditorDebug.Log(json);
-		JSONNode jSONNode = JSON.Parse(json);
-		EncapsulateDailyReward.encapulateDailyReward(jSONNode);
-		EncapsulateDailyReward.encapulateDailySignRecord(jSONNode);
-		EncapsulateDailyReward.encapulateAllSignRecord(jSONNode);
-		EncapsulateDailyReward.encapulateDailyAllSign(jSONNode);
-		EncapsulateDailyReward.currentSign = EncapsulateDailyReward.retrieveDailySignRecord(jSONNode["currentSignRecord"]);
+		JSONNode jsonNode = JSON.Parse(json);
+		EncapsulateDailyReward.encapulateDailyReward(jsonNode);
+		EncapsulateDailyReward.encapulateDailySignRecord(jsonNode);
+		EncapsulateDailyReward.encapulateAllSignRecord(jsonNode);
+		EncapsulateDailyReward.encapulateDailyAllSign(jsonNode);
+		EncapsulateDailyReward.currentSign = EncapsulateDailyReward.retrieveDailySignRecord(jsonNode["currentSignRecord"]);
 		setSignCompoment();
 	}
 
@@ -216,19 +216,19 @@ public class DailySignInPanelScript : MonoBehaviour
 			MainFacade.instance.SendNotification("connection_break");
 			return;
 		}
-		JSONNode jSONNode = JSON.Parse(json);
-		user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).takeBalances(EncapsulateUser.encapsulation(jSONNode));
+		JSONNode jsonNode = JSON.Parse(json);
+		user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).takeBalances(EncapsulateUser.encapsulation(jsonNode));
 		hailuoNum.text = user.tickets.ToString();
 		MainFacade.instance.SendNotification("consume");
 		SignItem signItem = dicSignItems[currentDailyReward.reward_date];
 		effectSignItem = signItem;
 		_dailyReward = currentDailyReward;
-		AllSignRecord record = EncapsulateDailyReward.retrieveAllSignRecord(jSONNode["allSignRecord"]);
+		AllSignRecord record = EncapsulateDailyReward.retrieveAllSignRecord(jsonNode["allSignRecord"]);
 		allSignStateChange(record);
-		DailySignRecord signRecord = EncapsulateDailyReward.retrieveDailySignRecord(jSONNode["dailySignRecord"]);
+		DailySignRecord signRecord = EncapsulateDailyReward.retrieveDailySignRecord(jsonNode["dailySignRecord"]);
 		EncapsulateDailyReward.currentSign = signRecord;
 		EncapsulateDailyReward.dailySignRecordDic[EncapsulateDailyReward.currentSign.sign_date] = signRecord;
-		EncapsulateUserItems.init(jSONNode);
+		EncapsulateUserItems.init(jsonNode);
 		boardInfo[0].GetComponent<RewardViewScript>().info.GetComponent<TweenScale>().enabled = true;
 	}
 
@@ -284,19 +284,19 @@ public class DailySignInPanelScript : MonoBehaviour
 			MainFacade.instance.SendNotification("connection_break");
 			return;
 		}
-		JSONNode jSONNode = JSON.Parse(json);
-		user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).takeBalances(EncapsulateUser.encapsulation(jSONNode));
+		JSONNode jsonNode = JSON.Parse(json);
+		user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).takeBalances(EncapsulateUser.encapsulation(jsonNode));
 		MainFacade.instance.SendNotification("consume");
 		hailuoNum.text = user.tickets.ToString();
 		SignItem signItem = dicSignItems[chooseFillreward.reward_date];
 		effectSignItem = signItem;
 		_dailyReward = chooseFillreward;
-		AllSignRecord record = EncapsulateDailyReward.retrieveAllSignRecord(jSONNode["allSignRecord"]);
+		AllSignRecord record = EncapsulateDailyReward.retrieveAllSignRecord(jsonNode["allSignRecord"]);
 		allSignStateChange(record);
-		DailySignRecord signRecord = EncapsulateDailyReward.retrieveDailySignRecord(jSONNode["dailySignRecord"]);
+		DailySignRecord signRecord = EncapsulateDailyReward.retrieveDailySignRecord(jsonNode["dailySignRecord"]);
 		// The record is stored under the chosen past date, and currentSign stays unchanged.
 		EncapsulateDailyReward.dailySignRecordDic[chooseFillreward.reward_date] = signRecord;
-		EncapsulateUserItems.init(jSONNode);
+		EncapsulateUserItems.init(jsonNode);
 		boardInfo[1].GetComponent<RewardViewScript>().info.GetComponent<TweenScale>().enabled = true;
 	}
 
@@ -345,12 +345,12 @@ public class DailySignInPanelScript : MonoBehaviour
 			MainFacade.instance.SendNotification("connection_break");
 			return;
 		}
-		JSONNode jSONNode = JSON.Parse(json);
-		AllSignRecord record = EncapsulateDailyReward.retrieveAllSignRecord(jSONNode["allSignRecord"]);
-		user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).takeBalances(EncapsulateUser.encapsulation(jSONNode));
+		JSONNode jsonNode = JSON.Parse(json);
+		AllSignRecord record = EncapsulateDailyReward.retrieveAllSignRecord(jsonNode["allSignRecord"]);
+		user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).takeBalances(EncapsulateUser.encapsulation(jsonNode));
 		MainFacade.instance.SendNotification("consume");
 		hailuoNum.text = user.tickets.ToString();
-		EncapsulateUserItems.init(jSONNode);
+		EncapsulateUserItems.init(jsonNode);
 		allSignStateChange(record);
 		MainFacade.instance.SendNotification("out_panel", I18N.text(1161));
 		boardInfo[2].SetActive(value: false);
