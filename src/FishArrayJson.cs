@@ -27,7 +27,7 @@ public class FishArrayJson
     {
 
         JSONNode fishNode = JSON.Parse(Resources.Load("json/StarArray").ToString()).AsArray;
-        // Each entry becomes its original grid plus shifted copies, all appended under its level.
+        // Each entry becomes its unshifted grid plus shifted copies, all appended under its level.
         for (int i = 0; i < fishNode.Count; i++)
         {
             List<int[]> copyArry = new List<int[]>();
@@ -41,14 +41,14 @@ public class FishArrayJson
 
             for (int j = 0; j < jsonArry.Count; j++)
             {
-                JSONNode lifeNode = jsonArry[j].AsArray;
-                for (int k = 0; k < lifeNode.Count; k++)
+                JSONNode rowNode = jsonArry[j].AsArray;
+                for (int k = 0; k < rowNode.Count; k++)
                 {
-                    allPack[k + j * 5] = lifeNode[k].AsInt;
+                    allPack[k + j * 5] = rowNode[k].AsInt;
 
                     // Values above 3 add 6 to their column, others set it to 1, so a total
                     // divisible by 6 means every value in that column is above 3.
-                    if (lifeNode[k].AsInt > 3)
+                    if (rowNode[k].AsInt > 3)
                     {
                         copyNum[k] = copyNum[k] + 6;
                     }
@@ -95,7 +95,7 @@ public class FishArrayJson
             //拷贝
             for (int a = 0; a < left; a++)
             {
-                // Rotates one element backward, starting again from the original grid.
+                // Rotates one element backward, starting again from the unshifted grid.
                 int tem = allVal[allVal.Count - 1];
                 allVal.Insert(0, tem);
                 allVal.RemoveAt(allVal.Count - 1);
