@@ -238,13 +238,12 @@ public class EncapsulateUser
         {
             foreach (char c in strChinese.ToCharArray())
             {
-                string c2to10 = string.Empty;
-                string c16to10 = c2to10 + "\\u" + ((int)c).ToString("x");
-                if (c16to10.Length <= 4)
+                string escaped = "\\u" + ((int)c).ToString("x");
+                if (escaped.Length <= 4)
                 {
-                    c16to10 = c.ToString();
+                    escaped = c.ToString();
                 }
-                unicode.Append(c16to10);
+                unicode.Append(escaped);
             }
         }
         return unicode.ToString();
