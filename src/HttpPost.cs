@@ -88,31 +88,31 @@ public class HttpPost : MonoBehaviour
     /// </summary>
     private string getNewUrl(string input)
     {
-        string[] s = input.Split('?');
-        string[] news = s[1].Split('&');
+        string[] parts = input.Split('?');
+        string[] pairs = parts[1].Split('&');
         string param = "";
-        System.Array.Sort(news);
+        System.Array.Sort(pairs);
 
         string key = "";
-        foreach (var item in news)
+        foreach (var item in pairs)
         {
             key = key + item;
         }
-        for (int i = 0; i < news.Length; i++)
+        for (int i = 0; i < pairs.Length; i++)
         {
             if (i > 0)
             {
-                param = param + "&" + news[i];
+                param = param + "&" + pairs[i];
             }
             else
             {
-                param = param + "?" + news[i];
+                param = param + "?" + pairs[i];
             }
         }
 
         key = key + "YOUR_SIGN_KEY";
         string md5 = MD5.GetMd5String(key);
-        param = s[0] + param + "&sig=" + md5;
+        param = parts[0] + param + "&sig=" + md5;
         return param;
     }
     #endregion
