@@ -10,14 +10,14 @@ public class EncapsulateBreedFish
     /// </summary>
     public static BreedFish retrieveBreedFish(JSONNode jsonNode)
     {
-        JSONNode temp = jsonNode["breedFish"];
+        JSONNode fishNode = jsonNode["breedFish"];
         BreedFish fish = new BreedFish();
-        fish.user_id = temp["user_id"].Value;
-        fish.itemType = temp["itemType"].AsInt;
-        fish.rs_style = temp["rs_style"].Value;
-        fish.start_time = temp["start_time"].AsInt;
-        fish.rm_time = temp["rm_time"].AsInt;
-        fish.breeding = temp["breeding"].AsBool;
+        fish.user_id = fishNode["user_id"].Value;
+        fish.itemType = fishNode["itemType"].AsInt;
+        fish.rs_style = fishNode["rs_style"].Value;
+        fish.start_time = fishNode["start_time"].AsInt;
+        fish.rm_time = fishNode["rm_time"].AsInt;
+        fish.breeding = fishNode["breeding"].AsBool;
 
         return fish;
     }
