@@ -77,7 +77,7 @@ public class GamePlayScript : MonoBehaviour, IPanel
 		counterObj.name = "completeLevel";
 		counterObj.transform.localPosition = new Vector3(0, 350, 0);
 		GroupMoves groupMove = counterObj.AddComponent<GroupMoves>();
-		groupMove.levelLength = 2000;
+		groupMove.levelLength = GameData.levelLength;
 		return counterObj;
 	}
 
@@ -465,7 +465,7 @@ public class GamePlayScript : MonoBehaviour, IPanel
 		GameObject completeObj = NGUITools.AddChild(fishParentTran, levelCompleteObj);
 		completeObj.transform.localPosition = new Vector3(0, 700, 0);
 		GroupMoves groupMove = completeObj.AddComponent<GroupMoves>();
-		groupMove.levelLength = 2000;
+		groupMove.levelLength = GameData.levelLength;
 		completeObj.SetActive(true);
 
 	}
@@ -541,7 +541,7 @@ public class GamePlayScript : MonoBehaviour, IPanel
 	void dropStone(float placeX)
 	{
 		GameObject marker = NGUITools.AddChild(dropObj.transform.parent.gameObject, dropObj);
-		Vector3 posObj = GameMain.currentCamera.ScreenToWorldPoint(new Vector3(0, 1280 * FitScreen.yPercent - 76, 0));
+		Vector3 posObj = GameMain.currentCamera.ScreenToWorldPoint(new Vector3(0, StageConstant.STANDARD_HEIGHT * FitScreen.yPercent - 76, 0));
 		marker.transform.position = posObj;
 		Vector3 dropPos = marker.transform.localPosition;
 		marker.transform.localPosition = new Vector3(placeX, dropPos.y, 0);

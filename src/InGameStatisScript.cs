@@ -67,7 +67,7 @@ public class InGameStatisScript : MonoBehaviour,IPanel {
 			passCondition = 100;
 			
 			// The first reward box refresh comes at 3000 points.
-			refreshRewardBoxScore = 3000;
+			refreshRewardBoxScore = GameData.appearRewardBoxScore;
 		}else{
 			score.enabled = false;
 			allStar = LevelArrayJson.starsNumDic[GameData.currentGameLevel];
