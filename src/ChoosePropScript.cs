@@ -166,37 +166,37 @@ public class ChoosePropScript : MonoBehaviour, IPanel
 		{
 			UnityEngine.Object.Destroy(tempGrid);
 		}
-		GameObject gameObject = NGUITools.AddChild(grid.transform.parent.gameObject, grid);
-		gameObject.transform.localPosition = grid.transform.localPosition;
-		tempGrid = gameObject;
+		GameObject gridCopy = NGUITools.AddChild(grid.transform.parent.gameObject, grid);
+		gridCopy.transform.localPosition = grid.transform.localPosition;
+		tempGrid = gridCopy;
 		// This 25 must equal onePageCount, or cell indices and pageCount describe different pages.
 		for (int i = 0; i < 25; i++)
 		{
-			GameObject gameObject2 = NGUITools.AddChild(gameObject, itemClone);
-			gameObject2.transform.localScale = itemClone.transform.localScale;
-			int num = i + currentPage * 25;
+			GameObject cell = NGUITools.AddChild(gridCopy, itemClone);
+			cell.transform.localScale = itemClone.transform.localScale;
+			int itemIndex = i + currentPage * 25;
 			// Zero-padding to two digits makes names compare in numeric order, so "07" sorts
 			// before "10".
-			gameObject2.name += ((num >= 10) ? num.ToString() : ("0" + num));
-			PropCol component = gameObject2.GetComponent<PropCol>();
+			cell.name += ((itemIndex >= 10) ? itemIndex.ToString() : ("0" + itemIndex));
+			PropCol propCol = cell.GetComponent<PropCol>();
 			UserItems userItem = null;
-			if (pageType == 0 && num < listFishes.Count)
+			if (pageType == 0 && itemIndex < listFishes.Count)
 			{
-				userItem = listFishes[num];
+				userItem = listFishes[itemIndex];
 			}
-			else if (pageType == 1 && num < listRubiish.Count)
+			else if (pageType == 1 && itemIndex < listRubiish.Count)
 			{
-				userItem = listRubiish[num];
+				userItem = listRubiish[itemIndex];
 			}
-			else if (pageType == 2 && num < listProps.Count)
+			else if (pageType == 2 && itemIndex < listProps.Count)
 			{
-				userItem = listProps[num];
+				userItem = listProps[itemIndex];
 			}
 			// Cells past the end of the list get a null userItem.
-			component.userItem = userItem;
-			component.setProp(pageType);
+			propCol.userItem = userItem;
+			propCol.setProp(pageType);
 		}
-		gameObject.GetComponent<UIGrid>().repositionNow = true;
+		gridCopy.GetComponent<UIGrid>().repositionNow = true;
 		// Arrows and the grid are activated 0.2 s later, after the reposition flagged above.
 		Invoke("invokeShowInfo", 0.2f);
 	}
@@ -382,13 +382,13 @@ public class ChoosePropScript : MonoBehaviour, IPanel
 			PropCol propCol = selectPropCol;
 			// At zero or below, the cell is emptied and made unclickable, and the item leaves
 			// listProps.
-			int num2 = propCol.userItem.num - 1;
-			if (num2 <= 0)
+			int remaining = propCol.userItem.num - 1;
+			if (remaining <= 0)
 			{
 				propCol.itemProp.gameObject.SetActive(false);
 				propCol.num.text = "";
 				propCol.GetComponent<BoxCollider>().enabled = false;
-				mainData.userItemsDic[propCol.userItem.item_style].num = num2;
+				mainData.userItemsDic[propCol.userItem.item_style].num = remaining;
 				{
 					// Removing inside foreach works only because the loop breaks at once;
 					// continuing would throw InvalidOperationException.
@@ -403,16 +403,16 @@ public class ChoosePropScript : MonoBehaviour, IPanel
 					break;
 				}
 			}
-			propCol.num.text = "x" + num2;
-			mainData.userItemsDic[propCol.userItem.item_style].num = num2;
+			propCol.num.text = "x" + remaining;
+			mainData.userItemsDic[propCol.userItem.item_style].num = remaining;
 			break;
 		}
 		case "get_fish_by_code":
 		{
 			// The count is read as already updated, not decremented here. A zero count removes the
 			// fish and redraws the page.
-			int num = selectPropCol.userItem.num;
-			if (num <= 0)
+			int count = selectPropCol.userItem.num;
+			if (count <= 0)
 			{
 				selectPropCol.itemFish.gameObject.SetActive(false);
 				selectPropCol.num.text = "";
@@ -429,7 +429,7 @@ public class ChoosePropScript : MonoBehaviour, IPanel
 			}
 			else
 			{
-				selectPropCol.num.text = "x" + num;
+				selectPropCol.num.text = "x" + count;
 			}
 			return;
 		}
