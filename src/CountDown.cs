@@ -5,7 +5,7 @@ public class CountDown : MonoBehaviour
 {
 	private int second;
 
-	private int num;
+	private int strength;
 
 	private User user;
 
@@ -33,9 +33,9 @@ public class CountDown : MonoBehaviour
 
 	private void begin()
 	{
-		this.num = this.user.strength;
-		Debug.Log("strength=" + this.num);
-		if (this.num < this.strengthCeiling)
+		this.strength = this.user.strength;
+		Debug.Log("strength=" + this.strength);
+		if (this.strength < this.strengthCeiling)
 		{
 			this.cancelTime();
 			string strength_time = this.user.strength_time;
@@ -47,18 +47,18 @@ public class CountDown : MonoBehaviour
 			{
 				// One point per full 180 s, capped at the ceiling: 400 s gives +2 points and the
 				// next one in 140 s.
-				this.num += this.second / 180;
+				this.strength += this.second / 180;
 				this.second = 180 - this.second % 180;
-				if (this.num > this.strengthCeiling)
+				if (this.strength > this.strengthCeiling)
 				{
-					this.num = this.strengthCeiling;
+					this.strength = this.strengthCeiling;
 				}
 				if (this.user != null)
 				{
 					// strength_time moves to when the last point was earned, so the next start keeps
 					// the part of the cycle already run.
 					this.user.strength_time = DateTime.Now.AddSeconds(this.second - 180).ToString();
-					this.user.strength = this.num;
+					this.user.strength = this.strength;
 				}
 			}
 			else
@@ -75,7 +75,7 @@ public class CountDown : MonoBehaviour
 			MainFacade.instance.SendNotification("count_down", new object[]
 			{
 				180,
-				this.num
+				this.strength
 			});
 			this.cancelTime();
 		}
@@ -114,16 +114,16 @@ public class CountDown : MonoBehaviour
 		if (this.second <= 0)
 		{
 			this.user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).user;
-			if (this.num < this.strengthCeiling) this.num++;
+			if (this.strength < this.strengthCeiling) this.strength++;
 			this.second = 180;
-			if (this.num >= this.strengthCeiling)
+			if (this.strength >= this.strengthCeiling)
 			{
 				this.cancelTime();
 			}
-			this.user.strength = this.num;
+			this.user.strength = this.strength;
 			this.user.strength_time = DateTime.Now.ToString();
 		}
-		if (this.num < this.strengthCeiling)
+		if (this.strength < this.strengthCeiling)
 		{
 			data[0] = this.second;
 		}
@@ -131,7 +131,7 @@ public class CountDown : MonoBehaviour
 		{
 			data[0] = 180;
 		}
-		data[1] = this.num;
+		data[1] = this.strength;
 		MainFacade.instance.SendNotification("count_down", data);
 	}
 
