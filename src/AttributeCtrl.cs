@@ -10,34 +10,34 @@ public class AttributeCtrl : MonoBehaviour
 		for (int i = 0; i < this.attrs.Length; i++)
 		{
 			this.attrs [i].spriteName = this.types [i];
-			GameObject gameObject = NGUITools.AddChild (this.attrs [i].gameObject, this.values);
+			GameObject pipRow = NGUITools.AddChild (this.attrs [i].gameObject, this.values);
 			for (int j = 0; j < this.attrNums[i]; j++)
 			{
-				GameObject gameObject2 = NGUITools.AddChild (gameObject, this.value);
-				gameObject2.name = j.ToString ();
+				GameObject pip = NGUITools.AddChild (pipRow, this.value);
+				pip.name = j.ToString ();
 				// A value of exactly 1 shows red pips, and any higher value shows green.
 				if (this.attrNums[i] == 1)
 				{
-					gameObject2.GetComponent<UISprite>().spriteName = "u_tujian_shuxing_hong";
+					pip.GetComponent<UISprite>().spriteName = "u_tujian_shuxing_hong";
 				}
 				else
 				{
-					gameObject2.GetComponent<UISprite>().spriteName = "u_tujian_shuxing_lv";
+					pip.GetComponent<UISprite>().spriteName = "u_tujian_shuxing_lv";
 				}
-				gameObject2.SetActive (true);
+				pip.SetActive (true);
 			}
 			// Pads the row to fullAttrCount, e.g. 3 of 5 adds two empty pips; none are added once
 			// attrNums[i] reaches it.
 			for (int k = 0; k < this.fullAttrCount - this.attrNums[i]; k++)
 			{
-				GameObject gameObject3 = NGUITools.AddChild (gameObject, this.value);
-				gameObject3.name = (this.attrNums[i] + k).ToString ();
-				gameObject3.GetComponent<UISprite>().spriteName = "u_tujian_shuxing_no";
-				gameObject3.SetActive (true);
+				GameObject emptyPip = NGUITools.AddChild (pipRow, this.value);
+				emptyPip.name = (this.attrNums[i] + k).ToString ();
+				emptyPip.GetComponent<UISprite>().spriteName = "u_tujian_shuxing_no";
+				emptyPip.SetActive (true);
 			}
-			gameObject.transform.localPosition = this.values.transform.localPosition;
-			gameObject.GetComponent<UIGrid>().repositionNow = true;
-			gameObject.SetActive (true);
+			pipRow.transform.localPosition = this.values.transform.localPosition;
+			pipRow.GetComponent<UIGrid>().repositionNow = true;
+			pipRow.SetActive (true);
 		}
 	}
 
