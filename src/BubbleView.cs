@@ -68,10 +68,10 @@ public class BubbleView : MonoBehaviour, IPanel
 	{
 		if (GameMain.isStart && GameMain.isFinger)
 		{
-			Vector2 vector = new Vector2(gesture.DeltaMove.x, gesture.DeltaMove.y);
+			Vector2 dragDelta = new Vector2(gesture.DeltaMove.x, gesture.DeltaMove.y);
 			// Drag pixels are scaled by the height ratio on both axes so movement matches the
 			// standard stage units on any screen.
-			base.transform.localPosition += new Vector3(vector.x * ((float)StageConstant.STANDARD_HEIGHT / (float)Screen.height), vector.y * ((float)StageConstant.STANDARD_HEIGHT / (float)Screen.height), 0f);
+			base.transform.localPosition += new Vector3(dragDelta.x * ((float)StageConstant.STANDARD_HEIGHT / (float)Screen.height), dragDelta.y * ((float)StageConstant.STANDARD_HEIGHT / (float)Screen.height), 0f);
 			// Keep x between the first and last lane and y within ±570 so the bubble cannot leave
 			// the playfield.
 			if (base.transform.localPosition.x <= ViewConstants.CHENNEL[0])
@@ -94,7 +94,7 @@ public class BubbleView : MonoBehaviour, IPanel
 			{
 				// The tutorial step measures net horizontal drag with the width ratio and fires
 				// "new_player_step" once, after 100 units either way.
-				this.newPlayerMove += vector.x * ((float)StageConstant.STANDARD_WIDTH / (float)Screen.width);
+				this.newPlayerMove += dragDelta.x * ((float)StageConstant.STANDARD_WIDTH / (float)Screen.width);
 				if (this.newPlayerMove < -100f || this.newPlayerMove > 100f)
 				{
 					this.stepOneEnd = true;
