@@ -73,13 +73,13 @@ public class BubbleReward : MonoBehaviour
         {
             if (userItem.item_type == 14)
             {
-                User user2 = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).user;
-                user2.tickets += userItem.num;
+                User user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).user;
+                user.tickets += userItem.num;
                 MainFacade.instance.SendNotification("consume");
                 this.rewards[3].SetActive(true);
                 if (tts.priceType == userItem.item_type)
                 {
-                    tts.myCurrency.text = user2.tickets.ToString();
+                    tts.myCurrency.text = user.tickets.ToString();
                     return;
                 }
             }
