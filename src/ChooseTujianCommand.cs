@@ -15,8 +15,8 @@ public class ChooseTujianCommand : SimpleCommand {
 						UILayer.removePanel("ChooseTujian");
 				}
 		}
-		private void callBack(GameObject choosePayment){
-				ChooseTujianScript script = choosePayment.GetComponent<ChooseTujianScript>();
+		private void callBack(GameObject chooseTujian){
+				ChooseTujianScript script = chooseTujian.GetComponent<ChooseTujianScript>();
 				script.type = (int)obj_arr[1];
 				script.init();
 		}
