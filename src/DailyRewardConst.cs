@@ -7,9 +7,9 @@ public class DailyRewardConst
 {
 	public const int days = 7;
 
-	public static readonly int[] types = new int[7] { 6, 1, 5, 3, 7, 3, 4 };
+	public static readonly int[] types = new int[days] { 6, 1, 5, 3, 7, 3, 4 };
 
-	public static readonly string[] titles = new string[7]
+	public static readonly string[] titles = new string[days]
 	{
 		I18N.text(1186),
 		I18N.text(1187),
@@ -20,5 +20,5 @@ public class DailyRewardConst
 		I18N.text(1192)
 	};
 
-	public static readonly int[] rewardNum = new int[7] { 1, 18, 1, 30, 10, 60, 10 };
+	public static readonly int[] rewardNum = new int[days] { 1, 18, 1, 30, 10, 60, 10 };
 }
