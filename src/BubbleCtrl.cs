@@ -106,7 +106,7 @@ public class BubbleCtrl : MonoBehaviour {
 			if (itemCtrl != null)
 			{
 				ItemView target = otherItem.GetComponent<ItemView>();
-				UISprite ft = (UISprite)target.face;
+				UISprite ft = target.face;
 				UISprite style = target.style;
 				bubbleParentAni.setShakeIntensely();
 				String itemType = target.itemType;
@@ -114,8 +114,8 @@ public class BubbleCtrl : MonoBehaviour {
 				{
                     // Each power-up clears the previous buff before setting its own.
                     BuffData.refreshBuff();
-					String p = target.fishType;
-					if (p.Equals("i_i4"))
+					String fishType = target.fishType;
+					if (fishType.Equals("i_i4"))
 					{
                         BuffData.currentBuff = "chained";
 						// Pulls towards the next chained item only if it exists and is already on
@@ -124,12 +124,12 @@ public class BubbleCtrl : MonoBehaviour {
                             GameObject nextObj = GamePlayScript.senceDic[itemCtrl.fishData._NextFishId];
                             toNextObj(nextObj);
 						}
-					}else if(p.Equals("i_i6")){
+					}else if(fishType.Equals("i_i6")){
                         BuffData.currentBuff = "invincible";
-					}else if(p.Equals("i_i7")){
+					}else if(fishType.Equals("i_i7")){
 						
                         BuffData.currentBuff = "double_score";
-					}else if(p.Equals("i_i10")){
+					}else if(fishType.Equals("i_i10")){
 						// The collider is disabled first, so the shell cannot trigger again before
 						// Destroy runs at the end of the frame.
 						target.GetComponent<Collider>().enabled = false;
@@ -145,25 +145,25 @@ public class BubbleCtrl : MonoBehaviour {
 						if(GameData.lastFormation && GameData.currentEatNum[GameData.lastFormationGroup] == GameData.currentFormation[GameData.lastFormationGroup]){
 							MainFacade.instance.SendNotification("complete_level");
 						}
-					}else if(p.Equals("i_i50")){
+					}else if(fishType.Equals("i_i50")){
 						target.GetComponent<Collider>().enabled = false;
 						Destroy(itemCtrl.GetComponent<GroupMoves>());
                         Destroy(itemCtrl.GetComponent<LineMove>());
 						TweenPosition tp = itemCtrl.GetComponent<TweenPosition>();
 						tp.from = itemCtrl.transform.localPosition;
 						tp.enabled = true;
-						string temp = "i_i50_c1";
+						string rewardBoxStyle = "i_i50_c1";
 						// Adds to the reward-box count for this style, or creates the entry. The
 						// whole dictionary is saved to PlayerPrefs on each pickup.
-						if(mainData.userItemsDic.ContainsKey(temp)){
-							mainData.userItemsDic[temp].num++;
+						if(mainData.userItemsDic.ContainsKey(rewardBoxStyle)){
+							mainData.userItemsDic[rewardBoxStyle].num++;
 						}else{
-							UserItems up = new UserItems();
-							up.user_id = mainData.user.user_id;
-							up.item_style = temp;
-							up.item_type = 50;
-							up.num = 1;
-							mainData.userItemsDic.Add(temp, up);
+							UserItems rewardBox = new UserItems();
+							rewardBox.user_id = mainData.user.user_id;
+							rewardBox.item_style = rewardBoxStyle;
+							rewardBox.item_type = 50;
+							rewardBox.num = 1;
+							mainData.userItemsDic.Add(rewardBoxStyle, rewardBox);
 						}
 						GameData.getRewardBoxCount++;
 						PlayerPrefs.SetString("userItems", JsonMapper.ToJson(mainData.userItemsDic));
