@@ -48,9 +48,9 @@ public class ChooseBubble : MonoBehaviour {
         // bubble's slot swaps places with slot 2.
         if (PlayerPrefs.GetInt("playBubble") != 0 && PlayerPrefs.GetInt("playBubble") != normalBubble)
         {
-            Vector3 tp = bubbles[normalBubble].transform.parent.localPosition;
+            Vector3 normalSlotPosition = bubbles[normalBubble].transform.parent.localPosition;
             bubbles[normalBubble].transform.parent.localPosition = bubbles[2].transform.parent.localPosition;
-            bubbles[2].transform.parent.localPosition = tp;
+            bubbles[2].transform.parent.localPosition = normalSlotPosition;
         }
         user = ((MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy")).user;
         // user.bubbles is a comma-separated list of owned indices; a non-numeric entry throws in
@@ -111,10 +111,10 @@ public class ChooseBubble : MonoBehaviour {
     {
         // Cancelled first so repeated swipes leave only one pending panel refresh.
         CancelInvoke("showInfoPanel");
-        float a = bubbleRound.eulerAngles.z;
+        float snapOffset = bubbleRound.eulerAngles.z;
         // Snap to the nearest 45 degree slot: z 50 gives -5 (target 45), z 70 gives 20 (target
         // 90).
-        a = a % 45 <= 22.5f ? -a % 45 : 45 - a % 45;
+        snapOffset = snapOffset % 45 <= 22.5f ? -snapOffset % 45 : 45 - snapOffset % 45;
         RotationToChoose rtc;
         if (bubbleRound.gameObject.GetComponent<RotationToChoose>() == null)
         {
@@ -123,7 +123,7 @@ public class ChooseBubble : MonoBehaviour {
         {
             rtc = bubbleRound.gameObject.GetComponent<RotationToChoose>();
         }
-        rtc.angle = bubbleRound.eulerAngles.z + a;
+        rtc.angle = bubbleRound.eulerAngles.z + snapOffset;
         rtc.from = bubbleRound.eulerAngles.z;
 
         bubbles[currentBubble].transform.parent.GetComponent<BubbleAnimation>().setShakeIntensely();
@@ -205,20 +205,20 @@ public class ChooseBubble : MonoBehaviour {
     {
         bubbleRound.GetComponent<UIPanel>().clipping = UIDrawCall.Clipping.None;
         UILayer.removePanel("Pearls");
-        GameObject b;
+        GameObject chosenBubble;
         // Index 0 picks a random bubble from 1 to Length-1, but playBubble still stores 0.
         if (currentBubble == 0)
         {
-            b = bubbles[UnityEngine.Random.Range(1, bubbles.Length)];
+            chosenBubble = bubbles[UnityEngine.Random.Range(1, bubbles.Length)];
         }else
         {
-            b = bubbles[currentBubble];
+            chosenBubble = bubbles[currentBubble];
         }
         PlayerPrefs.SetInt("playBubble", currentBubble);
-        Destroy(b.GetComponent<BoxCollider>());
+        Destroy(chosenBubble.GetComponent<BoxCollider>());
         // Invincible and rush are active skills with no buff; the others are passive and set a
         // buff flag that is never cleared here.
-        switch (b.GetComponent<BubbleSkills>().skillType)
+        switch (chosenBubble.GetComponent<BubbleSkills>().skillType)
         {
             case BubbleSkills.bubbleType.clear:
                 GameData.isPassiveSkill = true;
@@ -244,7 +244,7 @@ public class ChooseBubble : MonoBehaviour {
                 BuffData.isLow = true;
                 break;
         }
-        MainFacade.instance.SendNotification("choose_bubble", b);
+        MainFacade.instance.SendNotification("choose_bubble", chosenBubble);
         go.SetActive(false);
     }
 }
