@@ -107,18 +107,18 @@ public class ChooseLevelsScript : MonoBehaviour,IPanel{
                         // button grows from zero between 2 s and 3.6 s.
                         Invoke("delayKaiqi", 2f);
                         levelItem.levelBtn.transform.localScale = Vector3.zero;
-                        TweenScale  ts11 = levelItem.levelBtn.AddComponent<TweenScale>();
-                        ts11.from = Vector3.zero;
-                        ts11.to = Vector3.one;
-                        ts11.delay = 2f;
-                        ts11.duration = 1.6f;
-                        ts11.style = UITweener.Style.Once;
-                        EventDelegate ed2 = new EventDelegate();
-                        ed2.target = this;
-                        ed2.methodName = "currentLevelAniEnd";
-                        ed2.parameters[0] = new EventDelegate.Parameter(levelItem);
-                        ts11.AddOnFinished(ed2);
-                        ts11.Play();
+                        TweenScale  appearTween = levelItem.levelBtn.AddComponent<TweenScale>();
+                        appearTween.from = Vector3.zero;
+                        appearTween.to = Vector3.one;
+                        appearTween.delay = 2f;
+                        appearTween.duration = 1.6f;
+                        appearTween.style = UITweener.Style.Once;
+                        EventDelegate onAppearEnd = new EventDelegate();
+                        onAppearEnd.target = this;
+                        onAppearEnd.methodName = "currentLevelAniEnd";
+                        onAppearEnd.parameters[0] = new EventDelegate.Parameter(levelItem);
+                        appearTween.AddOnFinished(onAppearEnd);
+                        appearTween.Play();
                     }
                     else
                     {
