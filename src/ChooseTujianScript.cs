@@ -104,13 +104,13 @@ public class ChooseTujianScript : MonoBehaviour,IPanel {
 		tempGrid = go;
 		// All 25 cells are always built. Cells past the end of listItems get a null userItem.
 		for (int i=0;i<25;i++){
-			GameObject g = NGUITools.AddChild (go,itemClone);
-            g.transform.localScale = itemClone.transform.localScale;
+			GameObject cell = NGUITools.AddChild (go,itemClone);
+            cell.transform.localScale = itemClone.transform.localScale;
             int index = i + currentPage*onePageCount;
             // The index is padded to two digits, so 7 becomes "07" and names sort in index order
             // up to 99.
-            g.name +=index<10?"0" + index:index.ToString();
-			PropCol p = g.GetComponent<PropCol>();
+            cell.name +=index<10?"0" + index:index.ToString();
+			PropCol propCol = cell.GetComponent<PropCol>();
 			UserItems item = null;
 			// This local shadows the field and maps the panel type to a setProp kind: 0 and 1 give
 			// 0, 2 gives 1, 3 gives 2. Empty cells keep 0.
@@ -125,8 +125,8 @@ public class ChooseTujianScript : MonoBehaviour,IPanel {
 					type = 2;
 				}
 			}
-			p.userItem = item;
-			p.setProp(type);
+			propCol.userItem = item;
+			propCol.setProp(type);
 		}
 
 		go.GetComponent<UIGrid> ().repositionNow = true;
