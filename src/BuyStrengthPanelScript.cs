@@ -60,8 +60,8 @@ public class BuyStrengthPanelScript : MonoBehaviour,IPanel
         for (int i = 0; i < LevelArrayJson.diamondWareList.Count; i++)
         {
             DiamondWare ware = LevelArrayJson.diamondWareList[i];
-            GameObject g = NGUITools.AddChild(wareGrid, wareClone);
-            WareObj wareObj = g.GetComponent<WareObj>();
+            GameObject wareItem = NGUITools.AddChild(wareGrid, wareClone);
+            WareObj wareObj = wareItem.GetComponent<WareObj>();
             wareObj.goodsId = ware.ware_id;
             if (GameData.playMode.Equals("GOOGLEPLAY"))
             {
@@ -89,7 +89,7 @@ public class BuyStrengthPanelScript : MonoBehaviour,IPanel
             wareObj.itemBox.spriteName = SymbolNameConstans.wareBoxs[i];
             wareObj.itemBox.MakePixelPerfect();
             wareObj.wareInfo.text = ware.get_num.ToString();
-            g.SetActive(true);
+            wareItem.SetActive(true);
             // ware_id must be unique, or Add throws.
             wareObjDic.Add(ware.ware_id, wareObj);
         }
