@@ -169,12 +169,11 @@ public class ChoosePropScript : MonoBehaviour, IPanel
 		GameObject gridCopy = NGUITools.AddChild(grid.transform.parent.gameObject, grid);
 		gridCopy.transform.localPosition = grid.transform.localPosition;
 		tempGrid = gridCopy;
-		// This 25 must equal onePageCount, or cell indices and pageCount describe different pages.
-		for (int i = 0; i < 25; i++)
+		for (int i = 0; i < onePageCount; i++)
 		{
 			GameObject cell = NGUITools.AddChild(gridCopy, itemClone);
 			cell.transform.localScale = itemClone.transform.localScale;
-			int itemIndex = i + currentPage * 25;
+			int itemIndex = i + currentPage * onePageCount;
 			// Zero-padding to two digits makes names compare in numeric order, so "07" sorts
 			// before "10".
 			cell.name += ((itemIndex >= 10) ? itemIndex.ToString() : ("0" + itemIndex));

@@ -103,7 +103,7 @@ public class ChooseTujianScript : MonoBehaviour,IPanel {
 		go.transform.localPosition = grid.transform.localPosition;
 		tempGrid = go;
 		// All 25 cells are always built. Cells past the end of listItems get a null userItem.
-		for (int i=0;i<25;i++){
+		for (int i=0;i<onePageCount;i++){
 			GameObject cell = NGUITools.AddChild (go,itemClone);
             cell.transform.localScale = itemClone.transform.localScale;
             int index = i + currentPage*onePageCount;
