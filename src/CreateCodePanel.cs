@@ -47,7 +47,7 @@ public class CreateCodePanel : MonoBehaviour
 		}
 		else
 		{
-			MainFacade.instance.SendNotification ("out_panel", I18N.text (1003, Array.Empty<string> ()));
+			MainFacade.instance.SendNotification ("out_panel", I18N.text (1003));
 		}
 	}
 
@@ -68,12 +68,12 @@ public class CreateCodePanel : MonoBehaviour
 			{
 				if (jsonnode ["error"].Value.Equals ("1001"))
 				{
-					MainFacade.instance.SendNotification ("out_panel", I18N.text (1003, Array.Empty<string> ()));
+					MainFacade.instance.SendNotification ("out_panel", I18N.text (1003));
 					return;
 				}
 				if (jsonnode ["error"].Value.Equals ("1002"))
 				{
-					MainFacade.instance.SendNotification ("out_panel", I18N.text (1148, Array.Empty<string> ()));
+					MainFacade.instance.SendNotification ("out_panel", I18N.text (1148));
 					return;
 				}
 			}
@@ -91,7 +91,7 @@ public class CreateCodePanel : MonoBehaviour
 				( this.fishSprite.GetComponent<TweenPosition>()).enabled = true;
 				( this.fishSprite.GetComponent<TweenScale>()).enabled = true;
 				this.tagItem.SetActive (true);
-				MainFacade.instance.SendNotification ("out_panel", I18N.text (1251, Array.Empty<string> ()));
+				MainFacade.instance.SendNotification ("out_panel", I18N.text (1251));
 			}
 		}
 	}
