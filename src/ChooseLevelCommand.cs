@@ -78,7 +78,6 @@ public class ChooseLevelCommand : SimpleCommand
         }
         else if(!GameData.gameModelLimit)
         {
-            int currentGameLevel = GameData.currentGameLevel;
             // The plain map is a screen, where the back key may open the Quit panel.
             GameMain.isUseReturnBtn = true;
         }
