@@ -99,12 +99,12 @@ public class ChooseTujianScript : MonoBehaviour,IPanel {
 		if (tempGrid != null) {
 			GameObject.Destroy(tempGrid);
 		}
-		GameObject go = NGUITools.AddChild (grid.transform.parent.gameObject,grid);
-		go.transform.localPosition = grid.transform.localPosition;
-		tempGrid = go;
+		GameObject gridCopy = NGUITools.AddChild (grid.transform.parent.gameObject,grid);
+		gridCopy.transform.localPosition = grid.transform.localPosition;
+		tempGrid = gridCopy;
 		// All 25 cells are always built. Cells past the end of listItems get a null userItem.
 		for (int i=0;i<onePageCount;i++){
-			GameObject cell = NGUITools.AddChild (go,itemClone);
+			GameObject cell = NGUITools.AddChild (gridCopy,itemClone);
             cell.transform.localScale = itemClone.transform.localScale;
             int index = i + currentPage*onePageCount;
             // The index is padded to two digits, so 7 becomes "07" and names sort in index order
@@ -129,7 +129,7 @@ public class ChooseTujianScript : MonoBehaviour,IPanel {
 			propCol.setProp(type);
 		}
 
-		go.GetComponent<UIGrid> ().repositionNow = true;
+		gridCopy.GetComponent<UIGrid> ().repositionNow = true;
 		// The arrows stay hidden and the grid is finished 0.2 s later, after the grid has had time
 		// to reposition.
 		Invoke ("invokeShowInfo",0.2f);
