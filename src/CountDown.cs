@@ -38,8 +38,7 @@ public class CountDown : MonoBehaviour
 		if (this.strength < this.strengthCeiling)
 		{
 			this.cancelTime();
-			string strength_time = this.user.strength_time;
-			TimeSpan timeSpan = DateTime.Now.Subtract(DateTime.Parse(strength_time));
+			TimeSpan timeSpan = DateTime.Now.Subtract(DateTime.Parse(this.user.strength_time));
 			// Whole elapsed seconds since strength_time, the same as TotalSeconds truncated for a
 			// positive span.
 			this.second = timeSpan.Days * 24 * 3600 + timeSpan.Hours * 60 * 60 + timeSpan.Minutes * 60 + timeSpan.Seconds;
