@@ -64,7 +64,7 @@ public class ChoosePropScript : MonoBehaviour, IPanel
 		mainData = (MainData)MainFacade.instance.RetrieveProxy("gamedata_proxy");
 		foreach (string key in mainData.userItemsDic.Keys)
 		{
-			Debug.Log((object)("keys:" + key));
+			Debug.Log("keys:" + key);
 			UserItems userItems = mainData.userItemsDic[key];
 			// Only items with a positive count are listed. Types 1 and 2 go to fish and rubbish,
 			// and types 100 and 50 both go to props.
