@@ -99,18 +99,18 @@ public class ChooseTujianScript : MonoBehaviour,IPanel {
 		if (tempGrid != null) {
 			GameObject.Destroy(tempGrid);
 		}
-		GameObject go = NGUITools.AddChild (grid.transform.parent.gameObject,grid);
-		go.transform.localPosition = grid.transform.localPosition;
-		tempGrid = go;
+		GameObject gridCopy = NGUITools.AddChild (grid.transform.parent.gameObject,grid);
+		gridCopy.transform.localPosition = grid.transform.localPosition;
+		tempGrid = gridCopy;
 		// All 25 cells are always built. Cells past the end of listItems get a null userItem.
-		for (int i=0;i<25;i++){
-			GameObject g = NGUITools.AddChild (go,itemClone);
-            g.transform.localScale = itemClone.transform.localScale;
+		for (int i=0;i<onePageCount;i++){
+			GameObject cell = NGUITools.AddChild (gridCopy,itemClone);
+            cell.transform.localScale = itemClone.transform.localScale;
             int index = i + currentPage*onePageCount;
             // The index is padded to two digits, so 7 becomes "07" and names sort in index order
             // up to 99.
-            g.name +=index<10?"0" + index:index.ToString();
-			PropCol p = g.GetComponent<PropCol>();
+            cell.name +=index<10?"0" + index:index.ToString();
+			PropCol propCol = cell.GetComponent<PropCol>();
 			UserItems item = null;
 			// This local shadows the field and maps the panel type to a setProp kind: 0 and 1 give
 			// 0, 2 gives 1, 3 gives 2. Empty cells keep 0.
@@ -125,11 +125,11 @@ public class ChooseTujianScript : MonoBehaviour,IPanel {
 					type = 2;
 				}
 			}
-			p.userItem = item;
-			p.setProp(type);
+			propCol.userItem = item;
+			propCol.setProp(type);
 		}
 
-		go.GetComponent<UIGrid> ().repositionNow = true;
+		gridCopy.GetComponent<UIGrid> ().repositionNow = true;
 		// The arrows stay hidden and the grid is finished 0.2 s later, after the grid has had time
 		// to reposition.
 		Invoke ("invokeShowInfo",0.2f);
