@@ -2,11 +2,11 @@ using System.Text.RegularExpressions;
 using GameBackend;
 using Xunit;
 
-/// <summary>Jobs C3, C4: a round and a season round run in the player against the backend stand-in.</summary>
+/// <summary>A round and a season round run in the player against the backend stand-in.</summary>
 public class CarRoundTests
 {
     [Fact]
-    public void C3_RoundFromPlayToResult_ThenTheNextRoundOnTheNextScene()
+    public void RoundFromPlayToResult_ThenTheNextRoundOnTheNextScene()
     {
         using var b = Backend.Start();
         string run = PlayerRun.Run("car", "wait 1; tap Waiting/Bottom/Play; show Readying; wait 3; drag Canvas/PlayerEvent 0 -100; wait 8; show Result; prefs; "
@@ -23,7 +23,7 @@ public class CarRoundTests
     }
 
     [Fact]
-    public void C4_SeasonFromTeamSelectToItsResult_AfterTheWeeklyReset()
+    public void SeasonFromTeamSelectToItsResult_AfterTheWeeklyReset()
     {
         using var b = Backend.Start();
         string prefs = PlayerRun.NewPrefs();

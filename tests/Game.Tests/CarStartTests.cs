@@ -1,11 +1,11 @@
 using GameBackend;
 using Xunit;
 
-/// <summary>Jobs C1, C2, C5: the car game run in the player against the backend stand-in.</summary>
+/// <summary>The car game run in the player against the backend stand-in.</summary>
 public class CarStartTests
 {
     [Fact]
-    public void C1_StartUpAsksConfigRegistersAndShowsTheLobby_ASecondStartLogsIn()
+    public void StartUpAsksConfigRegistersAndShowsTheLobby_ASecondStartLogsIn()
     {
         using var b = Backend.Start();
         string prefs = PlayerRun.NewPrefs();
@@ -26,7 +26,7 @@ public class CarStartTests
     }
 
     [Fact]
-    public void C2_LobbyNameSkinAndSettingsAreSaved_RemoveAdsAnswersUnpaid()
+    public void LobbyNameSkinAndSettingsAreSaved_RemoveAdsAnswersUnpaid()
     {
         using var b = Backend.Start();
         string prefs = PlayerRun.NewPrefs();
@@ -46,7 +46,7 @@ public class CarStartTests
     }
 
     [Fact]
-    public void C5_UpgradesSpendMoneyOnlyWhenEnoughAndAreSaved()
+    public void UpgradesSpendMoneyOnlyWhenEnoughAndAreSaved()
     {
         using var b = Backend.Start();
         string prefs = PlayerRun.NewPrefs();
