@@ -180,23 +180,23 @@ public class CarsController : MonoBehaviour
     /// </summary>
     public bool CollisionEF(Vector3 collisionPoint)
     {
-        DateTime b = DateTime.Now;
+        DateTime now = DateTime.Now;
         if (!collisionEFTime.ContainsKey(collisionPoint))
         {
-            collisionEFTime[collisionPoint] = b;
+            collisionEFTime[collisionPoint] = now;
             return true;
         }
         else
         {
-            DateTime a = collisionEFTime[collisionPoint];
-            TimeSpan aticks = new TimeSpan(b.Ticks);
-            TimeSpan btickes = new TimeSpan(a.Ticks);
+            DateTime lastTime = collisionEFTime[collisionPoint];
+            TimeSpan nowTicks = new TimeSpan(now.Ticks);
+            TimeSpan lastTicks = new TimeSpan(lastTime.Ticks);
             // Duration() makes the gap absolute, so a clock set backwards still counts the gap as
             // elapsed time.
-            TimeSpan diff = aticks.Subtract(btickes).Duration();
+            TimeSpan diff = nowTicks.Subtract(lastTicks).Duration();
             if (diff.TotalMilliseconds > 500)
             {
-                collisionEFTime[collisionPoint] = b;
+                collisionEFTime[collisionPoint] = now;
                 return true;
             }
             return false;
