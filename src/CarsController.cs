@@ -203,9 +203,9 @@ public class CarsController : MonoBehaviour
         }
     }
 
-    public void CarDie(GameObject gameObject)
+    public void CarDie(GameObject carObject)
     {
-        Car c = gameObject.GetComponent<Car>();
+        Car c = carObject.GetComponent<Car>();
         // Arena cars with more than one life respawn. A car that is the only one left comes back
         // at once, since there is nobody to wait for.
         if (GameManager.Instance.gameMode == GameMode.GameModeArena1 && c.leftLife > 1)
@@ -240,11 +240,11 @@ public class CarsController : MonoBehaviour
 
         // The car is destroyed after 2 seconds so its death effects can play. It leaves the cars
         // list at once, so counts and GameOver see it gone right away.
-        gameObject.GetComponent<Car>().DidDie();
-        int index = cars.IndexOf(gameObject);
+        carObject.GetComponent<Car>().DidDie();
+        int index = cars.IndexOf(carObject);
         cars.RemoveAt(index);
-        Destroy(gameObject, 2);
-        if (gameObject == playerCar)
+        Destroy(carObject, 2);
+        if (carObject == playerCar)
             playerCar = null;
     }
 
