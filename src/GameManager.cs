@@ -156,18 +156,18 @@ public class GameManager : MonoBehaviour
         CarUnlockItem.LoadJson();
 
         //找到推送内容
-        int ra = UnityEngine.Random.Range(0, 99);
-        if (ra < 25)
+        int messageRoll = UnityEngine.Random.Range(0, 99);
+        if (messageRoll < 25)
         {
             pushContent = "Best IO game in 2018! US is the first release country!";
-        }else if(ra < 50)
+        }else if(messageRoll < 50)
         {
             pushContent = "Car Bumper.io! FIRE UP!";
-        }else if (ra < 75)
+        }else if (messageRoll < 75)
         {
             pushContent = "Be the best on the stage and win in the Car Bumper.io!";
         }
-        else if (ra < 100)
+        else if (messageRoll < 100)
         {
             pushContent = "A fierce battle! Only 1 percent gamers will win!";
         }
@@ -263,13 +263,13 @@ public class GameManager : MonoBehaviour
         }
 
         DateTime endtime = DateTime.Now;
-        TimeSpan ts1 = new TimeSpan(endtime.Ticks);
-        TimeSpan ts2 = new TimeSpan(gameBeginTime.Ticks);
-        TimeSpan ts = ts1.Subtract(ts2).Duration();
+        TimeSpan endTicks = new TimeSpan(endtime.Ticks);
+        TimeSpan beginTicks = new TimeSpan(gameBeginTime.Ticks);
+        TimeSpan duration = endTicks.Subtract(beginTicks).Duration();
 
         Dictionary<string, string> eventValues = new Dictionary<string, string>();
 
-        eventValues.Add("duration", Mathf.Round((float)ts.TotalSeconds) + "");
+        eventValues.Add("duration", Mathf.Round((float)duration.TotalSeconds) + "");
         eventValues.Add("player_win", carsController.Victory() ? "yes" : "no");
         eventValues.Add("kill", GetKillNum() + "");
 
@@ -279,19 +279,19 @@ public class GameManager : MonoBehaviour
 
     IEnumerator RoundEnding()
     {
-        int ri = 0;
+        int sceneIndex = 0;
         if (levelScenes.Length > 1)
         {
             do
             {
-                ri = UnityEngine.Random.Range(0, levelScenes.Length);
-            } while (ri == SaveManager.Instance.scenesIndex);
+                sceneIndex = UnityEngine.Random.Range(0, levelScenes.Length);
+            } while (sceneIndex == SaveManager.Instance.scenesIndex);
         }
         else
         {
-            ri = SaveManager.Instance.scenesIndex;
+            sceneIndex = SaveManager.Instance.scenesIndex;
         }
-        SaveManager.Instance.SaveScenesIndex(ri);
+        SaveManager.Instance.SaveScenesIndex(sceneIndex);
         if (gameMode == GameMode.GameModeSeason)
         {
             SeasonResult();
@@ -371,16 +371,16 @@ public class GameManager : MonoBehaviour
         {
             Destroy(scene);
         }
-        int ri = 0;
+        int sceneIndex = 0;
         if (gameMode == GameMode.GameModeSeason)
         {
-            ri = GameConfig.seasonScenesIndex;
+            sceneIndex = GameConfig.seasonScenesIndex;
         }
         else
         {
-            ri = SaveManager.Instance.scenesIndex;
+            sceneIndex = SaveManager.Instance.scenesIndex;
         }
-        GameObject levelScene = levelScenes[ri];
+        GameObject levelScene = levelScenes[sceneIndex];
 
 
         scene = Instantiate(levelScene);
@@ -833,10 +833,10 @@ public class GameManager : MonoBehaviour
     {
 
         //开始到现在，过了几个周一的00：00点
-        DateTime dt2 = Convert.ToDateTime(TimeUtil.GetCurrentMonday().ToString("yyy-MM-dd") + " 00:00:00");
-        double day = TimeUtil.GetDateDiff("day", dt2, TimeUtil.GetNowDateTime());
+        DateTime weekStart = Convert.ToDateTime(TimeUtil.GetCurrentMonday().ToString("yyy-MM-dd") + " 00:00:00");
+        double day = TimeUtil.GetDateDiff("day", weekStart, TimeUtil.GetNowDateTime());
         Debug.Log("diffDay:" + (int)day);
-        double min = TimeUtil.GetDateDiff("minute", dt2, TimeUtil.GetNowDateTime());
+        double min = TimeUtil.GetDateDiff("minute", weekStart, TimeUtil.GetNowDateTime());
         Debug.Log("diffMin:" + (int)min);
         //取整
         int diff_day = (int)day;
@@ -845,11 +845,11 @@ public class GameManager : MonoBehaviour
         {
             Debug.LogError("自然积分增长的位置");
             //一分钟增长2126积分
-            float S = 2126;
+            float scorePerMinute = 2126;
             float copScore = SaveManager.Instance.seasonCopScore;
             float mobsterScore = SaveManager.Instance.seasonMobsterScore;
             //增长基础值
-            float dayUp = S * (1 + diff_day / (10f));
+            float dayUp = scorePerMinute * (1 + diff_day / (10f));
             Debug.Log("dayUp:" + dayUp);
             Debug.Log("当前的时间差为" + diff_day / (10f));
             //一分钟多少
