@@ -877,7 +877,7 @@ public class GameManager : MonoBehaviour
             {
                 int copScore = SaveManager.Instance.seasonCopScore;
                 int mobsterScore = SaveManager.Instance.seasonMobsterScore;
-                Debug.Log("Add copScore:" + (int)copScore + " mobsterScore" + (int)mobsterScore);
+                Debug.Log("Add copScore:" + copScore + " mobsterScore" + mobsterScore);
                 SaveManager.Instance.SaveSeasonCopScore(copScore + addCopScore);
                 SaveManager.Instance.SaveSeasonMobsterScore(mobsterScore + addMobsterScore);
                 SaveManager.Instance.SaveSeasonLastUpdateScoreTime(diff_min);
