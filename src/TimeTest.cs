@@ -11,11 +11,11 @@ public class TimeTest : MonoBehaviour
 
         // Keeping only the date and appending a fixed time gives the start of Monday. The Sunday
         // line below uses the last second of that day.
-        string str0 = dateTime.ToString("yyy-MM-dd") + " 00:00:00";
-        Debug.LogError("mondayStr:" + str0);
-        DateTime dateTime2 = Convert.ToDateTime(str0);
+        string mondayStr = dateTime.ToString("yyy-MM-dd") + " 00:00:00";
+        Debug.LogError("mondayStr:" + mondayStr);
+        DateTime mondayStart = Convert.ToDateTime(mondayStr);
 
-        Debug.LogError("dt:" + TimeUtil.DateTime2Unix(dateTime2));
+        Debug.LogError("dt:" + TimeUtil.DateTime2Unix(mondayStart));
         
         Debug.LogError("dt2:" + TimeUtil.DateTime2Unix(Convert.ToDateTime(TimeUtil.GetCurrentSunday().ToString("yyy-MM-dd") + " 23:59:59")));
     }
