@@ -128,11 +128,11 @@ public class CarsController : MonoBehaviour
                 if (GameManager.Instance.gameMode == GameMode.GameModeSeason)
                 {
                     GameObject targetGo = liveCars[index];
-                    Car targetCarGo = targetGo.GetComponent<Car>();
-                    Car thisCarGo = thisGameObject.GetComponent<Car>();
+                    Car targetCar = targetGo.GetComponent<Car>();
+                    Car thisCar = thisGameObject.GetComponent<Car>();
                     // In season mode only a car with a different season role counts as a target; a
                     // draw on a teammate is wasted.
-                    if (thisCarGo.gameSeasonRole != targetCarGo.gameSeasonRole)
+                    if (thisCar.gameSeasonRole != targetCar.gameSeasonRole)
                         target = targetGo;
                 }
                 else
