@@ -397,9 +397,9 @@ public class Car : MonoBehaviour
             {
                 if (!carsController.GameOver())
                 {
-                    GameObject revivePrefabTempe = Instantiate(revivePrefab, transform);
-                    revivePrefabTempe.transform.localPosition = Vector3.zero;
-                    Destroy(revivePrefabTempe, 0.5f);
+                    GameObject reviveEffect = Instantiate(revivePrefab, transform);
+                    reviveEffect.transform.localPosition = Vector3.zero;
+                    Destroy(reviveEffect, 0.5f);
                 }
 
                 ReviveSkill();
@@ -489,48 +489,48 @@ public class Car : MonoBehaviour
     {
         for (int i = 0; i < 100; i++)
         {
-            Vector3 revivePosition = Vector3.zero;
-            if (RandomPoint(center, positionRange, out revivePosition))
+            Vector3 randomPosition = Vector3.zero;
+            if (RandomPoint(center, positionRange, out randomPosition))
             {
                 // Rejects points whose NavMesh edge lies within positionOff along any axis.
                 if (positionOff > 0)
                 {
                     NavMeshHit navMeshHit;
-                    Vector3 positionL = new Vector3(revivePosition.x - positionOff, revivePosition.y, revivePosition.z);
-                    NavMesh.Raycast(revivePosition, positionL, out navMeshHit, 1);
+                    Vector3 positionL = new Vector3(randomPosition.x - positionOff, randomPosition.y, randomPosition.z);
+                    NavMesh.Raycast(randomPosition, positionL, out navMeshHit, 1);
                     if (navMeshHit.hit)
                     {
                         continue;
                     }
 
-                    Vector3 positionR = new Vector3(revivePosition.x + positionOff, revivePosition.y, revivePosition.z);
-                    NavMesh.Raycast(revivePosition, positionR, out navMeshHit, 1);
+                    Vector3 positionR = new Vector3(randomPosition.x + positionOff, randomPosition.y, randomPosition.z);
+                    NavMesh.Raycast(randomPosition, positionR, out navMeshHit, 1);
                     if (navMeshHit.hit)
                     {
                         continue;
                     }
 
-                    Vector3 positionB = new Vector3(revivePosition.x, revivePosition.y, revivePosition.z - positionOff);
-                    NavMesh.Raycast(revivePosition, positionB, out navMeshHit, 1);
+                    Vector3 positionB = new Vector3(randomPosition.x, randomPosition.y, randomPosition.z - positionOff);
+                    NavMesh.Raycast(randomPosition, positionB, out navMeshHit, 1);
                     if (navMeshHit.hit)
                     {
                         continue;
                     }
 
-                    Vector3 positionF = new Vector3(revivePosition.x, revivePosition.y, revivePosition.z + positionOff);
-                    NavMesh.Raycast(revivePosition, positionF, out navMeshHit, 1);
+                    Vector3 positionF = new Vector3(randomPosition.x, randomPosition.y, randomPosition.z + positionOff);
+                    NavMesh.Raycast(randomPosition, positionF, out navMeshHit, 1);
                     if (navMeshHit.hit)
                     {
                         continue;
                     }
                 }
                 
-                return revivePosition;
+                return randomPosition;
             } 
             else
             {
                 // RandomPoint found nothing, so the zero vector is returned as is.
-                return revivePosition;
+                return randomPosition;
             }
         }
         return Vector3.zero;
@@ -650,11 +650,11 @@ public class Car : MonoBehaviour
         // Mass grows with score, e.g. score 10 and 0.05 give 1.5, which strengthens future knocks.
         rb.mass = 1 + scoreNumber * messRate;
 
-        Transform c = carModel.transform;
-        c.DOKill();
+        Transform model = carModel.transform;
+        model.DOKill();
         Sequence sequence = DOTween.Sequence();
-        sequence.Append(c.DOScale( Vector3.one * 1.25f, 0.28f));
-        sequence.Append(c.DOScale( Vector3.one, 0.18f));
+        sequence.Append(model.DOScale( Vector3.one * 1.25f, 0.28f));
+        sequence.Append(model.DOScale( Vector3.one, 0.18f));
 
     }
 }
