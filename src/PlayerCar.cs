@@ -339,15 +339,15 @@ public class PlayerCar : Car
 
 
 
-    public void DoRotate(Vector3 d)
+    public void DoRotate(Vector3 direction)
     {
         // A drag with no vertical part is ignored, which avoids dividing by zero. A purely
         // horizontal drag therefore does not rotate the car.
-        if (d.y.Equals(0f))
+        if (direction.y.Equals(0f))
             return;
-        float angle = Mathf.Atan(d.x / d.y) * 180 / Mathf.PI;
+        float angle = Mathf.Atan(direction.x / direction.y) * 180 / Mathf.PI;
         // Atan only covers ±90°, so a downward drag adds 180° to point the car the other way.
-        if (d.y < 0)
+        if (direction.y < 0)
             angle += 180;
         transform.rotation = Quaternion.Euler(0, angle, 0);
         if (GameManager.Instance.gameState != GameState.GameStatePlaying)
@@ -365,11 +365,11 @@ public class PlayerCar : Car
         base.DelayRevive();
         UIManager.Instance.ShowReviveTime();
         revivePosition = RandomRevivePosition();
-        float x = cameraRotateX;
+        float angleX = cameraRotateX;
         float distance = cameraDistance;
         Vector3 target = new Vector3(revivePosition.x, distance, revivePosition.z);
-        float offsetX = Mathf.Tan((90 - x) * Mathf.PI / 180) * distance;
-        ca.transform.rotation = Quaternion.Euler(x, 0, 0);
+        float offsetX = Mathf.Tan((90 - angleX) * Mathf.PI / 180) * distance;
+        ca.transform.rotation = Quaternion.Euler(angleX, 0, 0);
         ca.transform.position = target - new Vector3(0, 0, offsetX);
         placeholderCar = Instantiate(Resources.Load<GameObject>("Prefab/Game/ReviveRange"));
         placeholderCar.transform.position = new Vector3(revivePosition.x, 0.1f, revivePosition.z);
@@ -456,10 +456,10 @@ public class PlayerCar : Car
         base.Revive();
         if (placeholderCar != null)
         {
-            float x = cameraRotateX;
+            float angleX = cameraRotateX;
             // A zero-length tween snaps the camera to the target framing at once.
-            ca.transform.DORotate(new Vector3(x, 0, 0), 0f).SetEase(Ease.OutCirc);
-            float offsetX = Mathf.Tan((90 - x) * Mathf.Deg2Rad) * cameraDistance;
+            ca.transform.DORotate(new Vector3(angleX, 0, 0), 0f).SetEase(Ease.OutCirc);
+            float offsetX = Mathf.Tan((90 - angleX) * Mathf.Deg2Rad) * cameraDistance;
             Vector3 target = new Vector3(transform.position.x, cameraDistance, transform.position.z - offsetX - cameraOffset);
             ca.transform.DOMove(target, 0f).SetEase(Ease.OutCirc);
             offset = target - transform.position;
@@ -470,10 +470,10 @@ public class PlayerCar : Car
     public override void DidDie()
     {
         base.DidDie();
-        float x = cameraRotateX;
+        float angleX = cameraRotateX;
         int distance = 35;
-        ca.transform.DORotate(new Vector3(x, 0, 0), 1.5f).SetEase(Ease.OutCirc);
-        float offsetX = Mathf.Tan((90 - x) * Mathf.Deg2Rad) * distance;
+        ca.transform.DORotate(new Vector3(angleX, 0, 0), 1.5f).SetEase(Ease.OutCirc);
+        float offsetX = Mathf.Tan((90 - angleX) * Mathf.Deg2Rad) * distance;
         // The camera moves to a fixed overview above the origin after the player dies.
         Vector3 target = new Vector3(0, distance, -offsetX - cameraOffset);
         ca.transform.DOMove(target, 1.5f).SetEase(Ease.OutCirc);
