@@ -173,18 +173,18 @@ public class Car : MonoBehaviour
         else if (willDie)
         {
             // Falling cars tumble 60 degrees per second on every axis.
-            float temp = 60 * Time.deltaTime;
-            transform.Rotate(temp, temp, temp);
+            float tumbleAngle = 60 * Time.deltaTime;
+            transform.Rotate(tumbleAngle, tumbleAngle, tumbleAngle);
         }
 
         if (GameManager.Instance.gameState == GameState.GameStatePlaying)
         {
             //轮动画
-            float temp = currentSpeed * -60 * Time.deltaTime;
-            wheelRight1.Rotate(temp, 0, 0);
-            wheelRight2.Rotate(temp, 0, 0);
-            wheelLeft1.Rotate(temp, 0, 0);
-            wheelLeft2.Rotate(temp, 0, 0);
+            float wheelAngle = currentSpeed * -60 * Time.deltaTime;
+            wheelRight1.Rotate(wheelAngle, 0, 0);
+            wheelRight2.Rotate(wheelAngle, 0, 0);
+            wheelLeft1.Rotate(wheelAngle, 0, 0);
+            wheelLeft2.Rotate(wheelAngle, 0, 0);
         }
     }
 
@@ -258,13 +258,13 @@ public class Car : MonoBehaviour
             else
             {
                 Transform target = collision.gameObject.transform;
-                float tempAngle = Util.GetMinAngleByAngles(transform.rotation.eulerAngles.y, target.rotation.eulerAngles.y);
+                float angleDiff = Util.GetMinAngleByAngles(transform.rotation.eulerAngles.y, target.rotation.eulerAngles.y);
 
                 //如果两车角度相差过小,按车与车之间的碰撞计算方向
-                float tempAngleMax = 20;
+                float maxAngleDiff = 20;
                 // Nearly parallel or opposite headings give no useful push direction, so the car
                 // is pushed straight away from the other car's centre instead.
-                if (tempAngle < tempAngleMax || tempAngle > 180 - tempAngleMax)
+                if (angleDiff < maxAngleDiff || angleDiff > 180 - maxAngleDiff)
                 {
                     otherAngles = Quaternion.LookRotation(new Vector3(transform.position.x - target.position.x, 0, transform.position.z - target.position.z)).eulerAngles.y;
                 }
@@ -461,18 +461,18 @@ public class Car : MonoBehaviour
 
     protected Vector3 RandomRevivePosition()
     {
-        Vector3 positionTemp = Vector3.zero;
+        Vector3 randomPosition = Vector3.zero;
         Vector3 currentPosition = new Vector3(transform.position.x, 0, transform.position.z);
         // Up to 100 tries for a spot at least about 1.41 away from other cars; after that the last
         // try is used anyway.
         for (int i = 0; i < 100; i++)
         {
-            positionTemp = RandomPointFromNavMesh(currentPosition, safePositionPadding);
+            randomPosition = RandomPointFromNavMesh(currentPosition, safePositionPadding);
             bool isSafePosition = true;
             foreach (GameObject car in carsController.cars)
             {
                 if (car == this.gameObject) continue;
-                if ((new Vector3(car.transform.position.x, 0, car.transform.position.z) - positionTemp).sqrMagnitude < 2f)
+                if ((new Vector3(car.transform.position.x, 0, car.transform.position.z) - randomPosition).sqrMagnitude < 2f)
                 {
                     isSafePosition = false;
                     break;
@@ -481,7 +481,7 @@ public class Car : MonoBehaviour
             if (isSafePosition)
                 break;
         }
-        return positionTemp;
+        return randomPosition;
     }
 
     //安全点复活专用
