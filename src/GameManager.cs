@@ -424,10 +424,10 @@ public class GameManager : MonoBehaviour
             GameObject aiCar = Instantiate(aiCarPrefab, aiCarsTranform);
             aiCar.SetActive(false);
             aiCar.transform.localPosition = child.localPosition;
-            AICar _AICar = aiCar.GetComponent<AICar>();
-            _AICar.carsController = carsController;
-            _AICar.carInfoItem = this.GetCarInfo(usedCarInfoItem);
-            _AICar.carModelID = UnityEngine.Random.Range(1, GameConfig.carModelCount + 1);
+            AICar aiCarComponent = aiCar.GetComponent<AICar>();
+            aiCarComponent.carsController = carsController;
+            aiCarComponent.carInfoItem = this.GetCarInfo(usedCarInfoItem);
+            aiCarComponent.carModelID = UnityEngine.Random.Range(1, GameConfig.carModelCount + 1);
 
             carsController.cars.Add(aiCar);
             transformList.Add(child);
@@ -451,12 +451,12 @@ public class GameManager : MonoBehaviour
         Debug.Log("CreatePlayerCar......");
         Transform playerTempTransform = scene.transform.Find("PlayerTemp");
         GameObject playerCar = Instantiate(playerCarPrefab, scene.transform);
-        PlayerCar _PlayerCar = playerCar.GetComponent<PlayerCar>();
-        _PlayerCar.carsController = carsController;
-        _PlayerCar.carModelID = SaveManager.Instance.playerCarID;
+        PlayerCar playerCarComponent = playerCar.GetComponent<PlayerCar>();
+        playerCarComponent.carsController = carsController;
+        playerCarComponent.carModelID = SaveManager.Instance.playerCarID;
 
         playerCar.transform.localPosition = playerTempTransform.localPosition;
-        _PlayerCar.defaultRotate = playerTempTransform.rotation.eulerAngles;
+        playerCarComponent.defaultRotate = playerTempTransform.rotation.eulerAngles;
         Destroy(playerTempTransform.gameObject);
         carsController.cars.Add(playerCar);
         carsController.playerCar = playerCar;
@@ -483,9 +483,9 @@ public class GameManager : MonoBehaviour
             GameObject aiCar = Instantiate(aiCarPrefab, aiCarsTranform);
             aiCar.SetActive(false);
             aiCar.transform.localPosition = child.localPosition;
-            AICar _AICar = aiCar.GetComponent<AICar>();
-            _AICar.carsController = carsController;
-            _AICar.carInfoItem = this.GetCarInfo(usedCarInfoItem);
+            AICar aiCarComponent = aiCar.GetComponent<AICar>();
+            aiCarComponent.carsController = carsController;
+            aiCarComponent.carInfoItem = this.GetCarInfo(usedCarInfoItem);
 
             //teamFlag： 赛季玩家所在的阵营  1警察  2匪徒
             //如果是警察，警车在左边
@@ -493,13 +493,13 @@ public class GameManager : MonoBehaviour
             {
                 if (i%2==0)
                 {
-                    _AICar.carModelID = GameConfig.seasonMobsterCarModel;
-                    _AICar.gameSeasonRole = GameSeasonRole.Mobster;
+                    aiCarComponent.carModelID = GameConfig.seasonMobsterCarModel;
+                    aiCarComponent.gameSeasonRole = GameSeasonRole.Mobster;
                 }
                 else
                 {
-                    _AICar.carModelID = GameConfig.seasonCopCarModel;
-                    _AICar.gameSeasonRole = GameSeasonRole.Cop;
+                    aiCarComponent.carModelID = GameConfig.seasonCopCarModel;
+                    aiCarComponent.gameSeasonRole = GameSeasonRole.Cop;
                 }
             }
             //如果是匪徒，警车在右边
@@ -507,13 +507,13 @@ public class GameManager : MonoBehaviour
             {
                 if (i % 2 == 0)
                 {
-                    _AICar.carModelID = GameConfig.seasonCopCarModel;
-                    _AICar.gameSeasonRole = GameSeasonRole.Cop;
+                    aiCarComponent.carModelID = GameConfig.seasonCopCarModel;
+                    aiCarComponent.gameSeasonRole = GameSeasonRole.Cop;
                 }
                 else
                 {
-                    _AICar.carModelID = GameConfig.seasonMobsterCarModel;
-                    _AICar.gameSeasonRole = GameSeasonRole.Mobster;
+                    aiCarComponent.carModelID = GameConfig.seasonMobsterCarModel;
+                    aiCarComponent.gameSeasonRole = GameSeasonRole.Mobster;
                 }
             }
             
@@ -541,24 +541,24 @@ public class GameManager : MonoBehaviour
         Debug.Log("CreateSeasonPlayerCar......");
         Transform playerTempTransform = scene.transform.Find("PlayerTemp");
         GameObject playerCar = Instantiate(playerCarPrefab, scene.transform);
-        PlayerCar _PlayerCar = playerCar.GetComponent<PlayerCar>();
-        _PlayerCar.carsController = carsController;
+        PlayerCar playerCarComponent = playerCar.GetComponent<PlayerCar>();
+        playerCarComponent.carsController = carsController;
 
         //teamFlag： 赛季玩家所在的阵营  1警察  2匪徒
         if(1== SaveManager.Instance.seasonPlayerTeam)
         {
-            _PlayerCar.carModelID = GameConfig.seasonCopCarModel;
-            _PlayerCar.gameSeasonRole = GameSeasonRole.Cop;
+            playerCarComponent.carModelID = GameConfig.seasonCopCarModel;
+            playerCarComponent.gameSeasonRole = GameSeasonRole.Cop;
         }
         else
         {
-            _PlayerCar.carModelID = GameConfig.seasonMobsterCarModel;
-            _PlayerCar.gameSeasonRole = GameSeasonRole.Mobster;
+            playerCarComponent.carModelID = GameConfig.seasonMobsterCarModel;
+            playerCarComponent.gameSeasonRole = GameSeasonRole.Mobster;
         }
 
 
         playerCar.transform.localPosition = playerTempTransform.localPosition;
-        _PlayerCar.defaultRotate = playerTempTransform.rotation.eulerAngles;
+        playerCarComponent.defaultRotate = playerTempTransform.rotation.eulerAngles;
         Destroy(playerTempTransform.gameObject);
         carsController.cars.Add(playerCar);
         carsController.playerCar = playerCar;
