@@ -766,10 +766,10 @@ public class GameManager : MonoBehaviour
         int thisWeek_min;
         int thisWeek_max;
 
-        DateTime dtMon = TimeUtil.GetCurrentMonday();
-        thisWeek_min = TimeUtil.DateTime2Unix(Convert.ToDateTime(dtMon.ToString("yyy-MM-dd") + " 00:00:00"));
-        dtMon = TimeUtil.GetCurrentSunday();
-        thisWeek_max = TimeUtil.DateTime2Unix(Convert.ToDateTime(dtMon.ToString("yyy-MM-dd") + " 23:59:59"));
+        DateTime day = TimeUtil.GetCurrentMonday();
+        thisWeek_min = TimeUtil.DateTime2Unix(Convert.ToDateTime(day.ToString("yyy-MM-dd") + " 00:00:00"));
+        day = TimeUtil.GetCurrentSunday();
+        thisWeek_max = TimeUtil.DateTime2Unix(Convert.ToDateTime(day.ToString("yyy-MM-dd") + " 23:59:59"));
 
 
         //判断最后一次游戏是否是本周
