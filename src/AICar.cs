@@ -234,13 +234,13 @@ public class AICar : Car
 
     private bool pathComplete()
     {
-        float tempRemaining = navMeshAgent.remainingDistance;
+        float remainingDistance = navMeshAgent.remainingDistance;
         // remainingDistance is Infinity while a path is unknown, and 0 before one is computed;
         // both are treated as not arrived.
-        if (!tempRemaining.Equals(Mathf.Infinity) &&
+        if (!remainingDistance.Equals(Mathf.Infinity) &&
             navMeshAgent.pathStatus == NavMeshPathStatus.PathComplete &&
-            tempRemaining > 0 &&
-            tempRemaining < 0.5)
+            remainingDistance > 0 &&
+            remainingDistance < 0.5)
         {
             return true;
         }
