@@ -134,50 +134,50 @@ public class SeasonUI : MonoBehaviour
         if (AdServer.adConfigGetAlready) {
             if (!string.IsNullOrEmpty(AdServer.adConf.seasonTime))
             {
-                int tempseasonTime = int.Parse(AdServer.adConf.seasonTime);
-                if (tempseasonTime > 0) {
-                    seasonTime = tempseasonTime;
+                int configSeasonTime = int.Parse(AdServer.adConf.seasonTime);
+                if (configSeasonTime > 0) {
+                    seasonTime = configSeasonTime;
                     Debug.LogError("服务器获取时间");
                 }
             }
 
             if (!string.IsNullOrEmpty(AdServer.adConf.seasonDayGames))
             {
-                int tempseasonDayGames = int.Parse(AdServer.adConf.seasonDayGames);
-                if (tempseasonDayGames > 0) {
-                    seasonDayGames = tempseasonDayGames;
+                int configSeasonDayGames = int.Parse(AdServer.adConf.seasonDayGames);
+                if (configSeasonDayGames > 0) {
+                    seasonDayGames = configSeasonDayGames;
                 }
             }
 
             if (!string.IsNullOrEmpty(AdServer.adConf.seasonWinScore))
             {
-                int tempseasonWinScore = int.Parse(AdServer.adConf.seasonWinScore);
-                if (tempseasonWinScore > 0) {
-                    seasonWinScore = tempseasonWinScore;
+                int configSeasonWinScore = int.Parse(AdServer.adConf.seasonWinScore);
+                if (configSeasonWinScore > 0) {
+                    seasonWinScore = configSeasonWinScore;
                 }
             }
 
             if (!string.IsNullOrEmpty(AdServer.adConf.seasonWinMoney))
             {
-                int tempseasonWinMoney = int.Parse(AdServer.adConf.seasonWinMoney);
-                if (tempseasonWinMoney > 0) {
-                    seasonWinMoney = tempseasonWinMoney;
+                int configSeasonWinMoney = int.Parse(AdServer.adConf.seasonWinMoney);
+                if (configSeasonWinMoney > 0) {
+                    seasonWinMoney = configSeasonWinMoney;
                 }
             }
 
             if (!string.IsNullOrEmpty(AdServer.adConf.seasonLostScore))
             {
-                int tempseasonLostScore = int.Parse(AdServer.adConf.seasonLostScore);
-                if (tempseasonLostScore > 0) {
-                    seasonLostScore = tempseasonLostScore;
+                int configSeasonLostScore = int.Parse(AdServer.adConf.seasonLostScore);
+                if (configSeasonLostScore > 0) {
+                    seasonLostScore = configSeasonLostScore;
                 }
             }
 
             if (!string.IsNullOrEmpty(AdServer.adConf.seasonLostMoney))
             {
-                int tempseasonLostMoney = int.Parse(AdServer.adConf.seasonLostMoney);
-                if (tempseasonLostMoney > 0) {
-                    seasonLostMoney = tempseasonLostMoney;
+                int configSeasonLostMoney = int.Parse(AdServer.adConf.seasonLostMoney);
+                if (configSeasonLostMoney > 0) {
+                    seasonLostMoney = configSeasonLostMoney;
                 }
             }
         }
