@@ -128,11 +128,11 @@ public class CarsController : MonoBehaviour
                 if (GameManager.Instance.gameMode == GameMode.GameModeSeason)
                 {
                     GameObject targetGo = liveCars[index];
-                    Car targetCarGo = targetGo.GetComponent<Car>();
-                    Car thisCarGo = thisGameObject.GetComponent<Car>();
+                    Car targetCar = targetGo.GetComponent<Car>();
+                    Car thisCar = thisGameObject.GetComponent<Car>();
                     // In season mode only a car with a different season role counts as a target; a
                     // draw on a teammate is wasted.
-                    if (thisCarGo.gameSeasonRole != targetCarGo.gameSeasonRole)
+                    if (thisCar.gameSeasonRole != targetCar.gameSeasonRole)
                         target = targetGo;
                 }
                 else
@@ -180,32 +180,32 @@ public class CarsController : MonoBehaviour
     /// </summary>
     public bool CollisionEF(Vector3 collisionPoint)
     {
-        DateTime b = DateTime.Now;
+        DateTime now = DateTime.Now;
         if (!collisionEFTime.ContainsKey(collisionPoint))
         {
-            collisionEFTime[collisionPoint] = b;
+            collisionEFTime[collisionPoint] = now;
             return true;
         }
         else
         {
-            DateTime a = collisionEFTime[collisionPoint];
-            TimeSpan aticks = new TimeSpan(b.Ticks);
-            TimeSpan btickes = new TimeSpan(a.Ticks);
+            DateTime lastTime = collisionEFTime[collisionPoint];
+            TimeSpan nowTicks = new TimeSpan(now.Ticks);
+            TimeSpan lastTicks = new TimeSpan(lastTime.Ticks);
             // Duration() makes the gap absolute, so a clock set backwards still counts the gap as
             // elapsed time.
-            TimeSpan diff = aticks.Subtract(btickes).Duration();
+            TimeSpan diff = nowTicks.Subtract(lastTicks).Duration();
             if (diff.TotalMilliseconds > 500)
             {
-                collisionEFTime[collisionPoint] = b;
+                collisionEFTime[collisionPoint] = now;
                 return true;
             }
             return false;
         }
     }
 
-    public void CarDie(GameObject gameObject)
+    public void CarDie(GameObject carObject)
     {
-        Car c = gameObject.GetComponent<Car>();
+        Car c = carObject.GetComponent<Car>();
         // Arena cars with more than one life respawn. A car that is the only one left comes back
         // at once, since there is nobody to wait for.
         if (GameManager.Instance.gameMode == GameMode.GameModeArena1 && c.leftLife > 1)
@@ -240,11 +240,11 @@ public class CarsController : MonoBehaviour
 
         // The car is destroyed after 2 seconds so its death effects can play. It leaves the cars
         // list at once, so counts and GameOver see it gone right away.
-        gameObject.GetComponent<Car>().DidDie();
-        int index = cars.IndexOf(gameObject);
+        carObject.GetComponent<Car>().DidDie();
+        int index = cars.IndexOf(carObject);
         cars.RemoveAt(index);
-        Destroy(gameObject, 2);
-        if (gameObject == playerCar)
+        Destroy(carObject, 2);
+        if (carObject == playerCar)
             playerCar = null;
     }
 

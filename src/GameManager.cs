@@ -156,18 +156,18 @@ public class GameManager : MonoBehaviour
         CarUnlockItem.LoadJson();
 
         //找到推送内容
-        int ra = UnityEngine.Random.Range(0, 99);
-        if (ra < 25)
+        int messageRoll = UnityEngine.Random.Range(0, 99);
+        if (messageRoll < 25)
         {
             pushContent = "Best IO game in 2018! US is the first release country!";
-        }else if(ra < 50)
+        }else if(messageRoll < 50)
         {
             pushContent = "Car Bumper.io! FIRE UP!";
-        }else if (ra < 75)
+        }else if (messageRoll < 75)
         {
             pushContent = "Be the best on the stage and win in the Car Bumper.io!";
         }
-        else if (ra < 100)
+        else if (messageRoll < 100)
         {
             pushContent = "A fierce battle! Only 1 percent gamers will win!";
         }
@@ -263,13 +263,13 @@ public class GameManager : MonoBehaviour
         }
 
         DateTime endtime = DateTime.Now;
-        TimeSpan ts1 = new TimeSpan(endtime.Ticks);
-        TimeSpan ts2 = new TimeSpan(gameBeginTime.Ticks);
-        TimeSpan ts = ts1.Subtract(ts2).Duration();
+        TimeSpan endTicks = new TimeSpan(endtime.Ticks);
+        TimeSpan beginTicks = new TimeSpan(gameBeginTime.Ticks);
+        TimeSpan duration = endTicks.Subtract(beginTicks).Duration();
 
         Dictionary<string, string> eventValues = new Dictionary<string, string>();
 
-        eventValues.Add("duration", Mathf.Round((float)ts.TotalSeconds) + "");
+        eventValues.Add("duration", Mathf.Round((float)duration.TotalSeconds) + "");
         eventValues.Add("player_win", carsController.Victory() ? "yes" : "no");
         eventValues.Add("kill", GetKillNum() + "");
 
@@ -279,19 +279,19 @@ public class GameManager : MonoBehaviour
 
     IEnumerator RoundEnding()
     {
-        int ri = 0;
+        int sceneIndex = 0;
         if (levelScenes.Length > 1)
         {
             do
             {
-                ri = UnityEngine.Random.Range(0, levelScenes.Length);
-            } while (ri == SaveManager.Instance.scenesIndex);
+                sceneIndex = UnityEngine.Random.Range(0, levelScenes.Length);
+            } while (sceneIndex == SaveManager.Instance.scenesIndex);
         }
         else
         {
-            ri = SaveManager.Instance.scenesIndex;
+            sceneIndex = SaveManager.Instance.scenesIndex;
         }
-        SaveManager.Instance.SaveScenesIndex(ri);
+        SaveManager.Instance.SaveScenesIndex(sceneIndex);
         if (gameMode == GameMode.GameModeSeason)
         {
             SeasonResult();
@@ -371,16 +371,16 @@ public class GameManager : MonoBehaviour
         {
             Destroy(scene);
         }
-        int ri = 0;
+        int sceneIndex = 0;
         if (gameMode == GameMode.GameModeSeason)
         {
-            ri = GameConfig.seasonScenesIndex;
+            sceneIndex = GameConfig.seasonScenesIndex;
         }
         else
         {
-            ri = SaveManager.Instance.scenesIndex;
+            sceneIndex = SaveManager.Instance.scenesIndex;
         }
-        GameObject levelScene = levelScenes[ri];
+        GameObject levelScene = levelScenes[sceneIndex];
 
 
         scene = Instantiate(levelScene);
@@ -424,10 +424,10 @@ public class GameManager : MonoBehaviour
             GameObject aiCar = Instantiate(aiCarPrefab, aiCarsTranform);
             aiCar.SetActive(false);
             aiCar.transform.localPosition = child.localPosition;
-            AICar _AICar = aiCar.GetComponent<AICar>();
-            _AICar.carsController = carsController;
-            _AICar.carInfoItem = this.GetCarInfo(usedCarInfoItem);
-            _AICar.carModelID = UnityEngine.Random.Range(1, GameConfig.carModelCount + 1);
+            AICar aiCarComponent = aiCar.GetComponent<AICar>();
+            aiCarComponent.carsController = carsController;
+            aiCarComponent.carInfoItem = this.GetCarInfo(usedCarInfoItem);
+            aiCarComponent.carModelID = UnityEngine.Random.Range(1, GameConfig.carModelCount + 1);
 
             carsController.cars.Add(aiCar);
             transformList.Add(child);
@@ -451,12 +451,12 @@ public class GameManager : MonoBehaviour
         Debug.Log("CreatePlayerCar......");
         Transform playerTempTransform = scene.transform.Find("PlayerTemp");
         GameObject playerCar = Instantiate(playerCarPrefab, scene.transform);
-        PlayerCar _PlayerCar = playerCar.GetComponent<PlayerCar>();
-        _PlayerCar.carsController = carsController;
-        _PlayerCar.carModelID = SaveManager.Instance.playerCarID;
+        PlayerCar playerCarComponent = playerCar.GetComponent<PlayerCar>();
+        playerCarComponent.carsController = carsController;
+        playerCarComponent.carModelID = SaveManager.Instance.playerCarID;
 
         playerCar.transform.localPosition = playerTempTransform.localPosition;
-        _PlayerCar.defaultRotate = playerTempTransform.rotation.eulerAngles;
+        playerCarComponent.defaultRotate = playerTempTransform.rotation.eulerAngles;
         Destroy(playerTempTransform.gameObject);
         carsController.cars.Add(playerCar);
         carsController.playerCar = playerCar;
@@ -483,9 +483,9 @@ public class GameManager : MonoBehaviour
             GameObject aiCar = Instantiate(aiCarPrefab, aiCarsTranform);
             aiCar.SetActive(false);
             aiCar.transform.localPosition = child.localPosition;
-            AICar _AICar = aiCar.GetComponent<AICar>();
-            _AICar.carsController = carsController;
-            _AICar.carInfoItem = this.GetCarInfo(usedCarInfoItem);
+            AICar aiCarComponent = aiCar.GetComponent<AICar>();
+            aiCarComponent.carsController = carsController;
+            aiCarComponent.carInfoItem = this.GetCarInfo(usedCarInfoItem);
 
             //teamFlag： 赛季玩家所在的阵营  1警察  2匪徒
             //如果是警察，警车在左边
@@ -493,13 +493,13 @@ public class GameManager : MonoBehaviour
             {
                 if (i%2==0)
                 {
-                    _AICar.carModelID = GameConfig.seasonMobsterCarModel;
-                    _AICar.gameSeasonRole = GameSeasonRole.Mobster;
+                    aiCarComponent.carModelID = GameConfig.seasonMobsterCarModel;
+                    aiCarComponent.gameSeasonRole = GameSeasonRole.Mobster;
                 }
                 else
                 {
-                    _AICar.carModelID = GameConfig.seasonCopCarModel;
-                    _AICar.gameSeasonRole = GameSeasonRole.Cop;
+                    aiCarComponent.carModelID = GameConfig.seasonCopCarModel;
+                    aiCarComponent.gameSeasonRole = GameSeasonRole.Cop;
                 }
             }
             //如果是匪徒，警车在右边
@@ -507,13 +507,13 @@ public class GameManager : MonoBehaviour
             {
                 if (i % 2 == 0)
                 {
-                    _AICar.carModelID = GameConfig.seasonCopCarModel;
-                    _AICar.gameSeasonRole = GameSeasonRole.Cop;
+                    aiCarComponent.carModelID = GameConfig.seasonCopCarModel;
+                    aiCarComponent.gameSeasonRole = GameSeasonRole.Cop;
                 }
                 else
                 {
-                    _AICar.carModelID = GameConfig.seasonMobsterCarModel;
-                    _AICar.gameSeasonRole = GameSeasonRole.Mobster;
+                    aiCarComponent.carModelID = GameConfig.seasonMobsterCarModel;
+                    aiCarComponent.gameSeasonRole = GameSeasonRole.Mobster;
                 }
             }
             
@@ -541,24 +541,24 @@ public class GameManager : MonoBehaviour
         Debug.Log("CreateSeasonPlayerCar......");
         Transform playerTempTransform = scene.transform.Find("PlayerTemp");
         GameObject playerCar = Instantiate(playerCarPrefab, scene.transform);
-        PlayerCar _PlayerCar = playerCar.GetComponent<PlayerCar>();
-        _PlayerCar.carsController = carsController;
+        PlayerCar playerCarComponent = playerCar.GetComponent<PlayerCar>();
+        playerCarComponent.carsController = carsController;
 
         //teamFlag： 赛季玩家所在的阵营  1警察  2匪徒
         if(1== SaveManager.Instance.seasonPlayerTeam)
         {
-            _PlayerCar.carModelID = GameConfig.seasonCopCarModel;
-            _PlayerCar.gameSeasonRole = GameSeasonRole.Cop;
+            playerCarComponent.carModelID = GameConfig.seasonCopCarModel;
+            playerCarComponent.gameSeasonRole = GameSeasonRole.Cop;
         }
         else
         {
-            _PlayerCar.carModelID = GameConfig.seasonMobsterCarModel;
-            _PlayerCar.gameSeasonRole = GameSeasonRole.Mobster;
+            playerCarComponent.carModelID = GameConfig.seasonMobsterCarModel;
+            playerCarComponent.gameSeasonRole = GameSeasonRole.Mobster;
         }
 
 
         playerCar.transform.localPosition = playerTempTransform.localPosition;
-        _PlayerCar.defaultRotate = playerTempTransform.rotation.eulerAngles;
+        playerCarComponent.defaultRotate = playerTempTransform.rotation.eulerAngles;
         Destroy(playerTempTransform.gameObject);
         carsController.cars.Add(playerCar);
         carsController.playerCar = playerCar;
@@ -766,10 +766,10 @@ public class GameManager : MonoBehaviour
         int thisWeek_min;
         int thisWeek_max;
 
-        DateTime dtMon = TimeUtil.GetCurrentMonday();
-        thisWeek_min = TimeUtil.DateTime2Unix(Convert.ToDateTime(dtMon.ToString("yyy-MM-dd") + " 00:00:00"));
-        dtMon = TimeUtil.GetCurrentSunday();
-        thisWeek_max = TimeUtil.DateTime2Unix(Convert.ToDateTime(dtMon.ToString("yyy-MM-dd") + " 23:59:59"));
+        DateTime day = TimeUtil.GetCurrentMonday();
+        thisWeek_min = TimeUtil.DateTime2Unix(Convert.ToDateTime(day.ToString("yyy-MM-dd") + " 00:00:00"));
+        day = TimeUtil.GetCurrentSunday();
+        thisWeek_max = TimeUtil.DateTime2Unix(Convert.ToDateTime(day.ToString("yyy-MM-dd") + " 23:59:59"));
 
 
         //判断最后一次游戏是否是本周
@@ -833,10 +833,10 @@ public class GameManager : MonoBehaviour
     {
 
         //开始到现在，过了几个周一的00：00点
-        DateTime dt2 = Convert.ToDateTime(TimeUtil.GetCurrentMonday().ToString("yyy-MM-dd") + " 00:00:00");
-        double day = TimeUtil.GetDateDiff("day", dt2, TimeUtil.GetNowDateTime());
+        DateTime weekStart = Convert.ToDateTime(TimeUtil.GetCurrentMonday().ToString("yyy-MM-dd") + " 00:00:00");
+        double day = TimeUtil.GetDateDiff("day", weekStart, TimeUtil.GetNowDateTime());
         Debug.Log("diffDay:" + (int)day);
-        double min = TimeUtil.GetDateDiff("minute", dt2, TimeUtil.GetNowDateTime());
+        double min = TimeUtil.GetDateDiff("minute", weekStart, TimeUtil.GetNowDateTime());
         Debug.Log("diffMin:" + (int)min);
         //取整
         int diff_day = (int)day;
@@ -845,11 +845,11 @@ public class GameManager : MonoBehaviour
         {
             Debug.LogError("自然积分增长的位置");
             //一分钟增长2126积分
-            float S = 2126;
+            float scorePerMinute = 2126;
             float copScore = SaveManager.Instance.seasonCopScore;
             float mobsterScore = SaveManager.Instance.seasonMobsterScore;
             //增长基础值
-            float dayUp = S * (1 + diff_day / (10f));
+            float dayUp = scorePerMinute * (1 + diff_day / (10f));
             Debug.Log("dayUp:" + dayUp);
             Debug.Log("当前的时间差为" + diff_day / (10f));
             //一分钟多少
@@ -877,7 +877,7 @@ public class GameManager : MonoBehaviour
             {
                 int copScore = SaveManager.Instance.seasonCopScore;
                 int mobsterScore = SaveManager.Instance.seasonMobsterScore;
-                Debug.Log("Add copScore:" + (int)copScore + " mobsterScore" + (int)mobsterScore);
+                Debug.Log("Add copScore:" + copScore + " mobsterScore" + mobsterScore);
                 SaveManager.Instance.SaveSeasonCopScore(copScore + addCopScore);
                 SaveManager.Instance.SaveSeasonMobsterScore(mobsterScore + addMobsterScore);
                 SaveManager.Instance.SaveSeasonLastUpdateScoreTime(diff_min);
