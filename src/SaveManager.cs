@@ -387,7 +387,7 @@ public class SaveManager : MonoBehaviour
     }
 
     //存储上次赛季比赛时间
-    public void SaveseasonLastTime(DateTime value)
+    public void SaveSeasonLastTime(DateTime value)
     {
         // Convert.ToString uses the current culture, so the stored text can differ between devices
         // with different locales.

@@ -235,7 +235,7 @@ public class SeasonUI : MonoBehaviour
                     selectFreeNum.text = seasonDayGames.ToString();
                 }
                 // Stored on every select-page visit; the 13-day check above measures against this.
-                SaveManager.Instance.SaveseasonLastTime(DateTime.Now);
+                SaveManager.Instance.SaveSeasonLastTime(DateTime.Now);
             }
             else
             {
