@@ -13,23 +13,23 @@ public class RewardViewScript : MonoBehaviour
 
     public void init(DailyReward dailyReward)
     {
-        TweenPosition component = base.GetComponent<TweenPosition>();
-        component.ResetToBeginning();
-        component.enabled = true;
+        TweenPosition tween = base.GetComponent<TweenPosition>();
+        tween.ResetToBeginning();
+        tween.enabled = true;
         // Old rewards are removed from the last child down so indices stay valid while destroying.
         for (int i = this.rewardGrid.transform.childCount - 1; i >= 0; i--)
         {
             UnityEngine.Object.Destroy(this.rewardGrid.transform.GetChild(i).gameObject);
         }
-        string[] array = dailyReward.rewardStyle.Split(new char[]
+        string[] styles = dailyReward.rewardStyle.Split(new char[]
         {
             ','
         });
-        string[] array2 = dailyReward.rewardNum.Split(new char[]
+        string[] counts = dailyReward.rewardNum.Split(new char[]
         {
             ','
         });
-        string[] array3 = dailyReward.typeId.Split(new char[]
+        string[] typeIds = dailyReward.typeId.Split(new char[]
         {
             ','
         });
@@ -38,38 +38,37 @@ public class RewardViewScript : MonoBehaviour
         {
             // The day shown is the number after the first six characters of the date, so leading
             // zeros drop: "…07" shows "7".
-            int num = int.Parse(dailyReward.reward_date.Substring(6));
-            this.rewardDate.text = num.ToString();
+            this.rewardDate.text = int.Parse(dailyReward.reward_date.Substring(6)).ToString();
         }
         // Several rewards are comma-separated in parallel lists; style, count and type at one
         // index belong together, and the count and type lists need at least as many entries as
         // styles.
-        if (array.Length != 1)
+        if (styles.Length != 1)
         {
-            for (int j = 0; j < array.Length; j++)
+            for (int j = 0; j < styles.Length; j++)
             {
-                GameObject gameObject = NGUITools.AddChild(this.rewardGrid, this.rewardItemObj);
-                RewardItem component2 = gameObject.GetComponent<RewardItem>();
-                component2.Style = array[j];
-                component2.num.text = array2[j];
-                component2.typeId = int.Parse(array3[j]);
+                GameObject rewardObj = NGUITools.AddChild(this.rewardGrid, this.rewardItemObj);
+                RewardItem rewardItem = rewardObj.GetComponent<RewardItem>();
+                rewardItem.Style = styles[j];
+                rewardItem.num.text = counts[j];
+                rewardItem.typeId = int.Parse(typeIds[j]);
                 // Fields are set before activation so RewardItem.Awake sees them.
-                gameObject.SetActive(true);
+                rewardObj.SetActive(true);
             }
         }
         else
         {
             // One reward takes the raw fields unsplit.
-            RewardItem component3 = NGUITools.AddChild(this.rewardGrid, this.rewardItemObj).GetComponent<RewardItem>();
-            component3.num.text = dailyReward.rewardNum;
-            component3.Style = dailyReward.rewardStyle;
-            component3.typeId = int.Parse(dailyReward.typeId);
-            component3.gameObject.SetActive(true);
+            RewardItem rewardItem = NGUITools.AddChild(this.rewardGrid, this.rewardItemObj).GetComponent<RewardItem>();
+            rewardItem.num.text = dailyReward.rewardNum;
+            rewardItem.Style = dailyReward.rewardStyle;
+            rewardItem.typeId = int.Parse(dailyReward.typeId);
+            rewardItem.gameObject.SetActive(true);
         }
-        GridPositionCtrl component4 = this.rewardGrid.GetComponent<GridPositionCtrl>();
-        Debug.Log("styles.Length - " + array.Length);
+        GridPositionCtrl grid = this.rewardGrid.GetComponent<GridPositionCtrl>();
+        Debug.Log("styles.Length - " + styles.Length);
         // The grid lays out one slot per style.
-        component4.itemsCount = array.Length;
-        component4.execute();
+        grid.itemsCount = styles.Length;
+        grid.execute();
     }
 }
