@@ -38,7 +38,7 @@ public class RankListScript : MonoBehaviour
 
 	public GameObject oneTimes;
 
-	private int iScore = 0;
+	private int mineRank = 0;
 
 	private int iLength = 0;
 
@@ -109,9 +109,9 @@ public class RankListScript : MonoBehaviour
 		List<UserFriend> users = EncapsulateUser.getFriendUser(SimpleJSON.JSON.Parse(json)["users"]);
 		users.Sort(scoresList);
 		toRank(users, currentType);
-		// iScore holds the rank toRank has just found (or the last one, when this page lacks the own
+		// mineRank holds the rank toRank has just found (or the last one, when this page lacks the own
 		// row). A rank above 100 is shown as "99+".
-		string topScores = iScore > 100 ? "99+" : iScore + "";
+		string topScores = mineRank > 100 ? "99+" : mineRank + "";
 		PlayerPrefs.SetString("rank", topScores);
 		GameMain.tileRank = topScores;
 		GameMain.weibo.GetComponent<Weibo>().setTileRank(topScores);
@@ -126,11 +126,11 @@ public class RankListScript : MonoBehaviour
 			case rankType.length:
 				break;
 			case rankType.score:
-				if (iScore > 100)
+				if (mineRank > 100)
 				{
 					mineInfo.rank.text = "99+";
 				}else{
-					mineInfo.rank.text = iScore+"";
+					mineInfo.rank.text = mineRank+"";
 				}
 				mineInfo.name.text = EncapsulateUser.Unicode2Chinese(user.nickname);
 				mineInfo.score.text = user.scores+"";
@@ -154,58 +154,58 @@ public class RankListScript : MonoBehaviour
 		currentGrid.transform.localPosition = playerGridClone.transform.localPosition;
 		for (var i = 0; i < list.Count; i++)
 		{
-			var obj = NGUITools.AddChild (currentGrid, playerClone1);
+			var row = NGUITools.AddChild (currentGrid, playerClone1);
 			
-			var temp = obj.GetComponent<PlayerInfo>();
+			var playerInfo = row.GetComponent<PlayerInfo>();
 
 			// The label is filled for every row, but the top three ranks hide it and show a crown
 			// instead. Rows are numbered across pages.
 			int rank = (currentPage - 1) * onePageCount + i + 1;
-			temp.rank.GetComponent<UILabel>().text = rank+"";
+			playerInfo.rank.GetComponent<UILabel>().text = rank+"";
 
 			switch (rank)
 			{
 			case 1:
-				temp.crown.spriteName = "u_crown_gold";
-				temp.crown.MakePixelPerfect();
-				temp.crown.gameObject.SetActive(true);
-				temp.rank.SetActive(false);
+				playerInfo.crown.spriteName = "u_crown_gold";
+				playerInfo.crown.MakePixelPerfect();
+				playerInfo.crown.gameObject.SetActive(true);
+				playerInfo.rank.SetActive(false);
 				break;
 			case 2:
-				temp.crown.spriteName = "u_crown_silver";
-				temp.crown.MakePixelPerfect();
-				temp.crown.gameObject.SetActive(true);
-				temp.rank.SetActive(false);
+				playerInfo.crown.spriteName = "u_crown_silver";
+				playerInfo.crown.MakePixelPerfect();
+				playerInfo.crown.gameObject.SetActive(true);
+				playerInfo.rank.SetActive(false);
 				break;
 			case 3:
-				temp.crown.spriteName = "u_crown_copper";
-				temp.crown.MakePixelPerfect();
-				temp.crown.gameObject.SetActive(true);
-				temp.rank.SetActive(false);
+				playerInfo.crown.spriteName = "u_crown_copper";
+				playerInfo.crown.MakePixelPerfect();
+				playerInfo.crown.gameObject.SetActive(true);
+				playerInfo.rank.SetActive(false);
 				break;
 			}
 
 			// An empty nickname falls back to a localized placeholder, except on the own row, which
-			// always updates iScore.
+			// always updates mineRank.
 			if (list[i].nickname.Equals("") && !list[i].user_id.Equals(user.user_id))
 			{
-				temp.playerName.text = I18N.text(1258);
+				playerInfo.playerName.text = I18N.text(1258);
 			}else if (list[i].user_id.Equals(user.user_id))
 			{
-				iScore = rank;
-				temp.playerName.text = EncapsulateUser.Unicode2Chinese(user.nickname);
+				mineRank = rank;
+				playerInfo.playerName.text = EncapsulateUser.Unicode2Chinese(user.nickname);
 			}else
 			{
-				temp.playerName.text = EncapsulateUser.Unicode2Chinese(list[i].nickname);
+				playerInfo.playerName.text = EncapsulateUser.Unicode2Chinese(list[i].nickname);
 			}
 
-			recordType(temp,list[i],type);
+			recordType(playerInfo,list[i],type);
 			
 			// The names are zero-padded to six characters so that UIGrid's name-based ordering
 			// keeps numeric order. For example, i=7 gives "000007" and i=12 gives "000012".
-			obj.name = paddingZero(6-i.ToString().Length)+i.ToString();
+			row.name = paddingZero(6-i.ToString().Length)+i.ToString();
 			
-			obj.SetActive(true);
+			row.SetActive(true);
 		}
 		currentGrid.GetComponent<UIGrid>().repositionNow=true;
 	}
