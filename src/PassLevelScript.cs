@@ -17,7 +17,7 @@ public class PassLevelScript : MonoBehaviour,IPanel {
 	User user;
 	UserItems userItems;
 	public CompleteCtrl completeCtrl;
-	int index = 0;
+	int starIndex = 0;
 	AudioClip openBox_ac;
 	AudioClip openBox_yu_ac;
 	AudioClip openBox_laji_ac;
@@ -82,11 +82,11 @@ public class PassLevelScript : MonoBehaviour,IPanel {
 	/// when the third star has been shown.
 	/// </summary>
 	public void starShowEnd(){
-		if (index < GameData.evaluation) {
-			completeCtrl.showStar (index);
-			index++;
+		if (starIndex < GameData.evaluation) {
+			completeCtrl.showStar (starIndex);
+			starIndex++;
 		}
-		if (index == 3) {
+		if (starIndex == 3) {
 			Invoke ("delayAllClear", 0.5f);
 		}
 	}
