@@ -39,7 +39,7 @@ public class InputNicknamePanelScript : MonoBehaviour
         GameData.gameModelLimit = true;
         if (EncapsulateUser.Unicode2Chinese(user.nickname).Equals(inputName.value))
         {
-            MainFacade.instance.SendNotification("use_strength",20);
+            MainFacade.instance.SendNotification("use_strength",GameData.endless_str);
         }
         else{
             user.nickname = inputName.value;
@@ -50,6 +50,6 @@ public class InputNicknamePanelScript : MonoBehaviour
     void callBack(string json)
     {
         user = EncapsulateUser.encapsulation(json);
-        MainFacade.instance.SendNotification("use_strength",20);
+        MainFacade.instance.SendNotification("use_strength",GameData.endless_str);
     }
 }

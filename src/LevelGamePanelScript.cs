@@ -108,7 +108,7 @@ public class LevelGamePanelScript : MonoBehaviour , IPanel
     void startGame()
     {
         GameData.gameModelLimit = false;
-        MainFacade.instance.SendNotification("use_strength", 10);
+        MainFacade.instance.SendNotification("use_strength", GameData.through_str);
     }
 
     void quicklyGame()
@@ -155,12 +155,12 @@ public class LevelGamePanelScript : MonoBehaviour , IPanel
     void payUnlock(GameObject go)
     {
         // Paid unlock costs 100 diamonds, taken locally before unLock saves the user.
-        if (user.diamonds < 100)
+        if (user.diamonds < GameData.unlock_price)
         {
             MainFacade.instance.SendNotification("out_panel", I18N.text(1003));
             return;
         }
-        user.diamonds -= 100;
+        user.diamonds -= GameData.unlock_price;
         unLock();
     }
 

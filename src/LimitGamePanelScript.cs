@@ -12,13 +12,13 @@ public class LimitGamePanelScript : MonoBehaviour
     {
         user = ((MainData)(MainFacade.instance.RetrieveProxy("gamedata_proxy"))).user;
         scores.text = user.scores.ToString();
-        strengthPoint.text = 20.ToString();
+        strengthPoint.text = GameData.endless_str.ToString();
     }
 
     void startGame()
     {
         GameData.gameModelLimit = true;
-        MainFacade.instance.SendNotification("use_strength", 20);
+        MainFacade.instance.SendNotification("use_strength", GameData.endless_str);
     }
 
     void close()

@@ -297,7 +297,7 @@ public class RankListScript : MonoBehaviour
 	private void start()
 	{
 		GameData.gameModelLimit = true;
-		MainFacade.instance.SendNotification ("use_strength", 20);
+		MainFacade.instance.SendNotification ("use_strength", GameData.endless_str);
 	}
 
 	public void editName()
