@@ -43,7 +43,7 @@ public class LevelArrayJson
             // A repeated group id stops all further groups, not just the duplicate.
             if (fishsDic.ContainsKey(starId))
                 break;
-            int num = 0;
+            int starCount = 0;
             JSONNode anyStarNode = starNode[i]["data"].AsArray;
                 for (int j = 0; j < anyStarNode.Count; j++)//遍历竖阵详细数据
                 {
@@ -70,12 +70,12 @@ public class LevelArrayJson
                     // the level totals.
                     if (fishData._Style.StartsWith("r_"))
                     {
-                        num++;
+                        starCount++;
                     }
                 }
 
             fishsDic.Add(starId, temDataList);
-            starNumDic.Add(starId, num);
+            starNumDic.Add(starId, starCount);
             int levelNo = starNode[i]["level"].AsInt;
             // Level 0 means the group is not tied to a level; several groups for one level are
             // joined by commas, e.g. "g_1,g_2".

@@ -24,11 +24,11 @@ public class OpenRewardBoxScript : MonoBehaviour {
 		boxAni1.SetActive (false);
 		boxAni2.SetActive (true);
 		int item_type = 14;   //固定14
-		// Random.Range with ints excludes the upper bound, so num is 1 to 10.
-		int num = Random.Range(1,11);
+		// Random.Range with ints excludes the upper bound, so count is 1 to 10.
+		int count = Random.Range(1,11);
 		UserItems userItems = new UserItems();
 		userItems.item_type = item_type;
-		userItems.num = num;
+		userItems.num = count;
 		obj_arr = new object[2]{ true, userItems };
 		openEffectNormal.SetActive (true);
 		// The 1.1 second delay lets the opening effect play before the panel is replaced.

@@ -9,8 +9,8 @@ public class RandomDepth : MonoBehaviour
     {
         // Random depth in 0–149 with sprite2 always one above sprite1 keeps their order while
         // spreading instances apart.
-        int num = UnityEngine.Random.Range(0, 150);
-        sprite1.depth = num;
-        sprite2.depth = num + 1;
+        int depth = UnityEngine.Random.Range(0, 150);
+        sprite1.depth = depth;
+        sprite2.depth = depth + 1;
     }
 }
