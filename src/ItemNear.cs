@@ -9,7 +9,7 @@ public class ItemNear : MonoBehaviour
     bool speedUp = false;
     Transform bubbleView;
 
-    float lerp;
+    float offsetX;
     float delta;
 
     float speedDownVal = -0.4f;
@@ -32,10 +32,10 @@ public class ItemNear : MonoBehaviour
             if (fishType.Equals("k_k2"))
             {
                 Vector3 pointInScreen = GameMain.currentCamera.WorldToScreenPoint(bubbleView.position);
-                lerp = pointInScreen.x - GameMain.currentCamera.WorldToScreenPoint(collider.transform.position).x;
+                offsetX = pointInScreen.x - GameMain.currentCamera.WorldToScreenPoint(collider.transform.position).x;
                 // Within 10 screen pixels horizontally counts as a head-on hit: the camera slows
                 // and the bubble drops, otherwise it is only nudged back to depth 0.
-                if (lerp < 10 && lerp > -10)
+                if (offsetX < 10 && offsetX > -10)
                 {
                     CameraData._targetCameraSpeed = speedDownVal;
                     CameraData.speed = -0.2f;
