@@ -172,8 +172,8 @@ public class ItemCtrl : MonoBehaviour {
                     }
                     // Only the sign of _Speed sets the direction. With _Speed 30 one full turn
                     // takes 360/30 = 12 seconds; zero speed divides by zero.
-                    float p = fishData._Speed > 0 ? 1 : -1;
-                    iTween.RotateBy(gameObject, iTween.Hash("z",p, "easetype", iTween.EaseType.linear, "loopType", iTween.LoopType.loop, "time",360/ Mathf.Abs(fishData._Speed)));
+                    float turns = fishData._Speed > 0 ? 1 : -1;
+                    iTween.RotateBy(gameObject, iTween.Hash("z",turns, "easetype", iTween.EaseType.linear, "loopType", iTween.LoopType.loop, "time",360/ Mathf.Abs(fishData._Speed)));
                     break;
                 case "straight":
                     Vector2 direction = new Vector2(fishData._Anthors[0].x - fishData._StartX, fishData._Anthors[0].y - fishData._StartY);

@@ -18,7 +18,7 @@ public class PageCtrlScript : MonoBehaviour
 
 	public int getLength(int count)
 	{
-		int getLength = 0;
+		int length = 0;
 
 		if (pageCount > 0)
 		{
@@ -26,20 +26,20 @@ public class PageCtrlScript : MonoBehaviour
 			{
 				// The last page holds the remainder. For example, 11 items at 5 per page on page 2
 				// give 1 item.
-				getLength = count - currentPage * onePageCount;
+				length = count - currentPage * onePageCount;
 			}
 			else
 			{
-				getLength = onePageCount;
+				length = onePageCount;
 			}
 		}
 		else
 		{
 			// With only page 0, every item goes on it.
-			getLength = count;
+			length = count;
 		}
 		
-		return getLength;
+		return length;
 	}
 
 	//大于page直接退出

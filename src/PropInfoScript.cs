@@ -19,9 +19,9 @@ public class PropInfoScript : MonoBehaviour, IPanel
     {
         list.Add("tujian_loaded");
         new MediatorCreate(this);
-        string[] array = I18N.text(style).Split('#');
-        this.propc.name.text = array[0];
-        this.propc.desc.text = array[1];
+        string[] texts = I18N.text(style).Split('#');
+        this.propc.name.text = texts[0];
+        this.propc.desc.text = texts[1];
         this.propc.item.spriteName = style;
     }
 

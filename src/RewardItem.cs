@@ -24,7 +24,7 @@ public class RewardItem : MonoBehaviour
             typeToIndex.Add(typeIds[i], i);
         }
         // typeId must be in typeIds, and Style set before Awake runs, or lookup fails.
-        UISprite uISprite = rewardSprites[typeToIndex[typeId]];
+        UISprite sprite = rewardSprites[typeToIndex[typeId]];
         bool makePix = true;
         if (typeId == 1)
         {
@@ -37,11 +37,11 @@ public class RewardItem : MonoBehaviour
             Style = "laji_" + Style;
             makePix = false;
         }
-        uISprite.spriteName = Style;
+        sprite.spriteName = Style;
         if (makePix)
         {
-            uISprite.MakePixelPerfect();
+            sprite.MakePixelPerfect();
         }
-        uISprite.gameObject.SetActive(true);
+        sprite.gameObject.SetActive(true);
     }
 }
