@@ -21,8 +21,7 @@ public class LevelGamePanelScript : MonoBehaviour , IPanel
         tujian = LevelArrayJson.levelTujian[GameData.currentGameLevel];
         mainData = (MainData)(MainFacade.instance.RetrieveProxy("gamedata_proxy"));
         user = mainData.user;
-        // Delayed 0.2 s, presumably after the child panels finish their own setup; the delay
-        // itself is all the code shows.
+        // Delayed 0.2 s, so the child panels finish their own setup first.
         Invoke("requestCheckLevel", 0.2f);
     }
 

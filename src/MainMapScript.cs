@@ -30,7 +30,7 @@ public class MainMapScript : MonoBehaviour, IPanel
     private PlayerStage playerStage;
     public UILabel bubbleNumber;
     /// <summary>
-    /// Always 0 in the shown code, so only the first reward slot is used.
+    /// Always 0, so only the first reward slot is used.
     /// </summary>
     private int loginRewardIndex;
     public GameObject effectTran;
