@@ -81,8 +81,7 @@ public class MainButtonsScript : MonoBehaviour,IPanel
 
     void package()
     {
-        object[] param = new object[] { true };
-        MainFacade.instance.SendNotification("prop_panel", param);
+        MainFacade.instance.SendNotification("prop_panel", new object[] { true });
     }
     /// <summary>
     /// 育苗

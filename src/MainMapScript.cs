@@ -152,8 +152,7 @@ public class MainMapScript : MonoBehaviour, IPanel
 
     public void package()
     {
-        object[] param = new object[] { true };
-        MainFacade.instance.SendNotification("prop_panel", param);
+        MainFacade.instance.SendNotification("prop_panel", new object[] { true });
     }
 
     public void startGame()

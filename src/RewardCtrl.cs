@@ -65,8 +65,7 @@ public class RewardCtrl : MonoBehaviour {
 		shotObj.SetActive (false);
 		flashWrite.SetActive (true);
 		title.gameObject.SetActive (true);
-		AudioClip ac = Resources.Load("sounds/camera",typeof(AudioClip)) as AudioClip;
-		NGUITools.PlaySound (ac, GameMain.soundVol);
+		NGUITools.PlaySound (Resources.Load("sounds/camera",typeof(AudioClip)) as AudioClip, GameMain.soundVol);
 		fishCol.SetActive (true);
 		if (fishCol.GetComponent<UISprite> ().spriteName.Equals ("u_tujian_book_goldphoto")) {
 			goldLight.SetActive (true);
@@ -120,8 +119,7 @@ public class RewardCtrl : MonoBehaviour {
 			sex.enabled = false;
 			isNew.SetActive (false);
 			fishSpeak.SetActive (false);
-			AudioClip ac = Resources.Load("sounds/duijiao",typeof(AudioClip)) as AudioClip;
-			NGUITools.PlaySound (ac, GameMain.soundVol);
+			NGUITools.PlaySound (Resources.Load("sounds/duijiao",typeof(AudioClip)) as AudioClip, GameMain.soundVol);
 			shotObj.SetActive (true);
 		}
 	}
