@@ -39,14 +39,14 @@ public class ItemCtrl : MonoBehaviour {
     IEnumerator initHead() {
         string head_url = fishData._Style;
         Debug.Log("down Img : " + head_url);
-        WWW UserImageURL = new WWW(head_url);
-        yield return UserImageURL;
+        WWW download = new WWW(head_url);
+        yield return download;
         // On failure the Face texture keeps whatever it had; nothing retries.
-        if (UserImageURL.error != null) {
-            Debug.LogError(UserImageURL.text);
+        if (download.error != null) {
+            Debug.LogError(download.text);
         } else {
             UITexture img = item.Find("Face").GetComponent<UITexture>();
-            img.mainTexture = UserImageURL.texture;
+            img.mainTexture = download.texture;
             img.width = 80;
             img.height = 80;
         }

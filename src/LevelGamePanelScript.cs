@@ -64,11 +64,11 @@ public class LevelGamePanelScript : MonoBehaviour , IPanel
         }
     }
 
-    void toStartGameInfo(TujianFish tj)
+    void toStartGameInfo(TujianFish fish)
     {
         unLockInfo.tp.ResetToBeginning();
         unLockInfo.tp.Play();
-        startGameInfo.tujian.spriteName = tj.style;
+        startGameInfo.tujian.spriteName = fish.style;
         // A stored 0 for "fishs"+level, also the default when unset, draws the fish as a black
         // silhouette.
         if (PlayerPrefs.GetInt("fishs" + GameData.currentGameLevel) == 0)
@@ -77,7 +77,7 @@ public class LevelGamePanelScript : MonoBehaviour , IPanel
         }
         startGameInfo.rareStar.clearance = 30;
         startGameInfo.rareStar.isCenter = true;
-        startGameInfo.rareStar.showStar(tj.getDiff);
+        startGameInfo.rareStar.showStar(fish.getDiff);
         // For example, level 5 gives text 5031 + " 5 " + text 5030.
         startGameInfo.levelNum.text = I18N.text(5031) + " " + GameData.currentGameLevel.ToString() + " " + I18N.text(5030);
         startGameInfo.tujian.gameObject.AddComponent<TujianAtlasCtrl>();
@@ -147,8 +147,8 @@ public class LevelGamePanelScript : MonoBehaviour , IPanel
     void openStartGameInfo()
     {
         transform.GetChild(0).GetComponent<TweenPosition>().Play();
-        TujianFish tj = LevelArrayJson.levelTujian[GameData.currentGameLevel];
-        toStartGameInfo(tj);
+        TujianFish fish = LevelArrayJson.levelTujian[GameData.currentGameLevel];
+        toStartGameInfo(fish);
     }
 
     void payUnlock(GameObject go)

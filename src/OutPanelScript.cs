@@ -17,18 +17,18 @@ public class OutPanelScript : MonoBehaviour {
 	/// of these strings. Any other text only closes the dialog.
 	/// </summary>
 	void removePanel(){
-		string name = infoLabel.text;
+		string message = infoLabel.text;
 		UILayer.dicPanels.ContainsKey ("BuyStrengthPanel");
-		if (name.Equals (I18N.text (1003))) {
+		if (message.Equals (I18N.text (1003))) {
 			MainFacade.instance.SendNotification ("buy_strength",true);
 		}
-		if (name.Equals (I18N.text (1042))) {
+		if (message.Equals (I18N.text (1042))) {
 			MainFacade.instance.SendNotification ("get_strength",true);
 		}
-		if (name.Equals (I18N.text (1218))) {
+		if (message.Equals (I18N.text (1218))) {
 			Application.Quit ();
 		}
-		if (name.Equals (I18N.text (1250))) {
+		if (message.Equals (I18N.text (1250))) {
 			MainFacade.instance.SendNotification ("choose_tujian",new object[]{false});
 		}
 		MainFacade.instance.SendNotification ("out_panel",null);
