@@ -101,11 +101,11 @@ public class PauseGo : MonoBehaviour, IPanel
 
                     if (isGet)
                     {
-                        BubbleFace bf = bubble.GetComponent<BubbleFace>();
-                        bf.faceBom.GetComponent<UISpriteAnimation>().ResetToBeginning();
-                        bf.body.SetActive(true);
-                        bf.normalFaces[0].SetActive(true);
-                        bf.startWink();
+                        BubbleFace bubbleFace = bubble.GetComponent<BubbleFace>();
+                        bubbleFace.faceBom.GetComponent<UISpriteAnimation>().ResetToBeginning();
+                        bubbleFace.body.SetActive(true);
+                        bubbleFace.normalFaces[0].SetActive(true);
+                        bubbleFace.startWink();
 
                         GameData.isSuccessLevel = GameData.cacheSuccessLevel;
                         BuffData.currentBuff = "invincible";

@@ -40,22 +40,22 @@ public class RankChangeScript : MonoBehaviour {
 	/// Only ranks 1 to 3 get a crown. The sprite name "n_" plus the rank must exist for ranks up to
 	/// 5.
 	/// </summary>
-	void showCrown(RankPlayer rankp,int rank){
+	void showCrown(RankPlayer player,int rank){
 		switch(rank){
 			case 1:
-			rankp.crown.spriteName = "u_crown_gold";
-			rankp.crown.enabled = true;
+			player.crown.spriteName = "u_crown_gold";
+			player.crown.enabled = true;
 			break;
 			case 2:
-			rankp.crown.spriteName = "u_crown_silver";
-			rankp.crown.enabled = true;
+			player.crown.spriteName = "u_crown_silver";
+			player.crown.enabled = true;
 			break;
 			case 3:
-			rankp.crown.spriteName = "u_crown_copper";
-			rankp.crown.enabled = true;
+			player.crown.spriteName = "u_crown_copper";
+			player.crown.enabled = true;
 			break;
 		}
-		rankp.rank1.spriteName = "n_" + rank;
+		player.rank1.spriteName = "n_" + rank;
 	}
 
 }

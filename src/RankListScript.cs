@@ -210,14 +210,14 @@ public class RankListScript : MonoBehaviour
 		currentGrid.GetComponent<UIGrid>().repositionNow=true;
 	}
 
-	private void recordType(PlayerInfo playerinfo, UserFriend p, rankType type)
+	private void recordType(PlayerInfo playerinfo, UserFriend friend, rankType type)
 	{
 		switch (type)
 		{
 		case rankType.length:
 			break;
 		case rankType.score:
-			playerinfo.scores.text = p.scores+"";
+			playerinfo.scores.text = friend.scores+"";
 			break;
 		default:
 			break;

@@ -58,9 +58,9 @@ public class RootMove : MonoBehaviour
         {
             Debug.Log("true");
             moveRecord = 0;
-            GameObject cube = NGUITools.AddChild(gameObject, selectObj);
-            cube.transform.localPosition = new Vector3(450 - transform.localPosition.x, 0, 0);
-            cube.SetActive(true);
+            GameObject spawned = NGUITools.AddChild(gameObject, selectObj);
+            spawned.transform.localPosition = new Vector3(450 - transform.localPosition.x, 0, 0);
+            spawned.SetActive(true);
             // targetObj is spawned only once per G press, after which spawning goes back to clone.
             if (selectObj == targetObj)
             {
