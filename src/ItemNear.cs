@@ -76,7 +76,6 @@ public class ItemNear : MonoBehaviour
         if (itemView != null)
         {
             string fishType = itemView.fishType;
-            UISprite itemFace = itemView.face;
             if (fishType.Equals("k_k2"))
             {
                 // Runs every physics step while overlapping, so the bubble keeps being pushed down
