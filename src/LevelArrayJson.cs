@@ -38,7 +38,7 @@ public class LevelArrayJson
         JSONNode starNode = JSON.Parse(Resources.Load("json/groups").ToString()).AsArray;
         for (int i = 0; i < starNode.Count; i++)//遍历竖阵
         {
-            List<FishData> temDataList = new List<FishData>();
+            List<FishData> groupItems = new List<FishData>();
             string starId = starNode[i]["id"].Value;
             // A repeated group id stops all further groups, not just the duplicate.
             if (fishsDic.ContainsKey(starId))
@@ -54,10 +54,10 @@ public class LevelArrayJson
                     fishData._Speed = Convert.ToSingle(dataNode["speed"].Value, CultureInfo.InvariantCulture.NumberFormat);
                     fishData._StartX = Convert.ToSingle(dataNode["x"].Value, CultureInfo.InvariantCulture.NumberFormat);
                     fishData._StartY = Convert.ToSingle(dataNode["y"].Value, CultureInfo.InvariantCulture.NumberFormat);
-                    List<Vector2> tempList = new List<Vector2>();
+                    List<Vector2> anchors = new List<Vector2>();
                     Vector2 anchor = new Vector2(Convert.ToSingle(dataNode["anchor"]["x"].Value, CultureInfo.InvariantCulture.NumberFormat), Convert.ToSingle(dataNode["anchor"]["y"].Value, CultureInfo.InvariantCulture.NumberFormat));
-                    tempList.Add(anchor);
-                    fishData._Anthors = tempList;
+                    anchors.Add(anchor);
+                    fishData._Anthors = anchors;
                     fishData._MoveState = dataNode["moveState"].Value;
                     fishData._Style = dataNode["style"].Value;
                     if (starNode[i]["id"].Value.Equals("g_355"))
@@ -65,7 +65,7 @@ public class LevelArrayJson
                         fishData.isFlow = dataNode["flow"].AsBool;
                     }
                     fishData.isFlow = dataNode["flow"].AsBool;
-                    temDataList.Add(fishData);
+                    groupItems.Add(fishData);
                     // Counts items whose style starts with "r_"; the count is kept per group for
                     // the level totals.
                     if (fishData._Style.StartsWith("r_"))
@@ -74,7 +74,7 @@ public class LevelArrayJson
                     }
                 }
 
-            fishsDic.Add(starId, temDataList);
+            fishsDic.Add(starId, groupItems);
             starNumDic.Add(starId, starCount);
             int levelNo = starNode[i]["level"].AsInt;
             // Level 0 means the group is not tied to a level; several groups for one level are
@@ -96,7 +96,7 @@ public class LevelArrayJson
         JSONNode levelNode = JSON.Parse(Resources.Load("json/level").ToString()).AsArray;
         for (int i = 0; i < levelNode.Count; i++)
         {
-            List<string> tmpLevelList = new List<string>();
+            List<string> levelGroups = new List<string>();
             // Levels are numbered from 1 by their position in the file.
             if (levelsDic.ContainsKey(i + 1))
                 break;
@@ -104,7 +104,7 @@ public class LevelArrayJson
             JSONNode anyLevelNode = levelNode[i].AsArray;
             for (int j = 0; j < anyLevelNode.Count; j++)
             {
-                tmpLevelList.Add(anyLevelNode[j].Value);
+                levelGroups.Add(anyLevelNode[j].Value);
                 // An unknown group id is logged and adds nothing to the level total, but stays in
                 // the level list.
                 try
@@ -118,7 +118,7 @@ public class LevelArrayJson
                 }
                 
             }
-            levelsDic.Add(i + 1, tmpLevelList);
+            levelsDic.Add(i + 1, levelGroups);
             starsNumDic.Add(i + 1, starNum);
 
             // Runs once per level but adds entries only the first time, because getTujian stops at
