@@ -39,14 +39,14 @@ public class ItemCtrl : MonoBehaviour {
     IEnumerator initHead() {
         string head_url = fishData._Style;
         Debug.Log("down Img : " + head_url);
-        WWW UserImageURL = new WWW(head_url);
-        yield return UserImageURL;
+        WWW download = new WWW(head_url);
+        yield return download;
         // On failure the Face texture keeps whatever it had; nothing retries.
-        if (UserImageURL.error != null) {
-            Debug.LogError(UserImageURL.text);
+        if (download.error != null) {
+            Debug.LogError(download.text);
         } else {
             UITexture img = item.Find("Face").GetComponent<UITexture>();
-            img.mainTexture = UserImageURL.texture;
+            img.mainTexture = download.texture;
             img.width = 80;
             img.height = 80;
         }
@@ -172,8 +172,8 @@ public class ItemCtrl : MonoBehaviour {
                     }
                     // Only the sign of _Speed sets the direction. With _Speed 30 one full turn
                     // takes 360/30 = 12 seconds; zero speed divides by zero.
-                    float p = fishData._Speed > 0 ? 1 : -1;
-                    iTween.RotateBy(gameObject, iTween.Hash("z",p, "easetype", iTween.EaseType.linear, "loopType", iTween.LoopType.loop, "time",360/ Mathf.Abs(fishData._Speed)));
+                    float turns = fishData._Speed > 0 ? 1 : -1;
+                    iTween.RotateBy(gameObject, iTween.Hash("z",turns, "easetype", iTween.EaseType.linear, "loopType", iTween.LoopType.loop, "time",360/ Mathf.Abs(fishData._Speed)));
                     break;
                 case "straight":
                     Vector2 direction = new Vector2(fishData._Anthors[0].x - fishData._StartX, fishData._Anthors[0].y - fishData._StartY);

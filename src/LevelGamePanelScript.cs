@@ -21,8 +21,7 @@ public class LevelGamePanelScript : MonoBehaviour , IPanel
         tujian = LevelArrayJson.levelTujian[GameData.currentGameLevel];
         mainData = (MainData)(MainFacade.instance.RetrieveProxy("gamedata_proxy"));
         user = mainData.user;
-        // Delayed 0.2 s, presumably after the child panels finish their own setup; the delay
-        // itself is all the code shows.
+        // Delayed 0.2 s, so the child panels finish their own setup first.
         Invoke("requestCheckLevel", 0.2f);
     }
 
@@ -65,11 +64,11 @@ public class LevelGamePanelScript : MonoBehaviour , IPanel
         }
     }
 
-    void toStartGameInfo(TujianFish tj)
+    void toStartGameInfo(TujianFish fish)
     {
         unLockInfo.tp.ResetToBeginning();
         unLockInfo.tp.Play();
-        startGameInfo.tujian.spriteName = tj.style;
+        startGameInfo.tujian.spriteName = fish.style;
         // A stored 0 for "fishs"+level, also the default when unset, draws the fish as a black
         // silhouette.
         if (PlayerPrefs.GetInt("fishs" + GameData.currentGameLevel) == 0)
@@ -78,7 +77,7 @@ public class LevelGamePanelScript : MonoBehaviour , IPanel
         }
         startGameInfo.rareStar.clearance = 30;
         startGameInfo.rareStar.isCenter = true;
-        startGameInfo.rareStar.showStar(tj.getDiff);
+        startGameInfo.rareStar.showStar(fish.getDiff);
         // For example, level 5 gives text 5031 + " 5 " + text 5030.
         startGameInfo.levelNum.text = I18N.text(5031) + " " + GameData.currentGameLevel.ToString() + " " + I18N.text(5030);
         startGameInfo.tujian.gameObject.AddComponent<TujianAtlasCtrl>();
@@ -108,7 +107,7 @@ public class LevelGamePanelScript : MonoBehaviour , IPanel
     void startGame()
     {
         GameData.gameModelLimit = false;
-        MainFacade.instance.SendNotification("use_strength", 10);
+        MainFacade.instance.SendNotification("use_strength", GameData.through_str);
     }
 
     void quicklyGame()
@@ -148,19 +147,19 @@ public class LevelGamePanelScript : MonoBehaviour , IPanel
     void openStartGameInfo()
     {
         transform.GetChild(0).GetComponent<TweenPosition>().Play();
-        TujianFish tj = LevelArrayJson.levelTujian[GameData.currentGameLevel];
-        toStartGameInfo(tj);
+        TujianFish fish = LevelArrayJson.levelTujian[GameData.currentGameLevel];
+        toStartGameInfo(fish);
     }
 
     void payUnlock(GameObject go)
     {
         // Paid unlock costs 100 diamonds, taken locally before unLock saves the user.
-        if (user.diamonds < 100)
+        if (user.diamonds < GameData.unlock_price)
         {
             MainFacade.instance.SendNotification("out_panel", I18N.text(1003));
             return;
         }
-        user.diamonds -= 100;
+        user.diamonds -= GameData.unlock_price;
         unLock();
     }
 

@@ -30,7 +30,7 @@ public class MainMapScript : MonoBehaviour, IPanel
     private PlayerStage playerStage;
     public UILabel bubbleNumber;
     /// <summary>
-    /// Always 0 in the shown code, so only the first reward slot is used.
+    /// Always 0, so only the first reward slot is used.
     /// </summary>
     private int loginRewardIndex;
     public GameObject effectTran;
@@ -152,8 +152,7 @@ public class MainMapScript : MonoBehaviour, IPanel
 
     public void package()
     {
-        object[] param = new object[] { true };
-        MainFacade.instance.SendNotification("prop_panel", param);
+        MainFacade.instance.SendNotification("prop_panel", new object[] { true });
     }
 
     public void startGame()
