@@ -5,13 +5,13 @@ using PureMVC.Patterns;
 
 public class ChoosePaymentCommand : SimpleCommand
 {
-	private object[] obj_arr;
+	private object[] body;
 	public override void Execute (INotification notification)
 	{
 
 		// The body is {bool show, PayInfo}. It is kept because callBack reads element 1 later.
-		obj_arr = (object[])notification.Body;
-		if ((bool)obj_arr [0]) {
+		body = (object[])notification.Body;
+		if ((bool)body [0]) {
 			UILayer.addPanel ( "prefabs/ChoosePayment" , callBack);
 		}else{
 			UILayer.removePanel ("ChoosePayment");
@@ -19,7 +19,7 @@ public class ChoosePaymentCommand : SimpleCommand
 	}
 
 	void callBack(GameObject choosePayment){
-		choosePayment.GetComponent<ChoosePaymentScript> ().payInfo = (PayInfo)obj_arr [1];
+		choosePayment.GetComponent<ChoosePaymentScript> ().payInfo = (PayInfo)body [1];
 	}
 
 

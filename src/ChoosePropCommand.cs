@@ -6,8 +6,8 @@ public class ChoosePropCommand : SimpleCommand {
 		{
 				// Body is {bool show}: true opens the inventory, false closes it. ChoosePropScript
 				// fills its tabs by itself.
-				object[] obj_arr = (object[])notification.Body;
-				if((bool)obj_arr[0]) {
+				object[] body = (object[])notification.Body;
+				if((bool)body[0]) {
 						UILayer.addPanel("prefabs/ChooseProp");
 				}else {
 						UILayer.removePanel("ChooseProp");

@@ -3,13 +3,13 @@ using PureMVC.Patterns;
 using UnityEngine;
 
 public class ChooseTujianCommand : SimpleCommand {
-		object[] obj_arr;
+		object[] body;
 		public override void Execute (INotification notification)
 		{
 				// Body is {bool show, int type}; kept in a field so the load callback can still
 				// read the type.
-				obj_arr = (object[])notification.Body;
-				if((bool)obj_arr[0]) {
+				body = (object[])notification.Body;
+				if((bool)body[0]) {
 						UILayer.addPanel("prefabs/ChooseTujian",new UILayer.CallBack(callBack));
 				}else {
 						UILayer.removePanel("ChooseTujian");
@@ -17,7 +17,7 @@ public class ChooseTujianCommand : SimpleCommand {
 		}
 		private void callBack(GameObject chooseTujian){
 				ChooseTujianScript script = chooseTujian.GetComponent<ChooseTujianScript>();
-				script.type = (int)obj_arr[1];
+				script.type = (int)body[1];
 				script.init();
 		}
 }

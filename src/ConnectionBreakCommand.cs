@@ -4,20 +4,20 @@ using UnityEngine;
 
 public class ConnectionBreakCommand: SimpleCommand {
 		
-		private object[] obj_arr;
+		private object[] body;
 		public override void Execute (INotification notification)
 		{
 				// Body is {url, OnResponse}; stored so the panel callback can pass both to the
 				// panel script. Without a body it is the last request HttpResponse sent.
-				obj_arr = (object[])notification.Body ?? new object[] { HttpResponse.LAST_REQUEST, HttpResponse.LAST_CALLBACK };
+				body = (object[])notification.Body ?? new object[] { HttpResponse.LAST_REQUEST, HttpResponse.LAST_CALLBACK };
 				
 				UILayer.addPanel("prefabs/ConnectionBreakPanel",new UILayer.CallBack(callBack));
 		}
 		
 		private void callBack(GameObject go){
 				ConnectionBreakPanelScript script = go.GetComponent<ConnectionBreakPanelScript>();
-				HttpResponse.OnResponse onResponse = (HttpResponse.OnResponse)obj_arr[1];
-				script.url = obj_arr[0].ToString();
+				HttpResponse.OnResponse onResponse = (HttpResponse.OnResponse)body[1];
+				script.url = body[0].ToString();
 				script.onResponse = onResponse;
 		}
 }

@@ -4,13 +4,13 @@ using UnityEngine;
 
 public class CreateCodePanelCommand : SimpleCommand {
 		
-		private object[] obj_arr;
+		private object[] body;
 		public override void Execute (INotification notification)
 		{
 				// Body is {bool show, int level number}; index 1 is read only once the code panel
 				// has loaded.
-				obj_arr = (object[])notification.Body;
-				if((bool)obj_arr[0]) {
+				body = (object[])notification.Body;
+				if((bool)body[0]) {
 					// Opening closes TujianInfo first, as the book's own close does, so the book
 					// swipes again; closing removes both panels that are opened together here.
 					MainFacade.instance.SendNotification("tujian_info", new object[] { false });
@@ -29,6 +29,6 @@ public class CreateCodePanelCommand : SimpleCommand {
 		
 		private void callBackCreateCode(GameObject createCodePanel){
 			CreateCodePanel script = createCodePanel.GetComponent<CreateCodePanel>();
-			script.chooseLevelNum = (int)obj_arr[1];
+			script.chooseLevelNum = (int)body[1];
 		}
 }

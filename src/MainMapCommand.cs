@@ -7,11 +7,11 @@ public class MainMapCommand : SimpleCommand {
 		{
 				// Body is {bool show, UILayer.CallBack}. The callback gets the map once it is in
 				// UILayer.dicPanels["MainMap"]; closing sends only {false}.
-				object[] obj_arr = (object[])notification.Body;
-				if((bool)obj_arr[0]) {
+				object[] body = (object[])notification.Body;
+				if((bool)body[0]) {
 						// The map follows the welcome screen, which nothing else removes.
 						UILayer.removePanel("Weicome");
-						UILayer.addPanel("prefabs/MainMap",(UILayer.CallBack)obj_arr[1]);
+						UILayer.addPanel("prefabs/MainMap",(UILayer.CallBack)body[1]);
 						// The balance and the ship view's bottom bar come with the map:
 						// choose_level removes both before it reopens the map, and MainMapScript
 						// only adds the bar again when it switches back to the ship view.

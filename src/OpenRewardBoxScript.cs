@@ -9,14 +9,14 @@ public class OpenRewardBoxScript : MonoBehaviour {
 	public GameObject boxAni2;
 	public GameObject openEffectNormal;
 	User user;
-	object[] obj_arr;
+	object[] body;
 
 	public void openBox(){
 		callBackOpenBox ();
 	}
 	
 	/// <summary>
-	/// Order matters: the reward is built and stored in obj_arr before the delayed call reads it.
+	/// Order matters: the reward is built and stored in body before the delayed call reads it.
 	/// </summary>
 	void callBackOpenBox(){
 		//音效
@@ -29,7 +29,7 @@ public class OpenRewardBoxScript : MonoBehaviour {
 		UserItems userItems = new UserItems();
 		userItems.item_type = item_type;
 		userItems.num = count;
-		obj_arr = new object[2]{ true, userItems };
+		body = new object[2]{ true, userItems };
 		openEffectNormal.SetActive (true);
 		// The 1.1 second delay lets the opening effect play before the panel is replaced.
 		Invoke ("delayReward",1.1f);
@@ -39,7 +39,7 @@ public class OpenRewardBoxScript : MonoBehaviour {
 	/// Shows the reward, then reports the consumption, then closes this panel with false.
 	/// </summary>
 	void delayReward(){
-		MainFacade.instance.SendNotification ("get_fish_panel",obj_arr,"run");
+		MainFacade.instance.SendNotification ("get_fish_panel",body,"run");
 		MainFacade.instance.SendNotification ("open_box_consume");
 		MainFacade.instance.SendNotification ("open_reward_box",false);
 	}

@@ -3,12 +3,12 @@ using PureMVC.Patterns;
 using UnityEngine;
 
 public class PropInfoCommand : SimpleCommand {
-		object[] obj_arr;
+		object[] body;
 		public override void Execute (INotification notification)
 		{
 				// Body is {bool show, string prop style}; closing sends {false}.
-				obj_arr = (object[])notification.Body;
-				if((bool)obj_arr[0]) {
+				body = (object[])notification.Body;
+				if((bool)body[0]) {
 						UILayer.addPanel("prefabs/PropInfo",new UILayer.CallBack(callBack));
 				}else {
 						UILayer.removePanel("PropInfo");
@@ -16,7 +16,7 @@ public class PropInfoCommand : SimpleCommand {
 		}
 		private void callBack(GameObject propInfo){
 				PropInfoScript script = propInfo.GetComponent<PropInfoScript>();
-				script.style = obj_arr[1].ToString();
+				script.style = body[1].ToString();
 				script.init();
 		}
 }

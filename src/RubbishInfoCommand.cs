@@ -3,12 +3,12 @@ using PureMVC.Patterns;
 using UnityEngine;
 
 public class RubbishInfoCommand : SimpleCommand {
-		object[] obj_arr;
+		object[] body;
 		public override void Execute (INotification notification)
 		{
 				// Body is {bool show, int rubbish number}; closing sends {false}.
-				obj_arr = (object[])notification.Body;
-				if((bool)obj_arr[0]) {
+				body = (object[])notification.Body;
+				if((bool)body[0]) {
 						UILayer.addPanel("prefabs/RubbishInfo",new UILayer.CallBack(callBack));
 				}else {
 						UILayer.removePanel("RubbishInfo");
@@ -16,7 +16,7 @@ public class RubbishInfoCommand : SimpleCommand {
 		}
 		private void callBack(GameObject rubbishInfo){
 				RubbishInfo script = rubbishInfo.GetComponent<RubbishInfo>();
-				script.rubbishNo = (int)obj_arr[1];
+				script.rubbishNo = (int)body[1];
 				script.setRubbishInfo();
 		}
 }

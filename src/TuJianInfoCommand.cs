@@ -3,13 +3,13 @@ using PureMVC.Patterns;
 using UnityEngine;
 
 public class TuJianInfoCommand : SimpleCommand {
-		object[] obj_arr;
+		object[] body;
 		public override void Execute (INotification notification)
 		{
 				// Body is {bool show, int fish id, bool owned[, int item_level]}; closing sends
 				// {false, ...}. Kept in a field so the load callback can still read it.
-				obj_arr = (object[])notification.Body;
-				if((bool)obj_arr[0]) {
+				body = (object[])notification.Body;
+				if((bool)body[0]) {
 						UILayer.addPanel("prefabs/TujianInfo",new UILayer.CallBack(callBack));
 				}else {
 						UILayer.removePanel("TujianInfo");
@@ -25,11 +25,11 @@ public class TuJianInfoCommand : SimpleCommand {
 		}
 		private void callBack(GameObject tujianInfo){
 				TujianInfo script = tujianInfo.GetComponent<TujianInfo>();
-				script.chooseLevelNum = (int)obj_arr[1];
-				script.hasFish = (bool)obj_arr[2];
+				script.chooseLevelNum = (int)body[1];
+				script.hasFish = (bool)body[2];
 				// Only the fish book sends the level; the other callers leave it at 0.
-				if(obj_arr.Length > 3) {
-						script.item_level = (int)obj_arr[3];
+				if(body.Length > 3) {
+						script.item_level = (int)body[3];
 				}
 				script.setFishInfo();
 		}

@@ -101,9 +101,9 @@ public class UILayer : MonoBehaviour
         StartCoroutine("corAddPanel", arr);
     }
 
-    private IEnumerator corAddPanel(object[] obj_arr)
+    private IEnumerator corAddPanel(object[] body)
     {
-        string path = obj_arr[0].ToString();
+        string path = body[0].ToString();
         //加载面板
         ResourceRequest resource = Resources.LoadAsync(path, typeof(GameObject));
         // Waits for the asynchronous load to finish before instantiating.
@@ -119,9 +119,9 @@ public class UILayer : MonoBehaviour
             dicPanels.Add(goTemp.name, go);
         }
         // The callback runs only when one was passed, after the panel is parented and registered.
-        if (obj_arr.Length > 1)
+        if (body.Length > 1)
         {
-            ((CallBack)obj_arr[1])(go);
+            ((CallBack)body[1])(go);
         }
         Destroy(gameObject);
     }
