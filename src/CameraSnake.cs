@@ -38,7 +38,7 @@ public class CameraSnake : MonoBehaviour
             {
                 isShake = false;
                 eventShake(true);
-                // Reloaded from the last duration passed in; setSnakeCamera sets it again.
+                // Reloaded from the last duration passed in; setShakeCamera sets it again.
                 ShakeTime = snaketime;
                 transform.position = new Vector3(BeforePos.x, BeforePos.y, transform.position.z);
                 return;
@@ -58,7 +58,7 @@ public class CameraSnake : MonoBehaviour
         }
     }
 
-    public void setSnakeCamera(float durationTime)
+    public void setShakeCamera(float durationTime)
     {
         // Ignored while a shake runs. eventShake is invoked without a null check, so it must be
         // assigned.

@@ -193,7 +193,7 @@ public class MainMapScript : MonoBehaviour, IPanel
     public void engine()
     {
         jetCtrl.jet();
-        cshake.setSnakeCamera(1);
+        cshake.setShakeCamera(1);
         NGUITools.PlaySound(Resources.Load("sounds/hongming", typeof(AudioClip)) as AudioClip , GameMain.soundVol);
     }
 

@@ -227,7 +227,7 @@ public class BubblePlayTests
         var canDrag = new List<bool>();
         snake.eventShake = canDrag.Add;
         Call(snake, "Start");
-        snake.setSnakeCamera(1);
+        snake.setShakeCamera(1);
         Updates(snake, 45);
         Assert.Equal(new[] { false }, canDrag);
         Updates(snake, 20);
